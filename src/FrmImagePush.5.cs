@@ -1,0 +1,180 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace USBImagingTool
+{
+	public partial class FrmImagePush : UserControl
+	{
+		private void DeleteNetworkImage()
+		{
+			string[] array = File.ReadAllLines(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
+			if (File.Exists(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig"))
+			{
+				FileInfo fileInfo = new FileInfo(".\\initrd\\initrdx.pxe");
+				// The key text is the byte length of initrdx.pxe as a decimal string, so replacing
+				// that file changes the key (a length of 12345 gives "12345").
+				string text = Convert.ToString(fileInfo.Length);
+				EncryptionHandle encryptionHandle = new EncryptionHandle(text);
+				string text2 = File.ReadAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
+
+				// Under 200 characters, the file is deleted without being decrypted.
+				if (text2.Length < 200)
+				{
+					File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
+					return;
+				}
+
+				string text3 = encryptionHandle.Decrypt(text2);
+				// Drops one trailing newline so the split yields no extra empty entry: "a\nb\n\n"
+				// becomes "a\nb\n".
+				if (text3.EndsWith("\n\n"))
+				{
+					text3 = text3.Substring(0, text3.LastIndexOf("\n"));
+				}
+				string[] source = text3.Split(new string[]
+				{
+					"\n"
+				}, StringSplitOptions.None);
+				List<string> list = source.ToList<string>();
+				if (list.Count < 7 || this.NetworkImagesDataGrid.Rows.Count < 1)
+				{
+					Directory.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles", true);
+					this.EnableControls();
+				}
+				else
+				{
+					// Only list lines exactly equal to an entry in NetworkDeleteList match, each
+					// at most once.
+					foreach (string networkDeleteEntry in list.Intersect(this.NetworkDeleteList))
+					{
+						try
+						{
+							// Entries without '=' throw IndexOutOfRangeException, which the catch
+							// below skips.
+							string networkImgName = networkDeleteEntry.Split(new char[]
+							{
+								'='
+							})[1];
+
+							LogHandler.LogMessage("Deleting Image {" + networkImgName + "} from the USB");
+
+							int index = list.IndexOf(networkDeleteEntry);
+							// Each image takes five consecutive lines, starting at its matching
+							// line.
+							list.RemoveRange(index, 5);
+							for (int i = 0; i < array.Length; i++)
+							{
+								if (networkImgName == array[i])
+								{
+									string tempFileName = Path.GetTempFileName();
+									IEnumerable<string> networkPathLines = File.ReadLines(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
+									// Every line equal to the image name is dropped, not just the
+									// first.
+									IEnumerable<string> remainingPaths = networkPathLines.Where(line => line != networkImgName);
+									File.WriteAllLines(tempFileName, remainingPaths);
+									File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
+									File.Move(tempFileName, this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
+								}
+							}
+							// Only the first handled entry is removed per call.
+							break;
+						}
+						catch (IndexOutOfRangeException)
+						{
+						}
+					}
+
+					foreach (string text4 in list)
+					{
+						// AppendAllText adds to any existing networkconfigdec.txt, so that file
+						// must not already exist here.
+						File.AppendAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt", text4 + "\n");
+					}
+					list.Clear();
+					string text5 = File.ReadAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
+					if (text5.EndsWith("\n\n"))
+					{
+						text5 = text5.Substring(0, text5.LastIndexOf("\n"));
+					}
+					string text6 = encryptionHandle.Encrypt(text5);
+					File.WriteAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", text6);
+					File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
+					this.SetPgrsBarToEnd(true, "Deleted Images from USB");
+					this.EnableControls();
+					this.TaskComplete = "true";
+				}
+			}
+		}
+
+		private void NetworkImagesGrid_CellClick(object sender, DataGridViewCellEventArgs e)
+		{
+			try
+			{
+				string str = this.NetworkImagesGrid.Rows[e.RowIndex].Cells[1].Value.ToString();
+				// Cell 1 text must contain "\r\n"; otherwise Substring throws and the catch below
+				// shows the message.
+				string networkImgNameFromGrid = str.Substring(0, str.IndexOf("\r\n"));
+				this.lblPath.Text = "";
+				// A click in column 3 deletes the row; any other column only shows the path.
+				if (this.NetworkImagesGrid.CurrentCell.ColumnIndex.Equals(3))
+				{
+					if (this.NetworkImagesGrid.Rows.Count > 0)
+					{
+						string url = "";
+						foreach (string networkConfigItem in this.ConfigUrl)
+						{
+							// If several entries match, the last one is removed.
+							if (networkConfigItem.Contains(networkImgNameFromGrid, StringComparison.OrdinalIgnoreCase))
+							{
+								url = networkConfigItem;
+							}
+						}
+						this.ConfigUrl.Remove(url);
+                        LogHandler.LogMessage("Deleting Image {" + str + "} from the grid");
+                        this.lblHeader.Text = "Deleted:  ";
+						this.lblPath.Text = networkImgNameFromGrid;
+						this.NetworkImagesGrid.Rows.RemoveAt(this.NetworkImagesGrid.CurrentRow.Index);
+						if (this.ConfigUrl.Count < 1)
+						{
+							this.btnUpdateUSBKeyPush.Enabled = false;
+						}
+					}
+				}
+				else
+				{
+					foreach (string[] str4 in from item in this.ConfigUrl
+						select item.Split(new string[]
+						{
+							">>>"
+						}, StringSplitOptions.None))
+					{
+						if (str4.Length != 0 && str4[0].Contains(networkImgNameFromGrid, StringComparison.OrdinalIgnoreCase))
+						{
+							this.lblHeader.Text = "My network   >    ";
+							this.lblPath.Text = str4[0];
+							break;
+						}
+					}
+				}
+			}
+            catch (Exception)
+            {
+                MessageBox.Show("exception");
+            }
+        }
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.components != null)
+			{
+				this.components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace USBImagingTool
+{
+    using System.Windows.Forms;
+    
+    public partial class FrmImagePush : UserControl
+    {
+    }
+}
