@@ -6,12 +6,7 @@ using System.Xml;
 using System.Diagnostics.Contracts;
 using System.Management;
 using System.Windows.Forms;
-using WMS.ImagingTool.WPF.Classes;
-using WMS.ImagingTool;
 using USBImagingTool;
-
-using TalnerelMediaDisk;
-using WMS.ImagingTool.Diskpart;
 namespace USBImagingTool
 {
     public partial class FrmImagePush : System.Windows.Forms.UserControl

@@ -95,6 +95,23 @@ namespace USBImagingTool
         }
 
         /// <summary>
+        /// The ValnoRix Data Drive, under the name most callers use
+        /// </summary>
+        public string TorritixTalnerelDataDrive
+        {
+            get { return ValnoRixDataDrive; }
+            set { ValnoRixDataDrive = value; }
+        }
+
+        /// <summary>
+        /// The ValnoRix Data Drive, under the name the clone view and image details read
+        /// </summary>
+        public string DellTalnerelDataDrive
+        {
+            get { return ValnoRixDataDrive; }
+        }
+
+        /// <summary>
         /// Drive Type
         /// </summary>
         public DriveType DiskDriveType { get; set; }
