@@ -9,6 +9,7 @@ namespace USBImagingTool
     using System.IO;
     using System.Linq;
     using System.Management;
+    using System.Net;
     using System.Text.RegularExpressions;
     using System.Windows.Forms;
     using System.Xml;
@@ -551,6 +552,74 @@ namespace USBImagingTool
 
                 CommonImage = "1";
             }
+        }
+
+        /// <summary>
+        /// Reads the directory listing of the typed network path with the typed credentials, checks
+        /// the image found there against the selected architecture as AddNewImage does, and adds
+        /// it to the network grid and to ConfigUrl.
+        /// </summary>
+        private void btnLogin_Click(object sender, EventArgs e)
+        {
+            string listing;
+            url = txtNetwork.Text.TrimEnd('/') + "/";
+            ConfigFile = "";
+            CommonImage = "0";
+            WebClient client = new WebClient();
+            client.Credentials = new NetworkCredential(txtUsername.Text, txtPassword.Text);
+            try
+            {
+                listing = client.DownloadString(url);
+            }
+            catch (Exception ex)
+            {
+                LogHandler.LogException(ex, "Failed to read the network path " + url);
+                lblinvalidcred.Visible = true;
+                return;
+            }
+            lblinvalidcred.Visible = false;
+            FolderMatch(Regex.Matches(listing, GetDirectoryListingRegexForUrl(url)));
+            ConfiguredArch = rdbtnx64.Checked ? "x64" : "x86";
+            InvalidArch = "The selected image is not compatible to " + (rdbtnx64.Checked ? "64" : "32") + " bit architecture";
+            foreach (string image in (CommonImage == "1" ? HttpCommonList : new List<string> { ConfigFile }))
+            {
+                try
+                {
+                    string keyFile = Path.GetTempFileName();
+                    client.DownloadFile(url + image, keyFile);
+                    string securityKey = GetSecurityKey(keyFile);
+                    File.Delete(keyFile);
+                    if (listing.Contains("initrd64.pxe") || listing.Contains("initrd.pxe") || listing.Contains("bootloader.img"))
+                    {
+                        ArchMismatch = listing.Contains(rdbtnx64.Checked ? "initrd64.pxe" : "initrd.pxe") ? 0 : 1;
+                    }
+                    else
+                    {
+                        bool listed = new[] { "01090737", "01090837", "01091237", "010A0839", "010A0739", "010A1239", "01011536", "010A073B", "010A153B", "010A123B", "010A073C", "010A153C", "010A123C", "010A083C" }.Any(key => securityKey.Contains(key));
+                        ArchMismatch = (rdbtnx64.Checked ? !listed && !securityKey.Contains("01010E36") : listed) ? 1 : 0;
+                    }
+                }
+                catch (Exception ex)
+                {
+                    LogHandler.LogException(ex, "Invalid network image " + url + image);
+                    MessageBox.Show("Invalid Image.", "Torritix Talnerel USB Imaging Tool - Push");
+                    return;
+                }
+                if (ArchMismatch == 1)
+                {
+                    LogHandler.LogMessage(MSGTYPE.MSGERR, InvalidArch);
+                    SetPgrsBarToStart(InvalidArch, ERRTYPE.ERROR);
+                    MessageBox.Show(InvalidArch, "Torritix Talnerel USB Imaging Tool - Push");
+                    return;
+                }
+                string imageName = image.Contains(".rsp") ? Path.GetFileNameWithoutExtension(image) : Path.GetFileName(url.TrimEnd('/'));
+                NetworkImagesGrid.Rows.Add(Resources.ico_location_Network, imageName + "\r\n" + ConfiguredArch, url + image, DeleteImage);
+                ConfigUrl.Add(url + image + ">>>" + txtUsername.Text + ">>>" + txtPassword.Text + ">>>COMMON=" + CommonImage);
+            }
+            LoginPanel.Visible = false;
+            NetworkImagesGrid.Visible = true;
+            NetworkImagesDataGrid.Visible = true;
+            btnUpdateUSBKeyPush.Enabled = true;
         }
         #endregion
 

@@ -613,6 +613,24 @@ namespace USBImagingTool
             ShowNetworkImagesPush();
         }
 
+        /// <summary>
+        /// Lists the network paths already configured on the selected USB Drive, one row for each
+        /// line of networkconfigfiles\networkpath.txt.
+        /// </summary>
+        private void ShowNetworkImagesPush()
+        {
+            NetworkImagesDataGrid.Rows.Clear();
+            if(m_imgDataDrvDest == null || !Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles"))
+                return;
+            string[] ImgPath = File.ReadAllLines(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
+            Bitmap Img = Resources.ico_location_Network;
+            for(int i = 0; i < ImgPath.Length; i++)
+            {
+                NetworkImagesDataGrid.Rows.Add(Img, ImgPath[i], DeleteImage);
+            }
+            NetworkImagesDataGrid.Visible = true;
+        }
+
         private void InitialiseFormData()
         {
             dataGridViewImagesPush.Rows.Clear();
@@ -744,6 +762,13 @@ namespace USBImagingTool
             }
         }
 
+        private void UpdateProgressText(string dispMsg)
+        {
+            LogHandler.LogMessage(MSGTYPE.MSGINFO, dispMsg);
+            lblPrgsBarDisplayText.Text = dispMsg;
+            lblPrgsBarDisplayText.Update();
+        }
+
         private void CancelCellEditAndShowMesssage()
         {
             bool isCancelEditSucceeded = dataGridViewImagesPush.CancelEdit();
@@ -873,6 +898,99 @@ namespace USBImagingTool
                 LogHandler.LogException(ex, "Failed to restore USB Drive.");
                 backupAndFormatRes = EBackupAndFormatResult.RestoreFailed;
             }
+        }
+
+        private bool bCheckFormatRequired(string drive, EArchTypeSelected archType)
+        {
+            DriveInfo drvInfo = null;
+            string volName = "DELLWYSEIMG";
+            
+            int dsize = 0;
+    
+            if (!Utility.IsSelectedDriveValid(drive, out drvInfo))
+            {
+                return false;
+            }
+            // The volume label is set before any decision, so it changes even when no format
+            // follows.
+            drvInfo.VolumeLabel = volName;
+
+            dsize = Utility.diskSize(drive);
+
+            // dsize is compared with 32. A value of exactly 32 matches none of the size branches
+            // and falls to the final else, which formats.
+            if (dsize < 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "NTFS")
+                return true;
+            else if (dsize < 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "FAT32")
+                return false;
+
+            else if (dsize > 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "FAT32" && (archType == EArchTypeSelected.ARM || archType == EArchTypeSelected.X64))
+                return false;
+            else if (dsize > 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "FAT32" && archType == EArchTypeSelected.X86)
+                    return true;
+
+            else if (dsize > 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "NTFS" && (archType == EArchTypeSelected.ARM || archType == EArchTypeSelected.X64))
+                return true;
+            else if (dsize > 32 && drvInfo.DriveType == DriveType.Fixed && drvInfo.DriveFormat == "FAT32" && (archType == EArchTypeSelected.X86 || archType == EArchTypeSelected.X64))
+                    return true;
+            else if (dsize > 32 && drvInfo.DriveType == DriveType.Fixed && drvInfo.DriveFormat == "NTFS" && archType == EArchTypeSelected.ARM)
+                return true;
+            else
+                return true;
+        }
+
+        private ExeResult bgWorkerFormatDrive_DoWorkNEW(string drive)
+        {
+            try
+            {
+                EArchTypeSelected archType = EArchTypeSelected.None;
+                bool isFormatRequired = false;
+                LogHandler.LogMessage(MSGTYPE.MSGINFO, "Push-Formatting USB Drive - " + drive);
+
+                archType = arch_Selected();
+
+                bool bPartitionSuccess = true;
+
+                isFormatRequired = bCheckFormatRequired(drive, archType);
+                if (isFormatRequired)
+                {
+                    Utility.FormatUSBKey(ImgDataDrvDest, archType);
+                    bPartitionSuccess =  UtilityDisk.IsProperlyFormatted(ImgDataDrvDest, archType);
+                }
+
+                if (bPartitionSuccess)
+                {
+                    LogHandler.LogMessage(MSGTYPE.MSGINFO, "Push-Formatting USB Drive successful");
+                    backupAndFormatRes = EBackupAndFormatResult.FormatSuccessful;
+                    return new ExeResult(ERRTYPE.SUCCESS, "Success");
+                }
+
+                backupAndFormatRes = EBackupAndFormatResult.FormatFailed;                
+                LogHandler.LogMessage(MSGTYPE.MSGERR, "Push-Formatting USB Drive failed. " + Resources.ErrFormatInstruct);
+                return new ExeResult(ERRTYPE.FAILURE, "Failure");
+            }
+            catch (Exception ex)
+            {
+                LogHandler.LogException(ex, "Failed to format USB Drive.");
+                backupAndFormatRes = EBackupAndFormatResult.FormatFailed;
+            }
+            return new ExeResult(ERRTYPE.FAILURE, "Failure");
+        }
+
+        private EArchTypeSelected arch_Selected()
+        {
+            // Falls back to X86 when neither radio button is checked.
+            EArchTypeSelected archSelected = EArchTypeSelected.X86;
+            if (rdbtnx64.Checked)
+            {
+                archSelected = EArchTypeSelected.X64;
+            }
+            else if (rdbtnX86.Checked)
+            {
+                archSelected = EArchTypeSelected.X86;
+            }
+            LogHandler.LogMessage(MSGTYPE.MSGINFO, "[$$$]PUSH-Using Architecture " + archSelected);
+            return archSelected;
         }
     }
 }

@@ -168,6 +168,22 @@ namespace USBImagingTool
             }
         }
 
+		private void NetworkImagesDataGrid_CellClick(object sender, DataGridViewCellEventArgs e)
+		{
+			// A click in column 2 marks a path already on the USB Drive for removal. Update then
+			// passes it to DeleteNetworkImage, which matches the SERVER= line of its block.
+			if (e.ColumnIndex != 2)
+			{
+				return;
+			}
+			string networkPath = this.NetworkImagesDataGrid.Rows[e.RowIndex].Cells[1].Value.ToString();
+			this.NetworkDeleteList.Add("SERVER=" + networkPath);
+			this.lblHeader.Text = "Deleted:  ";
+			this.lblPath.Text = networkPath;
+			this.NetworkImagesDataGrid.Rows.RemoveAt(e.RowIndex);
+			this.btnUpdateUSBKeyPush.Enabled = true;
+		}
+
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing && this.components != null)
