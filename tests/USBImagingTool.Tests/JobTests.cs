@@ -1,0 +1,251 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace USBImagingTool.Tests
+{
+    /// <summary>One short test per job, through the program's own window and handlers.</summary>
+    public class JobTests
+    {
+        public JobTests() { Ui.Start(); }
+
+        static T View<T>() where T : Control { return Ui.Run(() => Ui.All(Ui.Form).OfType<T>().First()); }
+        static void Click(string name) { Ui.Run(() => ((Button)Ui.Form.Controls.Find(name, true)[0]).PerformClick()); }
+
+        [Fact]
+        public void Start_OpensTheWindowInTheNoDriveState()
+        {
+            Assert.True(Ui.WaitFor(() => Ui.Find("my_labelTorritixTitle").Text == Properties.Resources.LblBlueTorritixLabel), "title not restored");
+            Assert.Equal("Merlin Version " + MainForm.s_MerlinVersion, Ui.Find("lblmerlin").Text);
+            Assert.Equal("0", Ui.Find("my_labelUsbCount").Text);
+            Assert.True(Ui.Run(() => Ui.Find("icousbalert").Visible && !Ui.Find("lblUSBname").Visible));
+            Assert.DoesNotContain(Ui.Dialogs.ToArray(), d => d.Contains("Configuration file is not available"));
+        }
+
+        [Fact]
+        public void Views_SwitchThroughTheTabButtons_AndAreRefusedWhileATaskRuns()
+        {
+            Ui.Run(() => View<FrmImagePush>().TaskComplete = "");
+            Click("btnImagePull");
+            Click("btnPush");
+            Assert.True(Ui.Run(() => View<FrmImagePush>().Visible && !View<FrmImagePull>().Visible));
+            Click("btnImageClone");
+            Assert.True(Ui.Run(() => View<FrmCloneUSBKey>().Visible && !View<FrmImagePush>().Visible));
+            Click("btnSettings");
+            Assert.True(Ui.Run(() => View<DefaultSettingUserControl>().Visible && !View<FrmCloneUSBKey>().Visible));
+            Ui.Run(() => Ui.Form.OnImagingTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, true)));
+            try
+            {
+                Click("btnImagePull");
+                Assert.True(Ui.Run(() => View<DefaultSettingUserControl>().Visible && !View<FrmImagePull>().Visible));
+            }
+            finally { Ui.Run(() => Ui.Form.OnImagingTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, false))); }
+            Click("btnImagePull");
+            Assert.True(Ui.Run(() => View<FrmImagePull>().Visible && !View<DefaultSettingUserControl>().Visible));
+        }
+
+        [Fact]
+        public void DriveDetails_ShowTheAlertWithoutADrive_AndTheSizesOfTheSelectedOne()
+        {
+            Ui.Run(() => Ui.Form.btnRefresh_Click(this, EventArgs.Empty));
+            Assert.True(Ui.Run(() => Ui.Find("lblusbalert").Visible && !Ui.Find("lblfreespace").Visible));
+            var root = new DriveInfo("/");
+            Ui.Run(() => { Ui.Form.cmbBoxUSB.Items.Add(root.Name); Ui.Form.cmbBoxUSB.SelectedIndex = 0; });
+            try
+            {
+                Assert.Equal(string.Format("{0:0.0}", root.TotalSize / 1073741824.0) + " GB", Ui.Find("lbltotalspace").Text);
+                Assert.Equal((root.VolumeLabel + " (" + root.Name + ")").Replace("\\", ""), Ui.Find("lblUSBname").Text);
+                Assert.EndsWith(" %", Ui.Find("lblcircle").Text);
+            }
+            finally { Ui.Run(() => Ui.Form.cmbBoxUSB.Items.Clear()); }
+        }
+
+        [Fact]
+        public void DrivesPanel_OpensAndHomeCloses()
+        {
+            Ui.Run(() => Ui.Form.btnRefresh_Click(this, EventArgs.Empty));
+            Click("btnShowDrivesPanel");
+            try { Assert.True(Ui.Run(() => Ui.Find("m_panelDrives").Visible && !Ui.Find("m_panelMainTask").Visible)); }
+            finally { Click("btnHome"); }
+            Assert.True(Ui.Run(() => !Ui.Find("m_panelDrives").Visible && Ui.Find("m_panelMainTask").Visible));
+        }
+
+        [Fact]
+        public void Pull_FileStepsOnAKeyFolder()
+        {
+            using (var key = new TempRoot())
+            using (var backup = new TempRoot())
+            using (Ui.Stage("xmlfiles"))
+            using (Ui.Stage("OS_PLATFORM"))
+            {
+                foreach (var d in new[] { "grub2/a", "initrd/a", "kernel/a", "EFI/a", "template/a", "wloader.cfg", "data/keep.txt" })
+                    key.Write(d, "x");
+                Assert.True(Utility.CopyDirectory(key.Path, backup.Path + "temp_data"));
+                var usb = new PrepareUSB(key.Drive(), true, true, true);
+                Assert.True(usb.DeleteMerlinContents());
+                Assert.Equal(new[] { "data" }, Directory.GetFileSystemEntries(key.Path).Select(Path.GetFileName));
+                Assert.True(usb.CopyXMLFiles());
+                var xml = new DirectoryInfo(key.Path + "xmlfiles").GetFiles();
+                Assert.Equal(15, xml.Length);
+                Assert.True(xml.Where(f => !f.Name.StartsWith("Janus") && !f.Name.StartsWith("ubuntu")).All(FrmImagePull.IsCompressionFile));
+                Assert.True(File.Exists(key.Path + "OS_PLATFORM"));
+                Assert.True(Utility.CopyDirectory(backup.Path + "temp_data", key.Path));
+                Assert.Equal("x", File.ReadAllText(key.Path + "data/keep.txt"));
+            }
+        }
+
+        [Fact]
+        public void PushLocal_AddsAnImageAndWritesItToTheKey()
+        {
+            using (var src = new TempRoot())
+            using (var key = new TempRoot())
+            {
+                string file = src.Write("Img/commandsXml.xml", "<?xml version=\"1.0\"?><imageType>x</imageType><commandSet><masterKey>01010833</masterKey></commandSet>");
+                var list = new TalnerelImageDetailsList();
+                var image = list.AddNewImage(file, EArchTypeSelected.X86);
+                Assert.True(image.IsInitialised, image.LastErrorCode.ToString());
+                Assert.Equal(1, list.Count);
+                bool added = Ui.Run(() => image.AddImageToUSBKey(key.Drive(), new ProgressBar()));
+                Assert.True(added);
+                string written = Directory.GetFiles(key.Path, "commandsXml.xml", SearchOption.AllDirectories).Single();
+                Assert.Contains("<masterKey>01010833</masterKey>", File.ReadAllText(written));
+                var onKey = new TalnerelImageDetailsList();
+                Assert.True(onKey.LoadImagesFromDrive(key.Path));
+                Assert.True(onKey.Count == 1 && onKey[0].ExistInDrive && onKey[0].OsType == OSType.LINUX);
+            }
+        }
+
+        /// <summary>Serves a directory listing and the image files on 127.0.0.1 until disposed.</summary>
+        internal sealed class Listing : IDisposable
+        {
+            readonly HttpListener listener = new HttpListener();
+            public readonly string Url;
+            public Listing(string key, params string[] files)
+            {
+                int port = 0;
+                var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+                probe.Start(); port = ((IPEndPoint)probe.LocalEndpoint).Port; probe.Stop();
+                Url = "http://127.0.0.1:" + port + "/img/";
+                listener.Prefixes.Add(Url);
+                listener.Start();
+                new Thread(() =>
+                {
+                    try
+                    {
+                        while (true)
+                        {
+                            var c = listener.GetContext();
+                            string name = c.Request.Url.AbsolutePath.Substring(5);
+                            string body = name == "" ? string.Concat(files.Select(f => "<A HREF=\"/img/" + f + "\">" + f + "</A><br>")) : "<commandSet><masterKey>" + key + "</masterKey></commandSet>";
+                            var bytes = Encoding.ASCII.GetBytes(body);
+                            c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                            c.Response.Close();
+                        }
+                    }
+                    catch { }
+                }) { IsBackground = true }.Start();
+            }
+            public void Dispose() { listener.Close(); }
+        }
+
+        internal static string Login(FrmImagePush push, string url, bool x64)
+        {
+            return Ui.Run(() =>
+            {
+                ((RadioButton)Priv.Get(push, x64 ? "rdbtnx64" : "rdbtnX86")).Checked = true;
+                ((TextBox)Priv.Get(push, "txtNetwork")).Text = url;
+                ((TextBox)Priv.Get(push, "txtUsername")).Text = "user";
+                ((TextBox)Priv.Get(push, "txtPassword")).Text = "pw";
+                Priv.Call(push, "btnLogin_Click", push, EventArgs.Empty);
+                return string.Join(";", ((System.Collections.Generic.List<string>)Priv.Get(push, "ConfigUrl")).ToArray());
+            });
+        }
+
+        [Fact]
+        public void PushNetwork_ListsTheServersImage_AndWritesTheKeysNetworkConfig()
+        {
+            var push = View<FrmImagePush>();
+            using (var server = new Listing("01010833", "commandsXml.xml"))
+            using (var key = new TempRoot())
+            using (var data = new TempRoot())
+            {
+                key.Write("template/arch.txt", "");
+                Assert.Equal(server.Url + "commandsXml.xml>>>user>>>pw>>>COMMON=0", Login(push, server.Url, false));
+                Ui.Run(() =>
+                {
+                    Priv.Set(push, "m_imgDataDrvDest", new TalnerelImageAndDataDrive("1", key.Path, key.Path, data.Path, DriveType.Fixed));
+                    Priv.Call(push, "CreatePath");
+                });
+                string salt = new FileInfo(Path.Combine(Ui.Dir, "initrd/initrdx.pxe")).Length.ToString();
+                string config = new EncryptionHandle(salt).Decrypt(File.ReadAllText(key.Path + "networkconfigfiles/networkconfig"));
+                Assert.StartsWith("SERVER=" + server.Url + "commandsXml.xml\nUSERNAME=user\nPASSWORD=pw\nPULL=0\nCOMMON=0\n", config);
+                Assert.Equal(new[] { server.Url + "commandsXml.xml" }, File.ReadAllLines(key.Path + "networkconfigfiles/networkpath.txt"));
+                Assert.Equal("x86", File.ReadAllText(key.Path + "template/arch.txt"));
+                Assert.True(File.Exists(data.Path + "networkconfigfiles/networkconfig"));
+            }
+        }
+
+        [Fact]
+        public void Clone_OpensTheView_AndCopiesAnImageWithItsRsp()
+        {
+            Click("btnImageClone");
+            Assert.True(Ui.Run(() => View<FrmCloneUSBKey>().Visible));
+            Click("btnImagePull");
+            using (var src = new TempRoot())
+            using (var dst = new TempRoot())
+            {
+                src.Write("Img/Img/commandsXml.xml", "<commandSet/>");
+                src.Write("Img/Img.rsp", "rsp");
+                Assert.True(Utility.CopyDirectory(src.Path + "Img/Img", dst.Path + "Img/Img"));
+                Assert.True(Utility.CopyRspUponInspection(src.Path + "Img/Img", dst.Path + "Img/Img", "Img"));
+                Assert.Equal("rsp", File.ReadAllText(dst.Path + "Img/Img.rsp"));
+                Assert.True(File.Exists(dst.Path + "Img/Img/commandsXml.xml"));
+            }
+        }
+
+        [Fact]
+        public void Settings_BackupPathIsSavedAndReadBack()
+        {
+            string old = Properties.Settings.Default.TempBackUpPath;
+            try
+            {
+                Properties.Settings.Default.TempBackUpPath = "/tmp/backup\\";
+                Properties.Settings.Default.Save();
+                Properties.Settings.Default.Reload();
+                Assert.Equal("/tmp/backup\\", Properties.Settings.Default.TempBackUpPath);
+                Assert.Equal("/tmp/backup\\temp_data", FrmImagePull.GetBackupPath());
+                Properties.Settings.Default.TempBackUpPath = "";
+                Assert.Equal(Application.StartupPath + "\\temp_data", FrmImagePull.GetBackupPath());
+            }
+            finally { Properties.Settings.Default.TempBackUpPath = old; Properties.Settings.Default.Save(); }
+        }
+
+        [Fact]
+        public void HelpAndAbout_OpenThePageOrSayWhy_AndShowTheAboutBox()
+        {
+            Ui.TakeDialogs();
+            Ui.Run(() => ((ToolStripMenuItem)Priv.Get(Ui.Form, "Content_About")).PerformClick());
+            Assert.Contains(Ui.TakeDialogs(), d => d.StartsWith("AboutBox|"));
+            Assert.True(File.Exists(Path.Combine(Ui.Dir, "help/index.html")));
+            using (Ui.Stage("help"))
+                Ui.Run(() => ((ToolStripMenuItem)Priv.Get(Ui.Form, "Contents_Help")).PerformClick());
+            Assert.All(Ui.TakeDialogs(), d => Assert.Contains("internet browser", d));
+        }
+
+        [Fact]
+        public void LogFile_IsWrittenBesideTheProgram()
+        {
+            var now = DateTime.Now;
+            string log = Application.StartupPath + "/USBImagingTool_" + now.Month.ToString("D2") + now.Day.ToString("D2") + now.Year + ".log";
+            LogHandler.LogMessage(MSGTYPE.MSGERR, "log job check");
+            var last = File.ReadAllLines(log).Last();
+            Assert.Matches(@"^\d\d:\d\d:\d\d:\d{3}\t1 \t log job check$", last);
+            Assert.Contains(File.ReadAllLines(log), l => l.Contains("*** Version : "));
+        }
+    }
+}
