@@ -1317,8 +1317,8 @@ namespace USBImagingTool
                     secKey.Equals("01090737", StringComparison.Ordinal) ||
                     secKey.Equals("010A0839", StringComparison.Ordinal) ||
                     secKey.Equals("010A0739", StringComparison.Ordinal)
-                    || secKey.Equals("010A1239 ", StringComparison.Ordinal)
-                    || secKey.Equals("01011536 ", StringComparison.Ordinal)
+                    || secKey.Equals("010A1239", StringComparison.Ordinal)
+                    || secKey.Equals("01011536", StringComparison.Ordinal)
                     )
                 {
                     this.LastErrorCode = ErrorCode.OSARCH_MISMATCH;
