@@ -28,6 +28,17 @@ namespace USBImagingTool.Tests
         }
 
         [Fact]
+        public void Exit_AsksWhileATaskRuns_AndStaysOnNo()
+        {
+            Ui.TakeDialogs();
+            Ui.Run(() => Ui.Form.OnImagingTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, true)));
+            try { Click("btnexit"); }
+            finally { Ui.Run(() => Ui.Form.OnImagingTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, false))); }
+            Assert.Contains(Ui.TakeDialogs(), d => d.Contains("Exiting now may result in loss of data."));
+            Assert.True(Ui.Run(() => Ui.Form.Visible));
+        }
+
+        [Fact]
         public void Views_SwitchThroughTheTabButtons_AndAreRefusedWhileATaskRuns()
         {
             Ui.Run(() => View<FrmImagePush>().TaskComplete = "");
