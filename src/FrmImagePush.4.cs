@@ -207,9 +207,9 @@ namespace USBImagingTool
                                 else if(existingImage.ToBeDeleted && !existingImage.ExistInDrive)
                                 {
                                     // The image was only queued, never written, and then removed.
-                                    // Its old entry is dropped and no question is asked.
+                                    // AddNewImage below puts the new entry in its old entry's place,
+                                    // so rows and entries keep their indexes, and no question is asked.
                                     msgStr = "Image with the same name selected and removed once before preparing USB Drive.";
-                                    m_imageNodeList.RemoveAt(nExistingImageIndex);
                                     // Setting dorecall to false skips the Yes/No prompt.
                                     // existingImage keeps its name, so the grid row at
                                     // nExistingImageIndex is updated rather than a new one added.
@@ -420,6 +420,21 @@ namespace USBImagingTool
 
         private void btn_DeleteImage_Click(object sender, EventArgs e)
         {
+            // A click on the Remove column (5) marks the row's image. The row is only hidden, so
+            // grid rows and m_imageNodeList keep the same indexes.
+            DataGridViewCell cell = dataGridViewImagesPush.CurrentCell;
+            if(cell == null || cell.ColumnIndex != 5 || !(m_imageNodeList.Count > cell.RowIndex))
+                return;
+            TalnerelImageDetails image = m_imageNodeList[cell.RowIndex];
+            image.ToBeDeleted = true;
+            // A hidden row is not counted in SizeofImages; see the re-add in AddNewImage.
+            SizeofImages = SizeofImages - GetImageDirSizeInGigaByte(image.FullPath);
+            dataGridViewImagesPush.Rows[cell.RowIndex].Visible = false;
+            HiddenRows++;
+            LogHandler.LogMessage("Deleting Image {" + image.ImageName + "} from the grid");
+            lblHeader.Text = "Deleted:  ";
+            lblPath.Text = image.ImageName;
+            btnUpdateUSBKeyPush.Enabled = IsUpdateUsbAllowed();
         }
 
         private void dataGridViewImagesPush_CellValueChanged(object sender, DataGridViewCellEventArgs e)
@@ -944,19 +959,14 @@ namespace USBImagingTool
             try
             {
                 EArchTypeSelected archType = EArchTypeSelected.None;
-                bool isFormatRequired = false;
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Push-Formatting USB Drive - " + drive);
 
                 archType = arch_Selected();
 
-                bool bPartitionSuccess = true;
-
-                isFormatRequired = bCheckFormatRequired(drive, archType);
-                if (isFormatRequired)
-                {
-                    Utility.FormatUSBKey(ImgDataDrvDest, archType);
-                    bPartitionSuccess =  UtilityDisk.IsProperlyFormatted(ImgDataDrvDest, archType);
-                }
+                // Push has no preserve option: it is called once Format or Backup was chosen, so
+                // it always formats.
+                Utility.FormatUSBKey(ImgDataDrvDest, archType);
+                bool bPartitionSuccess = UtilityDisk.IsProperlyFormatted(ImgDataDrvDest, archType);
 
                 if (bPartitionSuccess)
                 {
@@ -991,6 +1001,13 @@ namespace USBImagingTool
             }
             LogHandler.LogMessage(MSGTYPE.MSGINFO, "[$$$]PUSH-Using Architecture " + archSelected);
             return archSelected;
+        }
+
+        private void rdbtnx64_CheckedChanged(object sender, EventArgs e)
+        {
+            // Also raised when the key's EFI folder checks a radio button. BitMode decides the
+            // grub2 or EFI layout and arch.txt written for the key.
+            Utility.SetCurrentBitMode(rdbtnx64.Checked);
         }
     }
 }

@@ -158,6 +158,7 @@ namespace USBImagingTool
             this.rdbtnx64.Text = "64 bit";
             this.toolTip1.SetToolTip(this.rdbtnx64, "Select this option for 64 bit images");
             this.rdbtnx64.UseVisualStyleBackColor = true;
+            this.rdbtnx64.CheckedChanged += new System.EventHandler(this.rdbtnx64_CheckedChanged);
             // 
             // rdbtnX86
             // 
@@ -293,6 +294,7 @@ namespace USBImagingTool
             this.dataGridViewImagesPush.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.dataGridViewImagesPush.Size = new System.Drawing.Size(661, 267);
             this.dataGridViewImagesPush.TabIndex = 0;
+            this.dataGridViewImagesPush.CellClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.btn_DeleteImage_Click);
             this.dataGridViewImagesPush.CellValueChanged += new System.Windows.Forms.DataGridViewCellEventHandler(this.dataGridViewImagesPush_CellValueChanged);
             this.dataGridViewImagesPush.CurrentCellDirtyStateChanged += new System.EventHandler(this.dataGridViewImagesPush_CurrentCellDirtyStateChanged);
             // 

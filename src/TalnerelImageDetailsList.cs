@@ -41,15 +41,6 @@ namespace USBImagingTool
 
         #endregion
 
-        #region RemoveAt
-
-        public void RemoveAt(int index)
-        {
-            m_imageList.RemoveAt(index);
-        }
-
-        #endregion
-
         #region LoadImagesFromDrive
 
         /// <summary>

@@ -128,6 +128,25 @@ namespace USBImagingTool.Tests
                 var onKey = new TalnerelImageDetailsList();
                 Assert.True(onKey.LoadImagesFromDrive(key.Path));
                 Assert.True(onKey.Count == 1 && onKey[0].ExistInDrive && onKey[0].OsType == OSType.LINUX);
+
+                // Remove: a click on the row's Remove cell marks the image and hides its row.
+                var push = View<FrmImagePush>();
+                var grid = Ui.Run(() => (DataGridView)Priv.Get(push, "dataGridViewImagesPush"));
+                Ui.Run(() =>
+                {
+                    grid.Rows.Clear();
+                    push.HiddenRows = 0;
+                    Priv.Set(push, "m_imageNodeList", onKey);
+                    typeof(FrmImagePush).GetMethod("AddImageInfoToGrid", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new[] { typeof(TalnerelImageDetails) }, null).Invoke(push, new object[] { onKey[0] });
+                    push.btnUpdateUSBKeyPush.Enabled = false;
+                    grid.CurrentCell = grid.Rows[0].Cells[5];
+                    Priv.Call(grid, "OnCellClick", new DataGridViewCellEventArgs(5, 0));
+                });
+                Assert.True(onKey[0].ToBeDeleted);
+                Assert.True(Ui.Run(() => !grid.Rows[0].Visible && grid.Rows.Count == 1 && push.HiddenRows == 1));
+                Assert.Equal(onKey[0].ImageName, Ui.Run(() => ((Label)Priv.Get(push, "lblPath")).Text));
+                // The marked image is still listed, and Update carries out its removal from the key.
+                Assert.True(Ui.Run(() => push.btnUpdateUSBKeyPush.Enabled));
             }
         }
 

@@ -155,6 +155,37 @@ namespace USBImagingTool.Tests
         }
 
         [Fact]
+        public void PushArchitectureChoice_SetsTheBitModeThatPicksTheKeysLayout()
+        {
+            var push = Ui.Run(() => Ui.All(Ui.Form).OfType<FrmImagePush>().First());
+            var x64 = (RadioButton)Priv.Get(push, "rdbtnx64");
+            var x86 = (RadioButton)Priv.Get(push, "rdbtnX86");
+            try
+            {
+                Ui.Run(() => x64.Checked = true);
+                Assert.Equal(64, Properties.Settings.Default.BitMode);
+                Ui.Run(() => x86.Checked = true);
+                Assert.Equal(32, Properties.Settings.Default.BitMode);
+            }
+            finally { Ui.Run(() => x86.Checked = true); }
+        }
+
+        [Fact]
+        public void PushFormat_ChosenInTheDialogFormats_AndFailsWhereTheFormatCannotRun()
+        {
+            var push = Ui.Run(() => Ui.All(Ui.Form).OfType<FrmImagePush>().First());
+            using (var key = new TempRoot())
+            {
+                Ui.Run(() =>
+                {
+                    Priv.Set(push, "m_imgDataDrvDest", key.Drive());
+                    Priv.Call(push, "bgWorkerFormatDrive_DoWorkNEW", key.Path);
+                });
+                Assert.Equal(EBackupAndFormatResult.FormatFailed, Priv.Get(push, "backupAndFormatRes"));
+            }
+        }
+
+        [Fact]
         public void ProgressReports_AreMappedIntoTheCurrentTasksSpan_AndNeverMoveTheBarBack()
         {
             var pull = Ui.Run(() => Ui.All(Ui.Form).OfType<FrmImagePull>().First());
