@@ -378,6 +378,7 @@ namespace USBImagingTool
             {
                 MainForm.TheMainForm.TheEvents.DriveLetterChangeEvent += TheEvents_DriveLetterChangeEvent;
                 MainForm.TheMainForm.TheEvents.RefreshRequiredEvent += TheEvents_RefreshRequiredEvent;
+                MainForm.TheMainForm.cmbBoxUSB.SelectionChangeCommitted += cmbBoxUSB_SelectionChangeCommitted;
 
             }
             catch

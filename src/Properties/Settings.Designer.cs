@@ -15,7 +15,7 @@ namespace USBImagingTool.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        [global::System.Configuration.DefaultSettingValueAttribute(".")]
         public string TempBackUpPath {
             get {
                 return ((string)(this["TempBackUpPath"]));

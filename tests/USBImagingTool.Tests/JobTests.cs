@@ -107,6 +107,20 @@ namespace USBImagingTool.Tests
                 Assert.True(File.Exists(key.Path + "OS_PLATFORM"));
                 Assert.True(Utility.CopyDirectory(backup.Path + "temp_data", key.Path));
                 Assert.Equal("x", File.ReadAllText(key.Path + "data/keep.txt"));
+
+                // Choosing a drive in the combo checks its version: this key has no initrd.
+                var pull = View<FrmImagePull>();
+                Ui.TakeDialogs();
+                Ui.Run(() =>
+                {
+                    Priv.Set(pull, "m_DestDrive", key.Path);
+                    Priv.Set(pull, "m_imgDataDrvDest", key.Drive());
+                    MainForm.s_IsMerlinLowerVersionFound = false;
+                    Priv.Call(Ui.Form.cmbBoxUSB, "OnSelectionChangeCommitted", EventArgs.Empty);
+                });
+                Assert.True(MainForm.s_IsMerlinLowerVersionFound);
+                Assert.Contains(Ui.TakeDialogs(), d => d.Contains("|" + Properties.Resources.LblAppTitlePull + "|"));
+                Ui.Run(() => { Priv.Set(pull, "m_DestDrive", ""); Priv.Set(pull, "m_imgDataDrvDest", null); MainForm.s_IsMerlinLowerVersionFound = false; });
             }
         }
 
@@ -251,6 +265,13 @@ namespace USBImagingTool.Tests
                 Assert.Equal("/tmp/backup\\temp_data", FrmImagePull.GetBackupPath());
                 Properties.Settings.Default.TempBackUpPath = "";
                 Assert.Equal(Application.StartupPath + "\\temp_data", FrmImagePull.GetBackupPath());
+                // The shipped default is a folder that exists, so the backup-space check runs to its answer.
+                Properties.Settings.Default.TempBackUpPath = (string)Properties.Settings.Default.Properties["TempBackUpPath"].DefaultValue;
+                var pull = View<FrmImagePull>();
+                var root = new DriveInfo("/");
+                Ui.Run(() => Priv.Set(pull, "m_DestDrive", "/"));
+                try { Assert.Equal(root.TotalFreeSpace > root.TotalSize - root.TotalFreeSpace, Ui.Run(() => (bool)Priv.Call(pull, "IsRequiredBackupSpaceAvailable"))); }
+                finally { Ui.Run(() => Priv.Set(pull, "m_DestDrive", "")); }
             }
             finally { Properties.Settings.Default.TempBackUpPath = old; Properties.Settings.Default.Save(); }
         }
