@@ -923,7 +923,7 @@ namespace USBImagingTool
         {
         }
 
-        private bool bCheckFormatRequired(string drive, EArchTypeSelected archType)
+        internal static bool bCheckFormatRequired(string drive, EArchTypeSelected archType, bool preserveContents)
         {
             DriveInfo drvInfo = null;
             string volName = "DELLWYSEIMG";
@@ -939,7 +939,7 @@ namespace USBImagingTool
             drvInfo.VolumeLabel = volName;
             // When contents are not preserved, the drive is always formatted. The size and format
             // rules below apply only to the preserve path.
-            if ( true != chkPreserveKeyContents.Checked)
+            if ( true != preserveContents)
                 return true;
 
             dsize = Utility.diskSize(drive);
@@ -978,7 +978,7 @@ namespace USBImagingTool
 
                 bool bPartitionSuccess = true;
 
-                isFormatRequired = bCheckFormatRequired(drive, archType);
+                isFormatRequired = bCheckFormatRequired(drive, archType, chkPreserveKeyContents.Checked);
                 if (isFormatRequired)
                 {
                     Utility.FormatUSBKey(ImgDataDrvDest, archType);

@@ -917,41 +917,8 @@ namespace USBImagingTool
 
         private bool bCheckFormatRequired(string drive, EArchTypeSelected archType)
         {
-            DriveInfo drvInfo = null;
-            string volName = "DELLWYSEIMG";
-            
-            int dsize = 0;
-    
-            if (!Utility.IsSelectedDriveValid(drive, out drvInfo))
-            {
-                return false;
-            }
-            // The volume label is set before any decision, so it changes even when no format
-            // follows.
-            drvInfo.VolumeLabel = volName;
-
-            dsize = Utility.diskSize(drive);
-
-            // dsize is compared with 32. A value of exactly 32 matches none of the size branches
-            // and falls to the final else, which formats.
-            if (dsize < 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "NTFS")
-                return true;
-            else if (dsize < 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "FAT32")
-                return false;
-
-            else if (dsize > 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "FAT32" && (archType == EArchTypeSelected.ARM || archType == EArchTypeSelected.X64))
-                return false;
-            else if (dsize > 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "FAT32" && archType == EArchTypeSelected.X86)
-                    return true;
-
-            else if (dsize > 32 && drvInfo.DriveType == DriveType.Removable && drvInfo.DriveFormat == "NTFS" && (archType == EArchTypeSelected.ARM || archType == EArchTypeSelected.X64))
-                return true;
-            else if (dsize > 32 && drvInfo.DriveType == DriveType.Fixed && drvInfo.DriveFormat == "FAT32" && (archType == EArchTypeSelected.X86 || archType == EArchTypeSelected.X64))
-                    return true;
-            else if (dsize > 32 && drvInfo.DriveType == DriveType.Fixed && drvInfo.DriveFormat == "NTFS" && archType == EArchTypeSelected.ARM)
-                return true;
-            else
-                return true;
+            // Push keeps the key's contents, so Pull's rule with contents preserved applies.
+            return FrmImagePull.bCheckFormatRequired(drive, archType, true);
         }
 
         private ExeResult bgWorkerFormatDrive_DoWorkNEW(string drive)
