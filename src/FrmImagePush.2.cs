@@ -169,7 +169,8 @@ namespace USBImagingTool
             {
                 String path = FrmImagePull.GetBackupPath();
 
-                if (Directory.Exists(path))
+                // A backup made in this run holds the drive's contents, so it is kept.
+                if (Directory.Exists(path) && !backupSuccessful)
                 {
                     Directory.Delete(path, true);
                 }
@@ -717,7 +718,10 @@ namespace USBImagingTool
                 if (msg == DialogResult.Yes)
                 {
 
-                    Directory.Delete(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles", true);
+                    if (Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles"))
+                    {
+                        Directory.Delete(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles", true);
+                    }
                     Directory.Delete(ImgDataDrvDest.ImagePartitionDrive + "EFI", true);
                     if (!Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "grub2"))
                     {
@@ -753,7 +757,10 @@ namespace USBImagingTool
 
                 if (msg == DialogResult.Yes)
                 {
-                    Directory.Delete(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles", true);
+                    if (Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles"))
+                    {
+                        Directory.Delete(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles", true);
+                    }
                     Directory.Delete(ImgDataDrvDest.ImagePartitionDrive + "grub2", true);
                     if (!Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "EFI"))
                     {

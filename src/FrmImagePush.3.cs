@@ -407,9 +407,11 @@ namespace USBImagingTool
                             }
                             ReadSelectedDrive(false);
                             this.OnTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePush, false));
-                            Utility.m_bIsUSBConfigured = true;
+                            // A failed update neither marks the USB Drive as configured nor returns success.
+                            if (imagingStatus != ImagingStatus.Failed)
+                                Utility.m_bIsUSBConfigured = true;
                             MainForm.TheMainForm.UsbDetails();
-                            return new ExeResult(ERRTYPE.INFORMATION, "Over");
+                            return imagingStatus == ImagingStatus.Failed ? new ExeResult(ERRTYPE.ERROR, "Failed to configure USB drive.") : new ExeResult(ERRTYPE.INFORMATION, "Over");
                         }
                     case BackupAndFormatDialogResult.Cancel:
                         string msg = "User has cancelled backup and format operation.";
@@ -460,10 +462,11 @@ namespace USBImagingTool
                 return new ExeResult(ERRTYPE.ERROR, ex.Message); 
             }
             // This is reached only through the shared path after the switch. The Continue case and
-            // the error paths return earlier.
-            Utility.m_bIsUSBConfigured = true;
+            // the error paths return earlier. A failed finalise or image step is not a success.
+            if (imagingStatus != ImagingStatus.Failed)
+                Utility.m_bIsUSBConfigured = true;
             this.OnTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePush, false));
-            return new ExeResult(ERRTYPE.INFORMATION, "Over"); 
+            return imagingStatus == ImagingStatus.Failed ? new ExeResult(ERRTYPE.ERROR, "Failed to configure the USB Drive.") : new ExeResult(ERRTYPE.INFORMATION, "Over"); 
         }
 
         /// <summary>

@@ -32,6 +32,9 @@ namespace USBImagingTool
                 {
                     OpenImageFile.Filter = "WDM RSP (*.rsp)|*.rsp|Command XML (*.xml)|*.xml";
                     OpenImageFile.Multiselect = false;
+                    // The program reads .\initrd and .\OS_PLATFORM from its working folder, which the
+                    // dialog would otherwise move to the chosen image's folder.
+                    OpenImageFile.RestoreDirectory = true;
                     if(OpenImageFile.ShowDialog() == DialogResult.OK)
                     {
                         bool isrezegosiuec = false;
@@ -881,9 +884,11 @@ namespace USBImagingTool
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Restore USB contents from Temp Folder - " + dirname);
                 DirectoryInfo di = new DirectoryInfo(dirname);
 
-                // Root files are copied first. Each later folder copy overwrites the result, so
-                // the final value reflects the last step.
+                // Root files are copied first. As with a folder below, a failure keeps the temp
+                // folder.
                 backupAndFormatRes = Utility.CopyFiles(dirname, m_imgDataDrvDest.TorritixTalnerelDataDrive) ? EBackupAndFormatResult.RestoreSuccessful : EBackupAndFormatResult.RestoreFailed;
+                if(backupAndFormatRes != EBackupAndFormatResult.RestoreSuccessful)
+                    return;
 
                 if(di != null && di.Exists)
                 {

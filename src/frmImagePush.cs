@@ -774,15 +774,9 @@ namespace USBImagingTool
             try
             {
                 Value = (Value < 0 ? 0 : Value);
-                // The incoming value is an absolute target, but ProgressBar.Increment takes a
-                // delta, so it is turned into the distance above the current bar value; a target
-                // at or below the current value becomes 0, so the bar never moves backwards.
-                Value = (Value > this.prgsBarCreateUSBKey.Value ? Value - this.prgsBarCreateUSBKey.Value : 0);
 
-                // The delta is computed before marshalling, so the re-entry on the UI thread
-                // recomputes it against the bar value at that moment. Since Invoke is synchronous,
-                // the value seen by both passes is normally the same; anything else moving the bar
-                // in between would shrink the step.
+                // The absolute target is passed on as it is when marshalling, so the delta below is
+                // computed once, on the UI thread, against the bar value at that moment.
                 if (this.prgsBarCreateUSBKey.InvokeRequired)
                 {
                     SetProgressbarCallback progressbarDelegate = new SetProgressbarCallback(SetProgressBarValue);
@@ -790,6 +784,10 @@ namespace USBImagingTool
                 }
                 else
                 {
+                    // The incoming value is an absolute target, but ProgressBar.Increment takes a
+                    // delta, so it is turned into the distance above the current bar value; a target
+                    // at or below the current value becomes 0, so the bar never moves backwards.
+                    Value = (Value > this.prgsBarCreateUSBKey.Value ? Value - this.prgsBarCreateUSBKey.Value : 0);
                     // Runs on the UI thread, so each update blocks the message loop for 200 ms.
                     Thread.Sleep(200);
                     prgsBarCreateUSBKey.Increment(Value);

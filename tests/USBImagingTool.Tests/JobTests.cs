@@ -161,6 +161,20 @@ namespace USBImagingTool.Tests
                 Assert.Equal(onKey[0].ImageName, Ui.Run(() => ((Label)Priv.Get(push, "lblPath")).Text));
                 // The marked image is still listed, and Update carries out its removal from the key.
                 Assert.True(Ui.Run(() => push.btnUpdateUSBKeyPush.Enabled));
+
+                // Restore after the format: a root file that cannot be copied back fails it and keeps the backup.
+                string old = Properties.Settings.Default.TempBackUpPath;
+                try
+                {
+                    Properties.Settings.Default.TempBackUpPath = src.Path;
+                    src.Write("temp_data/a.txt", "a");
+                    src.Write("temp_data/Dir/b.txt", "b");
+                    Directory.CreateDirectory(key.Path + "a.txt/a.txt"); // a folder where a.txt goes back (Mono copies into one level)
+                    Ui.Run(() => { Priv.Set(push, "m_imgDataDrvDest", key.Drive()); Priv.Call(push, "bgWorkerRestoreDrive_DoWorkNEW", key.Path); });
+                    Assert.Equal(EBackupAndFormatResult.RestoreFailed, Priv.Get(push, "backupAndFormatRes"));
+                    Assert.True(File.Exists(src.Path + "temp_data/a.txt"));
+                }
+                finally { Properties.Settings.Default.TempBackUpPath = old; Ui.Run(() => Priv.Set(push, "m_imgDataDrvDest", null)); }
             }
         }
 
@@ -231,6 +245,14 @@ namespace USBImagingTool.Tests
                 Assert.Equal(new[] { server.Url + "commandsXml.xml" }, File.ReadAllLines(key.Path + "networkconfigfiles/networkpath.txt"));
                 Assert.Equal("x86", File.ReadAllText(key.Path + "template/arch.txt"));
                 Assert.True(File.Exists(data.Path + "networkconfigfiles/networkconfig"));
+
+                // A 64-bit key with no network config yet, switched to 32 bit: its EFI folder goes.
+                Directory.Delete(key.Path + "networkconfigfiles", true);
+                key.Write("EFI/a", "x");
+                Ui.Answer = DialogResult.Yes;
+                try { Ui.Run(() => Priv.Call(push, "Confure32Bit")); } catch (System.Reflection.TargetInvocationException) { }
+                finally { Ui.Answer = DialogResult.None; }
+                Assert.False(Directory.Exists(key.Path + "EFI"));
             }
         }
 

@@ -201,6 +201,17 @@ namespace USBImagingTool.Tests
                 Assert.Equal(60, report(100));
             }
             finally { Ui.Run(() => bar.Value = 0); }
+
+            // Push's report from a worker thread is marshalled to the UI thread: at 30, a target of 50 gives 50.
+            var push = Ui.Run(() => Ui.All(Ui.Form).OfType<FrmImagePush>().First());
+            var pushBar = (ProgressBar)Priv.Get(push, "prgsBarCreateUSBKey");
+            Ui.Run(() => { pushBar.Handle.ToString(); pushBar.Value = 30; Priv.Set(push, "curTaskStartPos", 0); Priv.Set(push, "curTaskEndPos", 100); });
+            try
+            {
+                push.OnSetProgressBar(this, new ReportProgressEventArgs(50, "step"));
+                Assert.Equal(50, Ui.Run(() => pushBar.Value));
+            }
+            finally { Ui.Run(() => { pushBar.Value = 0; Priv.Set(push, "curTaskEndPos", 0); }); }
         }
 
         [Fact]

@@ -19,6 +19,8 @@ namespace USBImagingTool.Tests
     {
         public static MainForm Form;
         public static readonly List<string> Dialogs = new List<string>();
+        /// <summary>The answer given to the next boxes, instead of closing them (None).</summary>
+        public static DialogResult Answer;
         static readonly object gate = new object();
 
         public static string Dir { get { return AppDomain.CurrentDomain.BaseDirectory; } }
@@ -56,7 +58,7 @@ namespace USBImagingTool.Tests
                 var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                 lock (Dialogs)
                     Dialogs.Add(f.GetType().Name + "|" + f.Text + "|" + (text != null ? text.GetValue(f) : string.Join("|", All(f).Select(c => c.Text))));
-                f.Close();
+                if (Answer == DialogResult.None) f.Close(); else f.DialogResult = Answer;
             }
         }
 
