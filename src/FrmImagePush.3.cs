@@ -387,9 +387,6 @@ namespace USBImagingTool
                         {
                             curTaskEndPos = 100;
                             curTaskStartPos = 0;
-                            // The handler was already attached in the constructor step above, so
-                            // attaching it here as well can raise each progress event twice.
-                            m_prepareUsb.ReportProgress += this.OnSetProgressBar;
                             this.OnSetProgressBar(this, new ReportProgressEventArgs(10, "Started updating files..."));
                             imagingStatus = ImagingStatus.InProgress;
                             this.OnTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePush, true));
@@ -402,8 +399,7 @@ namespace USBImagingTool
                             }
                             else
                             {
-                                // The first argument is true even on this failure path.
-                                SetPgrsBarToEnd(true, string.Format("Failed to configure USB drive."));
+                                SetPgrsBarToEnd(false, string.Format("Failed to configure USB drive."));
                             }
                             ReadSelectedDrive(false);
                             this.OnTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePush, false));

@@ -25,6 +25,7 @@ namespace USBImagingTool
                 if(!Utility.IsSelectedDriveValid(DestDrive, out di))
                 {
                     SetPgrsBarToStart("Prior to starting an operation, make sure that a USB Drive is detected by the tool and selected.", ERRTYPE.ERROR);
+                    return retVal;
                 }
 
                 lblPrgsBarDisplayText.Text = "";
@@ -252,7 +253,8 @@ namespace USBImagingTool
                                 }
                                 else
                                 {
-                                    if(existingImage.ToBeDeleted || existingImage.ExistInDrive || Overwrite_Image == DialogResult.Yes)
+                                    // A re-added image (dorecall false) shows its hidden row again too.
+                                    if(existingImage.ToBeDeleted || existingImage.ExistInDrive || Overwrite_Image == DialogResult.Yes || !dorecall)
                                     {
                                         // Subtract the old image's size only if its row was
                                         // visible, meaning it was counted, so that SizeofImages is

@@ -26,6 +26,7 @@ namespace USBImagingTool
 				if (text2.Length < 200)
 				{
 					File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
+					this.EnableControls();
 					return;
 				}
 
@@ -49,8 +50,8 @@ namespace USBImagingTool
 				else
 				{
 					// Only list lines exactly equal to an entry in NetworkDeleteList match, each
-					// at most once.
-					foreach (string networkDeleteEntry in list.Intersect(this.NetworkDeleteList))
+					// at most once. The matches are taken first, as list shrinks in the loop.
+					foreach (string networkDeleteEntry in list.Intersect(this.NetworkDeleteList).ToList())
 					{
 						try
 						{
@@ -81,8 +82,6 @@ namespace USBImagingTool
 									File.Move(tempFileName, this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
 								}
 							}
-							// Only the first handled entry is removed per call.
-							break;
 						}
 						catch (IndexOutOfRangeException)
 						{

@@ -695,10 +695,9 @@ namespace USBImagingTool
                 LogHandler.LogException(ex, "Failed to enumerate USB Drives connected to the system");
                 LogHandler.ShowMessage("Failed to enumerate USB Drives connected to the system", MSGBOXTYPE.ERROR);
                 EnableRefreshControls(true);
+                Utility.CursorDefault();
                 return;
             }
-            // The wait cursor is reset only on success; the catch path returns with it still
-            // shown.
             Utility.CursorDefault();
         }
        /// <summary>
