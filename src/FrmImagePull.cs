@@ -133,7 +133,9 @@ namespace USBImagingTool
             }
             else
             {
-                var res = e.Result as ExeResult;
+                // An exception that escaped the work is shown as a failure; e.Result would
+                // rethrow it.
+                var res = e.Error != null ? new ExeResult(ERRTYPE.FAILURE, e.Error.Message) : e.Result as ExeResult;
                 // A null result, such as a user cancel that returns nothing, shows no error here.
                 if(res != null)
                 {
@@ -272,7 +274,7 @@ namespace USBImagingTool
             else
             {
                 SetPgrsBarToEnd(true, "Successfully prepared the USB Drive for image pull. USB Drive can be removed.");
-                MainForm.TheMainForm.UsbDetails();
+                MainForm.TheMainForm.Invoke(new MethodInvoker(MainForm.TheMainForm.UsbDetails));
                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Create USB Drive for Image pull successful");
             }
             OnTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, false));
@@ -287,11 +289,11 @@ namespace USBImagingTool
             else
             {
                 SetPgrsBarToEnd(true, "Successfully prepared the USB Drive for image pull. USB Drive can be removed.");
-                MainForm.TheMainForm.UsbDetails();
+                MainForm.TheMainForm.Invoke(new MethodInvoker(MainForm.TheMainForm.UsbDetails));
                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Create USB Drive for Image pull successful");
                 PullTaskComplete = "true";
-                MainForm.TheMainForm.btnRefresh.Enabled = false;
-                MainForm.TheMainForm.cmbBoxUSB.Enabled = false;
+                EnableControl(MainForm.TheMainForm.btnRefresh, false);
+                EnableControl(MainForm.TheMainForm.cmbBoxUSB, false);
             }
             OnTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, false));
             return new ExeResult(ERRTYPE.SUCCESS, "Success");
@@ -345,7 +347,7 @@ namespace USBImagingTool
             {
                 errCondition = "Successfully finalised the USB Drive...";
                 SetPgrsBarToEnd(true, errCondition);
-                MainForm.TheMainForm.UsbDetails();
+                MainForm.TheMainForm.Invoke(new MethodInvoker(MainForm.TheMainForm.UsbDetails));
                 return new ExeResult(ERRTYPE.SUCCESS, errCondition);
             }
             else
@@ -565,19 +567,22 @@ namespace USBImagingTool
                 else
                 {
                     Utility.SendMessage(prgsBarCreateUSBKey.Handle, 0x410, (IntPtr)1, IntPtr.Zero);
+                    // The refresh button and drive list stay disabled while an operation runs;
+                    // SetPgrsBarToEnd re-enables them. An error message starts no operation, so
+                    // the user can still refresh or pick another drive.
                     if(err == ERRTYPE.ERROR)
                         lblPrgsBarDisplayText.ForeColor = Color.Red;
                     else
+                    {
                         lblPrgsBarDisplayText.ForeColor = Color.Blue;
+                        MainForm.TheMainForm.btnRefresh.Enabled = false;
+                        MainForm.TheMainForm.cmbBoxUSB.Enabled = false;
+                    }
                     
                     prgsBarCreateUSBKey.SetNormal();
                     prgsBarCreateUSBKey.Value = 0;
                     UpdateProgressText(status);
                 }
-                // The refresh button and drive list stay disabled while an operation runs;
-                // SetPgrsBarToEnd re-enables them.
-                MainForm.TheMainForm.btnRefresh.Enabled = false;
-                MainForm.TheMainForm.cmbBoxUSB.Enabled = false;
             }
             catch (Exception exc)
             {
@@ -617,10 +622,9 @@ namespace USBImagingTool
 
                     prgsBarCreateUSBKey.Increment(prgsBarCreateUSBKey.Maximum - prgsBarCreateUSBKey.Value);
                     UpdateProgressText(status);
+                    MainForm.TheMainForm.btnRefresh.Enabled = true;
+                    MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
                 }
-                // Runs on the calling thread after the marshalled part.
-                MainForm.TheMainForm.btnRefresh.Enabled = true;
-                MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
             }
             catch (Exception exc)
             {
@@ -906,8 +910,10 @@ namespace USBImagingTool
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Restore USB Drive contents from temp folder - " + backupPath);
                 backupAndFormatRes = Utility.CopyDirectory(backupPath, destPath) ? EBackupAndFormatResult.RestoreSuccessful : EBackupAndFormatResult.RestoreFailed;
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Deleting USB Drive contents from temp folder.");
-                // The backup folder is deleted whether or not the restore copy succeeded.
-                Directory.Delete(backupPath, true);
+                // The backup folder is deleted only when the restore copy succeeded, so a failed
+                // restore keeps the preserved contents there.
+                if (backupAndFormatRes == EBackupAndFormatResult.RestoreSuccessful)
+                    Directory.Delete(backupPath, true);
                 bRV = true;
                 LogHandler.LogMessage("----------------------went through the last hurdle----------------------");
             }
@@ -1116,6 +1122,7 @@ namespace USBImagingTool
                     LogHandler.LogMessage(MSGTYPE.MSGERR, DestDrive + " - Selected drive is not available.");
                     SetPgrsBarToStart("Prior to starting an operation, make sure that a USB Drive is detected by the tool and selected.", ERRTYPE.ERROR);
                     EnableMainControls(true);
+                    Utility.CursorDefault();
                     return;
                 }
                 CheckIfVersionUpgradeRequiredOnUSBKey();
@@ -1176,12 +1183,15 @@ namespace USBImagingTool
                     string backuppath = dirBackup.ToString();
                     string destdir = drvinfoDest.ToString();
 
-                    // This is a substring test of the backup path against the drive root text, for
-                    // example a path starting with "E:\" against "E:\".
-                    if (backuppath.Contains(destdir))
+                    // This is a case-insensitive substring test of the backup path against the
+                    // drive root text, for example a path starting with "e:\" against "E:\".
+                    if (backuppath.IndexOf(destdir, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
                         SetPgrsBarToStart("Make sure that the backup path is different from the USB Drive.",
                                           ERRTYPE.ERROR);
+                        MainForm.TheMainForm.TaskInProgress = false;
+                        MainForm.TheMainForm.btnRefresh.Enabled = true;
+                        MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
                         return;
                     }
 
@@ -1190,13 +1200,22 @@ namespace USBImagingTool
 
                         MessageBox.Show(Resources.NotEnoughBackupSpaceMessage, Resources.LblAppTitlePull, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         // Clears the main form's busy flag, because TaskStatusChanged was already
-                        // raised with true above.
+                        // raised with true above, and enables again the controls that
+                        // SetPgrsBarToStart disabled.
                         MainForm.TheMainForm.TaskInProgress = false;
+                        MainForm.TheMainForm.btnRefresh.Enabled = true;
+                        MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
                         return;
                     }
                     if (!IsImageSizeGt32GB())
                     {
-                        if (DialogResult.No == MessageBox.Show(Resources.ImageSizeGt32GB, Resources.LblAppTitlePull, MessageBoxButtons.YesNo, MessageBoxIcon.Information)) return;
+                        if (DialogResult.No == MessageBox.Show(Resources.ImageSizeGt32GB, Resources.LblAppTitlePull, MessageBoxButtons.YesNo, MessageBoxIcon.Information))
+                        {
+                            MainForm.TheMainForm.TaskInProgress = false;
+                            MainForm.TheMainForm.btnRefresh.Enabled = true;
+                            MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
+                            return;
+                        }
                         // When the user confirms, preserving is turned off for this run, so no
                         // backup or restore follows.
                         if (DialogResult.OK == MessageBox.Show(Resources.ImageSizeGt32GBPreserve, Resources.LblAppTitlePull, MessageBoxButtons.OK, MessageBoxIcon.Information))
@@ -1210,6 +1229,9 @@ namespace USBImagingTool
                 {
                     string errDispMsg = Resources.InvalidBackupPathCaption + "\r\n\r\n" + exx.Message;
                     MessageBox.Show(errDispMsg, Resources.LblAppTitlePull, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MainForm.TheMainForm.TaskInProgress = false;
+                    MainForm.TheMainForm.btnRefresh.Enabled = true;
+                    MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
                     return;
 
                 }
@@ -1321,11 +1343,11 @@ namespace USBImagingTool
                 if (backupAndFormatRes != EBackupAndFormatResult.UserCancelledBackupOperation)
                 {
                     ExeResult res = DoFinaliseUsbWorkNEW();
-                    // A failed finalise returns its own result. Otherwise, success is reported
-                    // below.
+                    // A failed finalise returns its own result and leaves the drive unconfigured,
+                    // so it can be tried again. Otherwise, success is reported below.
                     if (m_imagingStatus == ImagingStatus.Failed)
                     {
-                        Utility.m_bIsUSBConfigured = true;
+                        Utility.m_bIsUSBConfigured = false;
                         return res;
                     }
                 }
@@ -1352,8 +1374,11 @@ namespace USBImagingTool
                 EnableControls(false);
                 EnableMainControls(true);
                 EnableControl(btnCreateUSBKey, false);
-                OnTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePush, false));
-                Utility.m_bIsUSBConfigured = true;
+                OnTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, false));
+                // The run failed and the drive is not configured, so selecting it again enables
+                // the button for a retry.
+                m_imagingStatus = ImagingStatus.Failed;
+                Utility.m_bIsUSBConfigured = false;
             }
             return new ExeResult(ERRTYPE.FAILURE, "Failed to prepare USB Drive for image pull");
         }

@@ -121,6 +121,28 @@ namespace USBImagingTool.Tests
                 Assert.True(MainForm.s_IsMerlinLowerVersionFound);
                 Assert.Contains(Ui.TakeDialogs(), d => d.Contains("|" + Properties.Resources.LblAppTitlePull + "|"));
                 Ui.Run(() => { Priv.Set(pull, "m_DestDrive", ""); Priv.Set(pull, "m_imgDataDrvDest", null); MainForm.s_IsMerlinLowerVersionFound = false; });
+
+                // A restore that fails (a file on the key where the backup has a folder) keeps the backup.
+                Directory.Delete(key.Path + "data", true);
+                key.Write("data", "new");
+                string oldBackup = Properties.Settings.Default.TempBackUpPath;
+                var preserve = Ui.Run(() => (CheckBox)Priv.Get(pull, "chkPreserveKeyContents"));
+                try
+                {
+                    Properties.Settings.Default.TempBackUpPath = backup.Path;
+                    Ui.Run(() => { Priv.Set(pull, "m_imgDataDrvDest", key.Drive()); Priv.Call(pull, "bgWorkerRestoreDrive_DoWorkNEW", key.Path); });
+                    Assert.Equal(EBackupAndFormatResult.RestoreFailed, Priv.Get(pull, "backupAndFormatRes"));
+                    Assert.Equal("x", File.ReadAllText(backup.Path + "temp_data/data/keep.txt"));
+
+                    // Configure with the backup folder on the chosen drive stops, and frees the task and the drive controls.
+                    Ui.Run(() => { Priv.Set(pull, "m_DestDrive", "/"); preserve.Checked = true; pull.btnCreateUSBKey_Click(pull, EventArgs.Empty); });
+                    Assert.True(Ui.Run(() => !Ui.Form.TaskInProgress && Ui.Form.btnRefresh.Enabled && Ui.Form.cmbBoxUSB.Enabled));
+                }
+                finally
+                {
+                    Properties.Settings.Default.TempBackUpPath = oldBackup;
+                    Ui.Run(() => { preserve.Checked = false; Priv.Set(pull, "m_DestDrive", ""); Priv.Set(pull, "m_imgDataDrvDest", null); Ui.Form.OnImagingTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, false)); });
+                }
             }
         }
 
@@ -249,6 +271,7 @@ namespace USBImagingTool.Tests
                 Assert.True(Utility.CopyRspUponInspection(src.Path + "Img/Img", dst.Path + "Img/Img", "Img"));
                 Assert.Equal("rsp", File.ReadAllText(dst.Path + "Img/Img.rsp"));
                 Assert.True(File.Exists(dst.Path + "Img/Img/commandsXml.xml"));
+
             }
         }
 
