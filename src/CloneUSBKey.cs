@@ -217,6 +217,7 @@ namespace USBImagingTool
         /// </summary>
         public override void RunWorkerAsync()
         {
+            status = ImagingStatus.InProgress;
             TaskStatusChanged(ImagingStatus.InProgress);
             BackgroundWorkerClone.RunWorkerAsync();
         }
@@ -274,10 +275,11 @@ namespace USBImagingTool
                             {
                                 string file = networkconfigfile;
                                 // Each destination path is built by swapping the source folder
-                                // prefix inside the full path. Subfolders are kept, but they must
-                                // exist on the destination, because only the top folder is
-                                // created.
-                                System.IO.File.Copy(file, file.Replace(m_srcDrive + "\\networkconfigfiles", ImgDataDrvDest.TorritixTalnerelDataDrive[0].ToString() + ":\\\\networkconfigfiles"), true);
+                                // prefix inside the full path. Subfolders are kept, and each
+                                // file's folder is created on the destination before the copy.
+                                string destFile = file.Replace(m_srcDrive + "\\networkconfigfiles", ImgDataDrvDest.TorritixTalnerelDataDrive[0].ToString() + ":\\\\networkconfigfiles");
+                                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(destFile));
+                                System.IO.File.Copy(file, destFile, true);
                             }
                         }
                     }
@@ -291,7 +293,9 @@ namespace USBImagingTool
                         foreach (string networkconfigfile in networkconfigfilescontents)
                         {
                             string file = networkconfigfile;
-                            System.IO.File.Copy(file, file.Replace(m_srcDrive + "\\networkconfigfiles", preUpgradeMountDrive + "\\networkconfigfiles"), true);
+                            string destFile = file.Replace(m_srcDrive + "\\networkconfigfiles", preUpgradeMountDrive + "\\networkconfigfiles");
+                            System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(destFile));
+                            System.IO.File.Copy(file, destFile, true);
                         }
                     }
                     //Done networkconfigfiles folder copy
@@ -412,7 +416,11 @@ namespace USBImagingTool
             }
 
             /// if we got a result, show up the message will get us some more information about the background task
-            string resultMsg = e.Result as string;
+            // An exception that escaped the work marks the clone failed and gives the message,
+            // since reading e.Result would rethrow it.
+            if (e.Error != null)
+                status = ImagingStatus.Failed;
+            string resultMsg = e.Error != null ? e.Error.Message : e.Result as string;
 
             // Success is decided by the status field, not by e.Result. A result message is only
             // read to explain a failure.

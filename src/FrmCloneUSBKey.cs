@@ -131,8 +131,7 @@ namespace USBImagingTool
         {
             try
             {
-                // If a step throws, the empty catch skips CursorDefault and the wait cursor stays
-                // on.
+                // If a step throws, the catch logs it and puts the cursor back.
                 Utility.CursorWait();
                 // Do refresh for source USB
                 ExecuteRefreshSource();
@@ -144,8 +143,10 @@ namespace USBImagingTool
                 Utility.CursorDefault();
 
             }
-            catch
+            catch (System.Exception ex)
             {
+                LogHandler.LogException(ex, "Error in refreshing USB Drive");
+                Utility.CursorDefault();
             }
         }
 
@@ -197,7 +198,8 @@ namespace USBImagingTool
                     {
                         EnableControls(true);
                         // A failed or cancelled clone unlocks the drive selectors and allows a
-                        // retry.
+                        // retry, so the drive no longer counts as configured.
+                        Utility.m_bIsUSBConfigured = false;
                         btnCloneUSBKey.Enabled = true;
                         // UnRegister thread for TaskManager
                         OnTaskStatusChanged(this,
@@ -305,12 +307,11 @@ namespace USBImagingTool
 
             dr.Cells[1].Value = Image.ImageName + Environment.NewLine + Image.OsType + "   " + Image.GetImageArch() + ",   " + isBios;
 
-            // Integer division by 1 MiB happens before the float cast, so sizes of 1000 MiB or
-            // less show whole megabytes. Example: 1.5 MiB shows "1.00MB". Larger sizes are divided
-            // as floats and shown in GiB.
+            // Sizes of 1000 MiB or less are shown in MiB, larger ones in GiB, both divided as
+            // floats so the fraction stays. Example: 1.5 MiB shows "1.50MB".
             if ((Image.Size / 1048576L) <= 1000)
             {
-                dr.Cells[2].Value = string.Format("{0:0.00}", (float)(Image.Size / 1048576L)) + "MB";
+                dr.Cells[2].Value = string.Format("{0:0.00}", (float)Image.Size / 1048576L) + "MB";
             }
             else
             {
@@ -674,8 +675,9 @@ namespace USBImagingTool
                 LogHandler.LogException(ex, "Failed to clone USB Drive.");
                 LogHandler.ShowMessage("Failed to clone USB Drive.", MSGBOXTYPE.ERROR);
             }
-            // Set even when starting the clone fails. Once set, btnCloneUSBKey_EnabledChanged
-            // disables the button again whenever anything enables it.
+            // Set even when starting the clone fails. While set, btnCloneUSBKey_EnabledChanged
+            // disables the button again whenever anything enables it; a failed or cancelled clone
+            // clears it.
             Utility.m_bIsUSBConfigured = true;
         }
 
@@ -904,8 +906,7 @@ namespace USBImagingTool
 
                 prgrssBarCloneUSBKey.Visible = false;
                 lblOverAllProgress.Visible = false;
-                // This line repeats the one above it. lblPrgsBarDisplayText is not hidden here.
-                lblOverAllProgress.Visible = false;
+                lblPrgsBarDisplayText.Visible = false;
                 
             }
             catch (System.Exception ex)
@@ -1099,7 +1100,8 @@ namespace USBImagingTool
                     prgrssBarCloneUSBKey.Value = 0;
                     lblPrgsBarDisplayText.Text = status;
                     // An "Error" task, in any case, turns the message red and leaves the task
-                    // label unchanged. Both paths disable the main source selector until
+                    // label unchanged; it starts no task, so the user can still pick another
+                    // drive. Any other task disables the main source selector until
                     // SetPgrsBarToEnd enables it again.
                     if (taskName.ToUpper() == "ERROR")
                         lblPrgsBarDisplayText.ForeColor = Color.Red;
@@ -1107,9 +1109,9 @@ namespace USBImagingTool
                     {
                         lblPrgsBarDisplayText.ForeColor = Color.Blue;
                         lblOverAllProgress.Text = taskName;
+                        MainForm.TheMainForm.cmbBoxUSB.Enabled = false;
+                        MainForm.TheMainForm.btnRefresh.Enabled = false;
                     }
-                    MainForm.TheMainForm.cmbBoxUSB.Enabled = false;
-                    MainForm.TheMainForm.btnRefresh.Enabled = false;
                 }
             }
             catch (System.Exception ex)
@@ -1292,9 +1294,9 @@ namespace USBImagingTool
                 if (MainForm.TheMainForm.cmbBoxUSB.Items.Count > 0)
                 {
                     // SelectedItem is appended directly to the folder name, so drive strings are
-                    // expected to end with a backslash, such as "E:\". If the folder exists but
-                    // networkpath.txt is missing, ReadAllLines throws to the caller.
-                    if (!Directory.Exists(MainForm.TheMainForm.cmbBoxUSB.SelectedItem + "networkconfigfiles"))
+                    // expected to end with a backslash, such as "E:\". A folder without
+                    // networkpath.txt counts as having no network paths.
+                    if (!File.Exists(MainForm.TheMainForm.cmbBoxUSB.SelectedItem + "networkconfigfiles\\networkpath.txt"))
                     {
                         pic_NoNetoworkImage.Visible = true;
                         lbl_NoNetworkImage.Visible = true;

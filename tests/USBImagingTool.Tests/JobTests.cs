@@ -272,6 +272,33 @@ namespace USBImagingTool.Tests
                 Assert.Equal("rsp", File.ReadAllText(dst.Path + "Img/Img.rsp"));
                 Assert.True(File.Exists(dst.Path + "Img/Img/commandsXml.xml"));
 
+                // A source with a network folder but no path list shows no network paths.
+                var clone = View<FrmCloneUSBKey>();
+                var tabs = Ui.Run(() => (TabControl)Priv.Get(clone, "tabControlClone"));
+                Directory.CreateDirectory(src.Path + "networkconfigfiles");
+                Ui.Run(() => { Ui.Form.cmbBoxUSB.Items.Add(src.Path); Ui.Form.cmbBoxUSB.SelectedIndex = 0; tabs.SelectedIndex = 1; });
+                try { Ui.Run(() => Priv.Call(clone, "CloneTabControl_Toggle", tabs, EventArgs.Empty)); }
+                finally { Ui.Run(() => { Ui.Form.cmbBoxUSB.Items.Clear(); tabs.SelectedIndex = 0; }); }
+                Assert.Equal(0, Ui.Run(() => ((DataGridView)Priv.Get(clone, "NetworkImagesGridClone")).Rows.Count));
+
+                // A source refresh without a drive shows its error and leaves the drive list and refresh usable.
+                Ui.Run(() => { Ui.Form.btnRefresh.Enabled = true; Ui.Form.cmbBoxUSB.Enabled = true; Priv.Call(clone, "ExecuteRefreshSource"); });
+                Assert.True(Ui.Run(() => Ui.Form.btnRefresh.Enabled && Ui.Form.cmbBoxUSB.Enabled));
+
+                // A clone whose work threw ends as a failure and enables the Clone button for a retry (the
+                // task area is enabled as it is with a drive present).
+                var cloner = Priv.Get(clone, "m_cloneUSBKey");
+                var button = Ui.Run(() => (Button)Priv.Get(clone, "btnCloneUSBKey"));
+                var panel = Ui.Find("panelmain");
+                bool panelWas = Ui.Run(() => panel.Enabled);
+                Utility.m_bIsUSBConfigured = true;
+                try
+                {
+                    Ui.Run(() => { panel.Enabled = true; Priv.Call(cloner, "BackgroundWorkerClone_RunWorkerCompleted", cloner, new System.ComponentModel.RunWorkerCompletedEventArgs(null, new IOException("copy failed"), false)); });
+                    Assert.Equal("copy failed", Ui.Run(() => ((Label)Priv.Get(clone, "lblPrgsBarDisplayText")).Text));
+                    Assert.True(Ui.Run(() => { panel.Enabled = true; return button.Enabled; }));
+                }
+                finally { Utility.m_bIsUSBConfigured = false; Ui.Run(() => { button.Enabled = false; panel.Enabled = panelWas; }); }
             }
         }
 
