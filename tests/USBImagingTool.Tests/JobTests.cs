@@ -121,6 +121,28 @@ namespace USBImagingTool.Tests
                 Assert.True(MainForm.s_IsMerlinLowerVersionFound);
                 Assert.Contains(Ui.TakeDialogs(), d => d.Contains("|" + Properties.Resources.LblAppTitlePull + "|"));
                 Ui.Run(() => { Priv.Set(pull, "m_DestDrive", ""); Priv.Set(pull, "m_imgDataDrvDest", null); MainForm.s_IsMerlinLowerVersionFound = false; });
+
+                // A restore that fails (a file on the key where the backup has a folder) keeps the backup.
+                Directory.Delete(key.Path + "data", true);
+                key.Write("data", "new");
+                string oldBackup = Properties.Settings.Default.TempBackUpPath;
+                var preserve = Ui.Run(() => (CheckBox)Priv.Get(pull, "chkPreserveKeyContents"));
+                try
+                {
+                    Properties.Settings.Default.TempBackUpPath = backup.Path;
+                    Ui.Run(() => { Priv.Set(pull, "m_imgDataDrvDest", key.Drive()); Priv.Call(pull, "bgWorkerRestoreDrive_DoWorkNEW", key.Path); });
+                    Assert.Equal(EBackupAndFormatResult.RestoreFailed, Priv.Get(pull, "backupAndFormatRes"));
+                    Assert.Equal("x", File.ReadAllText(backup.Path + "temp_data/data/keep.txt"));
+
+                    // Configure with the backup folder on the chosen drive stops, and frees the task and the drive controls.
+                    Ui.Run(() => { Priv.Set(pull, "m_DestDrive", "/"); preserve.Checked = true; pull.btnCreateUSBKey_Click(pull, EventArgs.Empty); });
+                    Assert.True(Ui.Run(() => !Ui.Form.TaskInProgress && Ui.Form.btnRefresh.Enabled && Ui.Form.cmbBoxUSB.Enabled));
+                }
+                finally
+                {
+                    Properties.Settings.Default.TempBackUpPath = oldBackup;
+                    Ui.Run(() => { preserve.Checked = false; Priv.Set(pull, "m_DestDrive", ""); Priv.Set(pull, "m_imgDataDrvDest", null); Ui.Form.OnImagingTaskStatusChanged(this, new ImagingTaskInProgress_EventArgs(EImagingTask.ImagePull, false)); });
+                }
             }
         }
 
@@ -271,6 +293,34 @@ namespace USBImagingTool.Tests
                 Assert.True(Utility.CopyRspUponInspection(src.Path + "Img/Img", dst.Path + "Img/Img", "Img"));
                 Assert.Equal("rsp", File.ReadAllText(dst.Path + "Img/Img.rsp"));
                 Assert.True(File.Exists(dst.Path + "Img/Img/commandsXml.xml"));
+
+                // A source with a network folder but no path list shows no network paths.
+                var clone = View<FrmCloneUSBKey>();
+                var tabs = Ui.Run(() => (TabControl)Priv.Get(clone, "tabControlClone"));
+                Directory.CreateDirectory(src.Path + "networkconfigfiles");
+                Ui.Run(() => { Ui.Form.cmbBoxUSB.Items.Add(src.Path); Ui.Form.cmbBoxUSB.SelectedIndex = 0; tabs.SelectedIndex = 1; });
+                try { Ui.Run(() => Priv.Call(clone, "CloneTabControl_Toggle", tabs, EventArgs.Empty)); }
+                finally { Ui.Run(() => { Ui.Form.cmbBoxUSB.Items.Clear(); tabs.SelectedIndex = 0; }); }
+                Assert.Equal(0, Ui.Run(() => ((DataGridView)Priv.Get(clone, "NetworkImagesGridClone")).Rows.Count));
+
+                // A source refresh without a drive shows its error and leaves the drive list and refresh usable.
+                Ui.Run(() => { Ui.Form.btnRefresh.Enabled = true; Ui.Form.cmbBoxUSB.Enabled = true; Priv.Call(clone, "ExecuteRefreshSource"); });
+                Assert.True(Ui.Run(() => Ui.Form.btnRefresh.Enabled && Ui.Form.cmbBoxUSB.Enabled));
+
+                // A clone whose work threw ends as a failure and enables the Clone button for a retry (the
+                // task area is enabled as it is with a drive present).
+                var cloner = Priv.Get(clone, "m_cloneUSBKey");
+                var button = Ui.Run(() => (Button)Priv.Get(clone, "btnCloneUSBKey"));
+                var panel = Ui.Find("panelmain");
+                bool panelWas = Ui.Run(() => panel.Enabled);
+                Utility.m_bIsUSBConfigured = true;
+                try
+                {
+                    Ui.Run(() => { panel.Enabled = true; Priv.Call(cloner, "BackgroundWorkerClone_RunWorkerCompleted", cloner, new System.ComponentModel.RunWorkerCompletedEventArgs(null, new IOException("copy failed"), false)); });
+                    Assert.Equal("copy failed", Ui.Run(() => ((Label)Priv.Get(clone, "lblPrgsBarDisplayText")).Text));
+                    Assert.True(Ui.Run(() => { panel.Enabled = true; return button.Enabled; }));
+                }
+                finally { Utility.m_bIsUSBConfigured = false; Ui.Run(() => { button.Enabled = false; panel.Enabled = panelWas; }); }
             }
         }
 
