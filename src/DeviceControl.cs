@@ -95,7 +95,8 @@ namespace USBImagingTool {
                 else my_panelDiskUse.BackColor = Color.FromArgb(0, 153, 204);
                 Update();
             }
-            catch {
+            catch(Exception exception) {
+                LogHandler.LogException(exception, "[?]SetProperties");
             }
         }
         private void OpenUSBDrive(DriveInfoEx drv) {

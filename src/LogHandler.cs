@@ -108,48 +108,56 @@ namespace USBImagingTool
         /// <param name="strLogMesage">Message to be logged</param>
         public static void LogMessage(MSGTYPE nSeverity, String strLogMesage)
         {
-            // Held for the whole append so concurrent lines are not interleaved. An exception
-            // thrown outside the try leaves it unreleased.
+            // Held for the whole append so concurrent lines are not interleaved, and released in
+            // the finally even when an exception escapes.
             mutexDebugFile.WaitOne();
-            if (debugFileName != String.Empty)
-            {               
-                // Line format: timestamp, tab, numeric severity, then the message.
-                strLogMesage = LogHandler.AddTimeStamp2Msg() + "\t" + ((int)nSeverity).ToString() + " \t " + strLogMesage;
+            try
+            {
+                if (debugFileName != String.Empty)
+                {               
+                    // Line format: timestamp, tab, numeric severity, then the message.
+                    strLogMesage = LogHandler.AddTimeStamp2Msg() + "\t" + ((int)nSeverity).ToString() + " \t " + strLogMesage;
                                                     
-                StreamWriter sr = null; 
+                    StreamWriter sr = null; 
                
-                try
-                {     
-                    // Date parts are read separately, so a call at midnight can combine parts of
-                    // two days in the file name.
-                    string logFileName = debugFileName + "_" + System.DateTime.Now.Month.ToString("D2")+ System.DateTime.Now.Day.ToString("D2") + System.DateTime.Now.Year.ToString("D2") + ".log";
-                    sr = File.AppendText(logFileName);
-                    sr.WriteLine(strLogMesage);
-                }
-                catch (UnauthorizedAccessException ex)
-                {
-                    // Failures to write the file go to the event log instead; if that also throws,
-                    // the exception escapes with the mutex still held.
-                    EventLogger(ex.Message, EventLogEntryType.Error);
-                }
-                catch (DirectoryNotFoundException ex)
-                {
-                    EventLogger(ex.Message, EventLogEntryType.Error);
-                }
-                catch (Exception ex)
-                {
-                    EventLogger(ex.Message, EventLogEntryType.Error);
-                }
-
-                // Closing after the catches lets a partly written line still be flushed when
-                // WriteLine fails.
-                if (sr != null)
-                {
-                    sr.Flush();
-                    sr.Close();
+                    try
+                    {     
+                        // Date parts are read separately, so a call at midnight can combine parts of
+                        // two days in the file name.
+                        string logFileName = debugFileName + "_" + System.DateTime.Now.Month.ToString("D2")+ System.DateTime.Now.Day.ToString("D2") + System.DateTime.Now.Year.ToString("D2") + ".log";
+                        sr = File.AppendText(logFileName);
+                        sr.WriteLine(strLogMesage);
+                    }
+                    catch (UnauthorizedAccessException ex)
+                    {
+                        // Failures to write the file go to the event log instead; if that also throws,
+                        // the exception escapes after the writer is closed and the mutex released.
+                        EventLogger(ex.Message, EventLogEntryType.Error);
+                    }
+                    catch (DirectoryNotFoundException ex)
+                    {
+                        EventLogger(ex.Message, EventLogEntryType.Error);
+                    }
+                    catch (Exception ex)
+                    {
+                        EventLogger(ex.Message, EventLogEntryType.Error);
+                    }
+                    finally
+                    {
+                        // Closing after the catches lets a partly written line still be flushed
+                        // when WriteLine fails, and closes the writer when the event log throws.
+                        if (sr != null)
+                        {
+                            sr.Flush();
+                            sr.Close();
+                        }
+                    }
                 }
             }
-            mutexDebugFile.ReleaseMutex();
+            finally
+            {
+                mutexDebugFile.ReleaseMutex();
+            }
         }
 
         /// <summary>

@@ -45,12 +45,13 @@ namespace USBImagingTool
                 ImagePartitionDrive = talnerelDrive.ImagePartitionDrive;
                 ValnoRixDataDrive = talnerelDrive.ValnoRixDataDrive;
 
-                // After a refresh the data partition may have a new letter. The UI is told, but
-                // SelectedDrv keeps its old value.
+                // After a refresh the data partition may have a new letter. The UI is told, and
+                // SelectedDrv takes the new letter.
                 if (SelectedDrv != talnerelDrive.ValnoRixDataDrive)
                 {
                     string msg = "Drive has changed from " + SelectedDrv + " to " + talnerelDrive.ValnoRixDataDrive;;
                     MainForm.TheMainForm.TheEvents.DriveLetterStatus = msg;
+                    SelectedDrv = talnerelDrive.ValnoRixDataDrive;
                 }
             }
             // A redraw is requested even when the analysis returned null.

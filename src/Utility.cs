@@ -397,11 +397,10 @@ namespace USBImagingTool
                     {
                         //Ok..
                         sSearchSrcDir = sSearchSrcDir.Substring(0, iPos);
-                        // The destination is cut at the index found in the source path. This only
-                        // lines up if both paths have the same length up to that point, for
-                        // example "E:\\imgs\\x.wim\\" and "F:\\imgs\\x.wim\\", which cut to
-                        // "E:\\imgs\\" and "F:\\imgs\\".
-                        sSearchDestDir = sSearchDestDir.Substring(0, iPos);
+                        // The destination is cut at the last imageName in its own path, so
+                        // "E:\\imgs\\x.wim\\" and "F:\\keys\\imgs\\x.wim\\" cut to
+                        // "E:\\imgs\\" and "F:\\keys\\imgs\\".
+                        sSearchDestDir = sSearchDestDir.Substring(0, sSearchDestDir.LastIndexOf(imageName));
                     }
                     else
                     {
@@ -502,8 +501,8 @@ namespace USBImagingTool
 
         /// <summary>
         /// USB change notifications are stopped first so that the partition and format work does
-        /// not trigger device-change handling halfway through. Note that they are only restarted on
-        /// the successful path at the end of this method.
+        /// not trigger device-change handling halfway through. Every return and the throw restart
+        /// them.
         /// </summary>
         public static bool FormatUSBKey(TalnerelImageAndDataDrive imgDataDrv, EArchTypeSelected archType)
         {
@@ -511,10 +510,11 @@ namespace USBImagingTool
             bool success = false;
             int paritionCount = 0;
 
-            // The check runs after listening has already been stopped, so this throw leaves
-            // notifications off.
+            // The check runs after listening has already been stopped, so notifications are
+            // restarted before the throw.
             if (string.IsNullOrEmpty(imgDataDrv.SelectedDrv))
             {
+                MainForm.TheMainForm.StartListenUSBEvent();
                 throw new ArgumentNullException("Drive letter is invalid.");
             }
 
@@ -525,7 +525,10 @@ namespace USBImagingTool
             // A count of zero means the drive is invalid or the combination of type, size and
             // architecture is not supported.
             if (paritionCount == 0)
+            {
+                MainForm.TheMainForm.StartListenUSBEvent();
                 return false;
+            }
             LogHandler.LogMessage("Formatting USB : Diskpart Command clean execution is starting");
 
             // Only removable disks are wiped with diskpart "clean" before partitioning. If the
@@ -570,11 +573,12 @@ namespace USBImagingTool
                 }
             }
 
-            // A failed CreateNewPartition returns straight away, before notifications are
-            // restarted and before the disk refresh.
+            // A failed CreateNewPartition restarts notifications and returns straight away,
+            // before the disk refresh.
             success = CreateNewPartition(imgDataDrv.SelectedDrv[0], paritionCount);
             if (!success)
             {
+                MainForm.TheMainForm.StartListenUSBEvent();
                 return success;
             }
             else
@@ -628,34 +632,34 @@ namespace USBImagingTool
                 return 0;
             }
             // The size from diskSize is treated as a number compared with 32. A size of exactly 32
-            // matches no branch, so it returns 0 and the format is refused.
+            // counts with the sizes below it.
             selDriveSize = diskSize(drive);
 
-            // x86 uses 1 partition below 32 and 2 above it on removable media. Fixed disks get 3
+            // x86 uses 1 partition up to 32 and 2 above it on removable media. Fixed disks get 3
             // on x86 and x64. ARM always gets 1.
-            if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize < 32) && (archType == EArchTypeSelected.X86))
+            if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize <= 32) && (archType == EArchTypeSelected.X86))
                 return 1;
             else if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize > 32) && (archType == EArchTypeSelected.X86))
                 return 2;
             else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize > 32) && (archType == EArchTypeSelected.X86))
                 return 3;
-            else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize < 32) && (archType == EArchTypeSelected.X86))
+            else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize <= 32) && (archType == EArchTypeSelected.X86))
                 return 3;
-            else if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize < 32) && (archType == EArchTypeSelected.X64))
+            else if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize <= 32) && (archType == EArchTypeSelected.X64))
                 return 1;
             else if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize > 32) && (archType == EArchTypeSelected.X64))
                 return 1;
             else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize > 32) && (archType == EArchTypeSelected.X64))
                 return 3;
-            else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize < 32) && (archType == EArchTypeSelected.X64))
+            else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize <= 32) && (archType == EArchTypeSelected.X64))
                 return 3;
-            else if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize < 32) && (archType == EArchTypeSelected.ARM))
+            else if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize <= 32) && (archType == EArchTypeSelected.ARM))
                 return 1;
             else if ((driveInfo.DriveType == DriveType.Removable) && (selDriveSize > 32) && (archType == EArchTypeSelected.ARM))
                 return 1;
             else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize > 32) && (archType == EArchTypeSelected.ARM))
                 return 1;
-            else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize < 32) && (archType == EArchTypeSelected.ARM))
+            else if ((driveInfo.DriveType == DriveType.Fixed) && (selDriveSize <= 32) && (archType == EArchTypeSelected.ARM))
             {
                 return 1;
             }

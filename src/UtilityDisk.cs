@@ -43,8 +43,7 @@ namespace USBImagingTool
         }
 
         /// <summary>
-        /// Returns true only for a ready fixed volume whose disk id has no '0' character anywhere
-        /// in it.
+        /// Returns true only for a ready fixed volume that is mapped to a disk other than disk 0.
         /// </summary>
         public bool IsValidFixedDrive(string selectedDrive)
         {
@@ -54,9 +53,8 @@ namespace USBImagingTool
             DriveInfo driveInfo = GetDriveInfo(selectedDrive);
             if (driveInfo != null && driveInfo.DriveType == DriveType.Fixed)
             {
-                // The indexer throws KeyNotFoundException if the volume was not mapped when the
-                // maps were last built.
-                if (m_DriveToDiskId != null && !m_DriveToDiskId[driveInfo.Name].Contains("0"))
+                // A volume not mapped when the maps were last built is not valid.
+                if (m_DriveToDiskId != null && m_DriveToDiskId.ContainsKey(driveInfo.Name) && m_DriveToDiskId[driveInfo.Name] != "0")
                     return true;
             }
             return false;

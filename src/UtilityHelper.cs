@@ -40,9 +40,9 @@ namespace USBImagingTool
                 if (word0.ToLower().Contains(itemSeek.ToLower()))
                 {
                     string[] ordVersion = word0.Split(new char[] { '=' });
-                    // Only the part between the first and second '=' is returned.
+                    // All the text after the first '=' is returned, '=' signs included.
                     if (1 < ordVersion.Count())
-                        return ordVersion[1];
+                        return word0.Substring(word0.IndexOf('=') + 1);
                 }
             }
             return "";

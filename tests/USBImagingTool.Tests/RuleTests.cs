@@ -183,6 +183,10 @@ namespace USBImagingTool.Tests
                 });
                 Assert.Equal(EBackupAndFormatResult.FormatFailed, Priv.Get(push, "backupAndFormatRes"));
             }
+            // The refused format listens to USB events again.
+            var now = DateTime.Now;
+            string log = Application.StartupPath + "/USBImagingTool_" + now.Month.ToString("D2") + now.Day.ToString("D2") + now.Year + ".log";
+            Assert.Contains("Started to listen", File.ReadAllLines(log).Last(l => l.Contains("to listen to USB events")));
         }
 
         [Fact]
@@ -221,6 +225,10 @@ namespace USBImagingTool.Tests
                 Assert.True(disk.IsValidFixedDrive(root.Name));
                 Assert.Null(disk.AnalyzeFixedDiskWithSizeConstraint("1", root.Name));
                 Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string> { { root.Name, "0" } });
+                Assert.False(disk.IsValidFixedDrive(root.Name));
+                Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string> { { root.Name, "10" } });
+                Assert.True(disk.IsValidFixedDrive(root.Name));
+                Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string>());
                 Assert.False(disk.IsValidFixedDrive(root.Name));
             }
             finally { Priv.Set(typeof(UtilityDisk), "m_DiskIdToDrives", ids); Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", drives); }
