@@ -83,6 +83,8 @@ namespace USBImagingTool
 
         private void OnFileCopyWorkCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            // AddImageToUSBKey judges the OS copy by this result.
+            this.osCopied = e.Result != null && (bool)e.Result;
             if (e.Result != null)
             {
                 bool bRes = (bool)e.Result;
@@ -120,6 +122,7 @@ namespace USBImagingTool
         private BackgroundWorker _fileCopyWorker;
         private ProgressBar progressBar;
         private AutoResetEvent resetEvent;
+        private bool osCopied;
 
         private void HandleOnProgressChanged(double percentage, ref bool cancel)
         {
@@ -370,7 +373,7 @@ namespace USBImagingTool
 
                 foreach (XmlNode _node in _nodeList)
                 {
-                    XmlNode valueNode = _node.SelectSingleNode("//source/location");
+                    XmlNode valueNode = _node.SelectSingleNode(".//source/location");
                     if (valueNode != null && !string.IsNullOrEmpty(valueNode.InnerText))
                     {
                         // The ordinal, case-sensitive match finds the command envelope that writes
@@ -743,9 +746,9 @@ namespace USBImagingTool
                             {
                                 foreach (XmlNode partNode in list)
                                 {
-                                    // bres holds only the result of the last part. Earlier part
-                                    // results are overwritten.
-                                    bres = CopyFileToTarget(partNode, copyParam);
+                                    // A failed part keeps bres false, and the parts after it are
+                                    // not copied.
+                                    bres = bres && CopyFileToTarget(partNode, copyParam);
                                 }
                             }
                         }
@@ -785,10 +788,9 @@ namespace USBImagingTool
                     {
                         foreach (FileInfo fileInfo in sourceFileInfos)
                         {
-                            // The match is an exact, case-sensitive comparison of full paths. A
-                            // file whose name differs only in case is not found, and false is
-                            // returned.
-                            if (string.Compare(fileInfo.FullName, tempSrcDir) == 0)
+                            // The match compares full paths ignoring case, as the file system
+                            // does, so a name written in another case is still found.
+                            if (string.Compare(fileInfo.FullName, tempSrcDir, true) == 0)
                             {
                                 sourceFile = fileInfo;
                                 break;
@@ -1086,9 +1088,10 @@ namespace USBImagingTool
                                 Thread.Sleep(15);
                             }
 
-                            // Success of the OS copy is judged only by the progress bar reaching
-                            // 100. The worker's own result is only logged.
-                            if (progressBar.Value != 100)
+                            this.resetEvent.Dispose();
+
+                            // Success of the OS copy is the worker's own result.
+                            if (!this.osCopied)
                                 bRes = false;
                         }
 
@@ -1290,7 +1293,10 @@ namespace USBImagingTool
             }
             else if (m_objEImageArch == EArchTypeSelected.X64)
             {
-                if ((OsType != OSType.WE8S && OsType != OSType.WIN10 && OsType != OSType.WES7P) && secKey.Equals("01090737",StringComparison.Ordinal) && secKey.Equals("01090837",StringComparison.Ordinal))
+                // An OS other than these needs one of the 64-bit keys, the same ones the push view
+                // accepts for 64 bit.
+                if ((OsType != OSType.WE8S && OsType != OSType.WIN10 && OsType != OSType.WES7P)
+                    && !new[] { "01090737", "01010E36", "01090837", "01091237", "010A0839", "010A0739", "010A1239", "01011536", "010A073B", "010A153B", "010A123B", "010A073C", "010A153C", "010A123C", "010A083C" }.Contains(secKey))
                 {
                     this.LastErrorCode = ErrorCode.OSARCH_MISMATCH;
                     return false;

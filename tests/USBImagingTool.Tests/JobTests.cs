@@ -143,6 +143,17 @@ namespace USBImagingTool.Tests
                 Assert.True(onKey.LoadImagesFromDrive(key.Path));
                 Assert.True(onKey.Count == 1 && onKey[0].ExistInDrive && onKey[0].OsType == OSType.LINUX);
 
+                // An image whose OS file is missing is not added, even with the bar left full by an earlier copy.
+                var noOs = list.AddNewImage(src.Write("NoOs/commandsXml.xml", "<commandSet><masterKey>01010833</masterKey><c><source><location>os.img</location></source><a><b><d><drive/></d></b></a></c></commandSet>"), EArchTypeSelected.X86);
+                Assert.True(noOs.IsInitialised && noOs.OS);
+                Assert.False(Ui.Run(() => noOs.AddImageToUSBKey(key.Drive(), new ProgressBar { Value = 100 })));
+
+                // Without its OS, the image loses the command envelope that writes mbr.img, not the first one.
+                var doc = new System.Xml.XmlDocument();
+                doc.LoadXml("<commandsXml><commandSet><commandEnvelope><c><source><location>os.img</location></source></c></commandEnvelope><commandEnvelope><c><source><location>mbr.img</location></source><w><t><d><mbr/></d></t></w></c></commandEnvelope></commandSet></commandsXml>");
+                Priv.Call(new TalnerelImageDetails { OsType = OSType.WES7, ImageName = "W" }, "RemoveMBR", key.Path, doc);
+                Assert.True(doc.InnerXml.Contains("os.img") && !doc.InnerXml.Contains("mbr.img"), doc.InnerXml);
+
                 // Remove: a click on the row's Remove cell marks the image and hides its row.
                 var push = View<FrmImagePush>();
                 var grid = Ui.Run(() => (DataGridView)Priv.Get(push, "dataGridViewImagesPush"));

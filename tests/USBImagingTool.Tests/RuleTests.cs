@@ -111,6 +111,9 @@ namespace USBImagingTool.Tests
                 Assert.Equal(EArchTypeSelected.X86, linux.GetImageArch());
                 Assert.Equal(EArchTypeSelected.X64, Parse(Xml(dir, "01090837")).GetImageArch());
                 Assert.Equal(ErrorCode.OSARCH_MISMATCH, Parse(Xml(dir, "01090837"), EArchTypeSelected.X86).LastErrorCode);
+                Assert.Equal(ErrorCode.OSARCH_MISMATCH, Parse(Xml(dir, "01010833", "<drive/>"), EArchTypeSelected.X64).LastErrorCode);
+                Assert.True(Parse(Xml(dir, "01090837", "<drive/>"), EArchTypeSelected.X64).IsInitialised);
+                Assert.True(Parse(Xml(dir, "010A083C", "<drive/>"), EArchTypeSelected.X64).IsInitialised);
                 Assert.Equal(ErrorCode.OSARCH_MISMATCH, Parse(Xml(dir, "01010833", "<downloadARMImageFromServerEx/>"), EArchTypeSelected.X86).LastErrorCode);
                 Assert.Equal(ErrorCode.OSARCH_MISMATCH, Parse(Xml(dir, "01010833", "<downloadARMImageFromServer/>"), EArchTypeSelected.ARM).LastErrorCode);
                 WithLists(() =>
