@@ -138,13 +138,18 @@ namespace USBImagingTool
 
         /// <summary>
         /// Replaces the "Scanning..." text with the normal title. It runs only once because the
-        /// timer does not auto-reset.
+        /// timer does not auto-reset. Called on a thread-pool thread, it re-invokes itself on the
+        /// form's thread.
         /// </summary>
         private void TimerTick(object sender, ElapsedEventArgs e)
         {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new ElapsedEventHandler(TimerTick), new object[] { sender, e });
+                return;
+            }
             if (my_labelTorritixTitle.Text != USBImagingTool.Properties.Resources.LblBlueTorritixLabel)
             {
-                Control.CheckForIllegalCrossThreadCalls = false;
                 my_labelTorritixTitle.Text = USBImagingTool.Properties.Resources.LblBlueTorritixLabel;
             }
         }
@@ -468,6 +473,9 @@ namespace USBImagingTool
             {
                 DriveHelper driveHelpr = new DriveHelper();
                 List<DriveInfoEx> drives = driveHelpr.GetSystemDrivesEx();
+                // The old tiles are disposed, which frees their handles, before the list is cleared.
+                foreach (Control tile in my_panelDeviceDrives.Controls.Cast<Control>().ToArray())
+                    tile.Dispose();
                 my_panelDeviceDrives.Controls.Clear();
                 foreach (var drv in drives)
                 {
@@ -515,7 +523,10 @@ namespace USBImagingTool
                         gp.Dispose();
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                LogHandler.LogException(ex, "Failed to populate the drive list.");
+            }
         }
 
         private void ListenToUsbEventInitiate()
@@ -552,13 +563,20 @@ namespace USBImagingTool
         }
 
         /// <summary>
-        /// Runs on a WMI thread. Events are ignored while a task runs, so the drive lists are not
-        /// rebuilt under an active operation.
+        /// Raised on a WMI thread, it re-invokes itself on the form's thread, which owns the drive
+        /// lists. Events are ignored while a task runs, so the drive lists are not rebuilt under an
+        /// active operation.
         /// </summary>
         private void watcher_EventArrived(object sender, EventArrivedEventArgs e)
         {
             if (TaskInProgress)
                 return;
+
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new EventArrivedEventHandler(watcher_EventArrived), new object[] { sender, e });
+                return;
+            }
 
             try
             {
@@ -568,10 +586,7 @@ namespace USBImagingTool
                 TheEvents.DriveLetterStatus = "Disk mapping changed. Please refresh.";
                 LoadSourceUSBDrives();
 
-                using (FrmCloneUSBKey objFrmCloneUSBKey = new FrmCloneUSBKey())
-                {
-                    objFrmCloneUSBKey.btnRefreshDestination_Click(sender, e);
-                }
+                cloneUSBKey.btnRefreshDestination_Click(sender, e);
             }
             finally
             {
@@ -688,23 +703,16 @@ namespace USBImagingTool
             {
                 DialogResult result1 = DialogResult.None;
                 string appExitMsg = "Exiting now may result in loss of data. Do you want to exit?";
-                // The exit is confirmed only while a task runs. Environment.Exit ends the process
-                // at once, without FormClosing or FormClosed.
+                // The exit is confirmed only while a task runs. Environment.Exit, after the exit
+                // is logged and the watcher stopped, ends the process at once, without
+                // FormClosing or FormClosed.
                 if (TaskInProgress)
                 {
                     result1 = MessageBox.Show(appExitMsg, USBImagingTool.Properties.Resources.LblAppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                    if (result1 == DialogResult.Yes)
-                    {
-                        Environment.Exit(0);
-                    }
-                    else
+                    if (result1 != DialogResult.Yes)
                     {
                         return;
                     }
-                }
-                else
-                {
-                    Environment.Exit(0);
                 }
                 
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "__________________________________________________________" + "EXITED SUCCESSFULLY");
@@ -719,6 +727,7 @@ namespace USBImagingTool
                 m_watcher.Dispose();
             }
             catch { }
+            Environment.Exit(0);
         }
 
         private void btnminimize_Click(object sender, EventArgs e)

@@ -25,6 +25,16 @@ namespace USBImagingTool.Tests
             Assert.Equal("0", Ui.Find("my_labelUsbCount").Text);
             Assert.True(Ui.Run(() => Ui.Find("icousbalert").Visible && !Ui.Find("lblUSBname").Visible));
             Assert.DoesNotContain(Ui.Dialogs.ToArray(), d => d.Contains("Configuration file is not available"));
+            // The title timer fires on a pool thread: the title is set on the UI thread, cross-thread checks stay on.
+            Ui.Run(() => Ui.Find("my_labelTorritixTitle").Text = "Scanning");
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Priv.Call(Ui.Form, "TimerTick", null, null);
+                Assert.True(Control.CheckForIllegalCrossThreadCalls);
+            }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
+            Assert.Equal(Properties.Resources.LblBlueTorritixLabel, Ui.Find("my_labelTorritixTitle").Text);
         }
 
         [Fact]
@@ -74,6 +84,17 @@ namespace USBImagingTool.Tests
                 Assert.EndsWith(" %", Ui.Find("lblcircle").Text);
             }
             finally { Ui.Run(() => Ui.Form.cmbBoxUSB.Items.Clear()); }
+
+            // A volume event comes on a WMI thread: its work runs on the UI thread and refreshes the clone view shown.
+            var clone = View<FrmCloneUSBKey>();
+            bool? onUi = null;
+            System.ComponentModel.PropertyChangedEventHandler seen = (s, e) => onUi = !Ui.Form.InvokeRequired;
+            Ui.Run(() => Priv.Set(clone, "m_sourceDriveLetter", "stale"));
+            Ui.Form.TheEvents.DriveLetterChangeEvent += seen;
+            try { Priv.Call(Ui.Form, "watcher_EventArrived", null, null); }
+            finally { Ui.Form.TheEvents.DriveLetterChangeEvent -= seen; Ui.Run(() => Ui.Find("panelmain").Enabled = true); }
+            Assert.True(onUi);
+            Assert.Equal("", Ui.Run(() => (string)Priv.Get(clone, "m_sourceDriveLetter")));
         }
 
         [Fact]
