@@ -25,6 +25,16 @@ namespace USBImagingTool.Tests
             Assert.Equal("0", Ui.Find("my_labelUsbCount").Text);
             Assert.True(Ui.Run(() => Ui.Find("icousbalert").Visible && !Ui.Find("lblUSBname").Visible));
             Assert.DoesNotContain(Ui.Dialogs.ToArray(), d => d.Contains("Configuration file is not available"));
+            // The title timer fires on a pool thread: the title is set on the UI thread, cross-thread checks stay on.
+            Ui.Run(() => Ui.Find("my_labelTorritixTitle").Text = "Scanning");
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Priv.Call(Ui.Form, "TimerTick", null, null);
+                Assert.True(Control.CheckForIllegalCrossThreadCalls);
+            }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
+            Assert.Equal(Properties.Resources.LblBlueTorritixLabel, Ui.Find("my_labelTorritixTitle").Text);
         }
 
         [Fact]
@@ -74,6 +84,17 @@ namespace USBImagingTool.Tests
                 Assert.EndsWith(" %", Ui.Find("lblcircle").Text);
             }
             finally { Ui.Run(() => Ui.Form.cmbBoxUSB.Items.Clear()); }
+
+            // A volume event comes on a WMI thread: its work runs on the UI thread and refreshes the clone view shown.
+            var clone = View<FrmCloneUSBKey>();
+            bool? onUi = null;
+            System.ComponentModel.PropertyChangedEventHandler seen = (s, e) => onUi = !Ui.Form.InvokeRequired;
+            Ui.Run(() => Priv.Set(clone, "m_sourceDriveLetter", "stale"));
+            Ui.Form.TheEvents.DriveLetterChangeEvent += seen;
+            try { Priv.Call(Ui.Form, "watcher_EventArrived", null, null); }
+            finally { Ui.Form.TheEvents.DriveLetterChangeEvent -= seen; Ui.Run(() => Ui.Find("panelmain").Enabled = true); }
+            Assert.True(onUi);
+            Assert.Equal("", Ui.Run(() => (string)Priv.Get(clone, "m_sourceDriveLetter")));
         }
 
         [Fact]
@@ -164,6 +185,17 @@ namespace USBImagingTool.Tests
                 var onKey = new TalnerelImageDetailsList();
                 Assert.True(onKey.LoadImagesFromDrive(key.Path));
                 Assert.True(onKey.Count == 1 && onKey[0].ExistInDrive && onKey[0].OsType == OSType.LINUX);
+
+                // An image whose OS file is missing is not added, even with the bar left full by an earlier copy.
+                var noOs = list.AddNewImage(src.Write("NoOs/commandsXml.xml", "<commandSet><masterKey>01010833</masterKey><c><source><location>os.img</location></source><a><b><d><drive/></d></b></a></c></commandSet>"), EArchTypeSelected.X86);
+                Assert.True(noOs.IsInitialised && noOs.OS);
+                Assert.False(Ui.Run(() => noOs.AddImageToUSBKey(key.Drive(), new ProgressBar { Value = 100 })));
+
+                // Without its OS, the image loses the command envelope that writes mbr.img, not the first one.
+                var doc = new System.Xml.XmlDocument();
+                doc.LoadXml("<commandsXml><commandSet><commandEnvelope><c><source><location>os.img</location></source></c></commandEnvelope><commandEnvelope><c><source><location>mbr.img</location></source><w><t><d><mbr/></d></t></w></c></commandEnvelope></commandSet></commandsXml>");
+                Priv.Call(new TalnerelImageDetails { OsType = OSType.WES7, ImageName = "W" }, "RemoveMBR", key.Path, doc);
+                Assert.True(doc.InnerXml.Contains("os.img") && !doc.InnerXml.Contains("mbr.img"), doc.InnerXml);
 
                 // Remove: a click on the row's Remove cell marks the image and hides its row.
                 var push = View<FrmImagePush>();

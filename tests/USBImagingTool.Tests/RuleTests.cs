@@ -111,6 +111,9 @@ namespace USBImagingTool.Tests
                 Assert.Equal(EArchTypeSelected.X86, linux.GetImageArch());
                 Assert.Equal(EArchTypeSelected.X64, Parse(Xml(dir, "01090837")).GetImageArch());
                 Assert.Equal(ErrorCode.OSARCH_MISMATCH, Parse(Xml(dir, "01090837"), EArchTypeSelected.X86).LastErrorCode);
+                Assert.Equal(ErrorCode.OSARCH_MISMATCH, Parse(Xml(dir, "01010833", "<drive/>"), EArchTypeSelected.X64).LastErrorCode);
+                Assert.True(Parse(Xml(dir, "01090837", "<drive/>"), EArchTypeSelected.X64).IsInitialised);
+                Assert.True(Parse(Xml(dir, "010A083C", "<drive/>"), EArchTypeSelected.X64).IsInitialised);
                 Assert.Equal(ErrorCode.OSARCH_MISMATCH, Parse(Xml(dir, "01010833", "<downloadARMImageFromServerEx/>"), EArchTypeSelected.X86).LastErrorCode);
                 Assert.Equal(ErrorCode.OSARCH_MISMATCH, Parse(Xml(dir, "01010833", "<downloadARMImageFromServer/>"), EArchTypeSelected.ARM).LastErrorCode);
                 WithLists(() =>
@@ -183,6 +186,10 @@ namespace USBImagingTool.Tests
                 });
                 Assert.Equal(EBackupAndFormatResult.FormatFailed, Priv.Get(push, "backupAndFormatRes"));
             }
+            // The refused format listens to USB events again.
+            var now = DateTime.Now;
+            string log = Application.StartupPath + "/USBImagingTool_" + now.Month.ToString("D2") + now.Day.ToString("D2") + now.Year + ".log";
+            Assert.Contains("Started to listen", File.ReadAllLines(log).Last(l => l.Contains("to listen to USB events")));
         }
 
         [Fact]
@@ -232,6 +239,10 @@ namespace USBImagingTool.Tests
                 Assert.True(disk.IsValidFixedDrive(root.Name));
                 Assert.Null(disk.AnalyzeFixedDiskWithSizeConstraint("1", root.Name));
                 Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string> { { root.Name, "0" } });
+                Assert.False(disk.IsValidFixedDrive(root.Name));
+                Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string> { { root.Name, "10" } });
+                Assert.True(disk.IsValidFixedDrive(root.Name));
+                Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string>());
                 Assert.False(disk.IsValidFixedDrive(root.Name));
             }
             finally { Priv.Set(typeof(UtilityDisk), "m_DiskIdToDrives", ids); Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", drives); }
