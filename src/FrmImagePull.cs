@@ -838,10 +838,10 @@ namespace USBImagingTool
             }
             catch (Exception ex)
             {
-                // On a format exception, the backup folder is deleted too, so preserved contents
-                // are not restored afterwards.
+                // On a format exception, a backup made in this run holds the drive's contents, so
+                // it is kept.
                 string backPath = GetBackupPath();
-                if (Directory.Exists(backPath))
+                if (Directory.Exists(backPath) && !m_backupSuccessful)
                 {
                     Directory.Delete(backPath, true);
                 }

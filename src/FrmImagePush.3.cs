@@ -406,7 +406,7 @@ namespace USBImagingTool
                             // A failed update neither marks the USB Drive as configured nor returns success.
                             if (imagingStatus != ImagingStatus.Failed)
                                 Utility.m_bIsUSBConfigured = true;
-                            MainForm.TheMainForm.UsbDetails();
+                            MainForm.TheMainForm.Invoke(new MethodInvoker(MainForm.TheMainForm.UsbDetails));
                             return imagingStatus == ImagingStatus.Failed ? new ExeResult(ERRTYPE.ERROR, "Failed to configure USB drive.") : new ExeResult(ERRTYPE.INFORMATION, "Over");
                         }
                     case BackupAndFormatDialogResult.Cancel:
@@ -430,7 +430,7 @@ namespace USBImagingTool
                     if (imagingStatus == ImagingStatus.Successful)
                     {
                         SetPgrsBarToEnd(true, string.Format("Successfully configured the USB Drive. USB Drive can be removed"));
-                        MainForm.TheMainForm.UsbDetails();
+                        MainForm.TheMainForm.Invoke(new MethodInvoker(MainForm.TheMainForm.UsbDetails));
                         TaskComplete = "true";
                     }
                     else

@@ -640,7 +640,7 @@ namespace USBImagingTool
         private void ShowNetworkImagesPush()
         {
             NetworkImagesDataGrid.Rows.Clear();
-            if(m_imgDataDrvDest == null || !Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles"))
+            if(m_imgDataDrvDest == null || !File.Exists(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt"))
                 return;
             string[] ImgPath = File.ReadAllLines(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
             Bitmap Img = Resources.ico_location_Network;

@@ -307,6 +307,11 @@ namespace USBImagingTool.Tests
                 try { Ui.Run(() => Priv.Call(push, "Confure32Bit")); } catch (System.Reflection.TargetInvocationException) { }
                 finally { Ui.Answer = DialogResult.None; }
                 Assert.False(Directory.Exists(key.Path + "EFI"));
+
+                // A network folder without its path list shows no network paths.
+                Directory.CreateDirectory(key.Path + "networkconfigfiles");
+                Ui.Run(() => Priv.Call(push, "ShowNetworkImagesPush"));
+                Assert.Equal(0, Ui.Run(() => ((DataGridView)Priv.Get(push, "NetworkImagesDataGrid")).Rows.Count));
             }
         }
 
