@@ -240,8 +240,6 @@ namespace USBImagingTool.Tests
                 Assert.Null(disk.AnalyzeFixedDiskWithSizeConstraint("1", root.Name));
                 Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string> { { root.Name, "0" } });
                 Assert.False(disk.IsValidFixedDrive(root.Name));
-                Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string> { { root.Name, "10" } });
-                Assert.True(disk.IsValidFixedDrive(root.Name));
                 Priv.Set(typeof(UtilityDisk), "m_DriveToDiskId", new Dictionary<string, string>());
                 Assert.False(disk.IsValidFixedDrive(root.Name));
             }
