@@ -1157,6 +1157,18 @@ namespace USBImagingTool
             return ver;
         }
 
+        /// <summary>
+        /// Ends a Configure click that stops before the work starts: clears the main form's busy
+        /// flag, raised with true at the click, and enables again the controls that
+        /// SetPgrsBarToStart disabled.
+        /// </summary>
+        private void EndTaskNotStarted()
+        {
+            MainForm.TheMainForm.TaskInProgress = false;
+            MainForm.TheMainForm.btnRefresh.Enabled = true;
+            MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
+        }
+
         public void btnCreateUSBKey_Click(object sender, EventArgs e)
         {
             LogHandler.LogMessage("__________________________________________________________EXECUTE PULL");
@@ -1189,9 +1201,7 @@ namespace USBImagingTool
                     {
                         SetPgrsBarToStart("Make sure that the backup path is different from the USB Drive.",
                                           ERRTYPE.ERROR);
-                        MainForm.TheMainForm.TaskInProgress = false;
-                        MainForm.TheMainForm.btnRefresh.Enabled = true;
-                        MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
+                        EndTaskNotStarted();
                         return;
                     }
 
@@ -1199,21 +1209,14 @@ namespace USBImagingTool
                     {
 
                         MessageBox.Show(Resources.NotEnoughBackupSpaceMessage, Resources.LblAppTitlePull, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                        // Clears the main form's busy flag, because TaskStatusChanged was already
-                        // raised with true above, and enables again the controls that
-                        // SetPgrsBarToStart disabled.
-                        MainForm.TheMainForm.TaskInProgress = false;
-                        MainForm.TheMainForm.btnRefresh.Enabled = true;
-                        MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
+                        EndTaskNotStarted();
                         return;
                     }
                     if (!IsImageSizeGt32GB())
                     {
                         if (DialogResult.No == MessageBox.Show(Resources.ImageSizeGt32GB, Resources.LblAppTitlePull, MessageBoxButtons.YesNo, MessageBoxIcon.Information))
                         {
-                            MainForm.TheMainForm.TaskInProgress = false;
-                            MainForm.TheMainForm.btnRefresh.Enabled = true;
-                            MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
+                            EndTaskNotStarted();
                             return;
                         }
                         // When the user confirms, preserving is turned off for this run, so no
@@ -1229,9 +1232,7 @@ namespace USBImagingTool
                 {
                     string errDispMsg = Resources.InvalidBackupPathCaption + "\r\n\r\n" + exx.Message;
                     MessageBox.Show(errDispMsg, Resources.LblAppTitlePull, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    MainForm.TheMainForm.TaskInProgress = false;
-                    MainForm.TheMainForm.btnRefresh.Enabled = true;
-                    MainForm.TheMainForm.cmbBoxUSB.Enabled = true;
+                    EndTaskNotStarted();
                     return;
 
                 }

@@ -596,7 +596,7 @@ namespace USBImagingTool
                     }
                     else
                     {
-                        bool listed = new[] { "01090737", "01090837", "01091237", "010A0839", "010A0739", "010A1239", "01011536", "010A073B", "010A153B", "010A123B", "010A073C", "010A153C", "010A123C", "010A083C" }.Any(key => securityKey.Contains(key));
+                        bool listed = TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key));
                         ArchMismatch = (rdbtnx64.Checked ? !listed && !securityKey.Contains("01010E36") : listed) ? 1 : 0;
                     }
                 }

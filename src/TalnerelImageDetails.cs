@@ -45,6 +45,12 @@ namespace USBImagingTool
 
         public ErrorCode LastErrorCode = ErrorCode.NO_ERROR;
 
+        /// <summary>
+        /// The 64-bit security keys that the push view's network login refuses for 32 bit. With
+        /// 01010E36, they are the keys accepted for 64 bit.
+        /// </summary>
+        internal static readonly string[] SecurityKeys64Bit = { "01090737", "01090837", "01091237", "010A0839", "010A0739", "010A1239", "01011536", "010A073B", "010A153B", "010A123B", "010A073C", "010A153C", "010A123C", "010A083C" };
+
         #region TalnerelImageDetails constructor
         /// <summary>
         /// Constructor
@@ -1296,7 +1302,7 @@ namespace USBImagingTool
                 // An OS other than these needs one of the 64-bit keys, the same ones the push view
                 // accepts for 64 bit.
                 if ((OsType != OSType.WE8S && OsType != OSType.WIN10 && OsType != OSType.WES7P)
-                    && !new[] { "01090737", "01010E36", "01090837", "01091237", "010A0839", "010A0739", "010A1239", "01011536", "010A073B", "010A153B", "010A123B", "010A073C", "010A153C", "010A123C", "010A083C" }.Contains(secKey))
+                    && !secKey.Equals("01010E36", StringComparison.Ordinal) && !SecurityKeys64Bit.Contains(secKey))
                 {
                     this.LastErrorCode = ErrorCode.OSARCH_MISMATCH;
                     return false;
