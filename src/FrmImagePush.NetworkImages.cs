@@ -19,7 +19,7 @@ namespace USBImagingTool
 				// The key text is the byte length of initrdx.pxe as a decimal string, so replacing
 				// that file changes the key (a length of 12345 gives "12345").
 				string text = Convert.ToString(fileInfo.Length);
-				EncryptionHandle encryptionHandle = new EncryptionHandle(text);
+				EncryptionHandler encryptionHandler = new EncryptionHandler(text);
 				string text2 = File.ReadAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
 
 				// Under 200 characters, the file is deleted without being decrypted.
@@ -30,7 +30,7 @@ namespace USBImagingTool
 					return;
 				}
 
-				string text3 = encryptionHandle.Decrypt(text2);
+				string text3 = encryptionHandler.Decrypt(text2);
 				// Drops one trailing newline so the split yields no extra empty entry: "a\nb\n\n"
 				// becomes "a\nb\n".
 				if (text3.EndsWith("\n\n"))
@@ -100,7 +100,7 @@ namespace USBImagingTool
 					{
 						text5 = text5.Substring(0, text5.LastIndexOf("\n"));
 					}
-					string text6 = encryptionHandle.Encrypt(text5);
+					string text6 = encryptionHandler.Encrypt(text5);
 					File.WriteAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", text6);
 					File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
 					this.SetPgrsBarToEnd(true, "Deleted Images from USB");

@@ -93,7 +93,7 @@ namespace USBImagingTool
             ToolUtility utility = new ToolUtility();
             utility.init();
 
-            EncryptionHandle handle = new EncryptionHandle(ToolUtility.Salt);
+            EncryptionHandler handle = new EncryptionHandler(ToolUtility.Salt);
             string enryptedConfig = handle.Encrypt(content);
 
             // The encrypted text goes to "networkconfig" with no extension. The plaintext ".txt"

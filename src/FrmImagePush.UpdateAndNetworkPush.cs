@@ -834,7 +834,7 @@ namespace USBImagingTool
             {
                 FileInfo fInfo = new FileInfo(@".\initrd\initrdx.pxe");
                 string fileSize = Convert.ToString(fInfo.Length);
-                EncryptionHandle EncriptionHandle = new EncryptionHandle(fileSize);
+                EncryptionHandler decryptHandler = new EncryptionHandler(fileSize);
                 String ReadString = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
                 if (ReadString.Length < 40)
                 {
@@ -843,7 +843,7 @@ namespace USBImagingTool
                 }
                 else
                 {
-                    string confirmFile = EncriptionHandle.Decrypt(ReadString);
+                    string confirmFile = decryptHandler.Decrypt(ReadString);
                     if (confirmFile.Contains("\r"))
                     {
                         confirmFile = confirmFile.Replace("\r", "");
@@ -879,8 +879,8 @@ namespace USBImagingTool
                     string temp = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
                     ToolUtility toolUtility1 = new ToolUtility();
                     toolUtility1.init();
-                    EncryptionHandle EncriptionHandle2 = new EncryptionHandle(ToolUtility.Salt);
-                    string encModifiedContent = EncriptionHandle2.Encrypt(temp);
+                    EncryptionHandler encryptHandler = new EncryptionHandler(ToolUtility.Salt);
+                    string encModifiedContent = encryptHandler.Encrypt(temp);
                     File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", encModifiedContent);
                     File.Delete(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
                     if (Settings.Default.BitMode == 32)

@@ -294,7 +294,7 @@ namespace USBImagingTool.Tests
                     Priv.Call(push, "CreatePath");
                 });
                 string salt = new FileInfo(Path.Combine(Ui.Dir, "initrd/initrdx.pxe")).Length.ToString();
-                string config = new EncryptionHandle(salt).Decrypt(File.ReadAllText(key.Path + "networkconfigfiles/networkconfig"));
+                string config = new EncryptionHandler(salt).Decrypt(File.ReadAllText(key.Path + "networkconfigfiles/networkconfig"));
                 Assert.StartsWith("SERVER=" + server.Url + "commandsXml.xml\nUSERNAME=user\nPASSWORD=pw\nPULL=0\nCOMMON=0\n", config);
                 Assert.Equal(new[] { server.Url + "commandsXml.xml" }, File.ReadAllLines(key.Path + "networkconfigfiles/networkpath.txt"));
                 Assert.Equal("x86", File.ReadAllText(key.Path + "template/arch.txt"));

@@ -262,12 +262,10 @@ namespace USBImagingTool.Tests
         public void Encryption_RoundTripsWithTheSameSaltOnly()
         {
             const string text = "[OS]\n0x08 = LINUX\n[PLATFORM]\n0x33 = platform line\n";
-            string a = new EncryptionHandler("7").Encrypt(text), b = new EncryptionHandle("7").Encrypt(text);
+            string a = new EncryptionHandler("7").Encrypt(text);
             Assert.Matches("^[0-9A-F]+$", a);
             Assert.Equal(text, new EncryptionHandler("7").Decrypt(a));
-            Assert.Equal(text, new EncryptionHandle("7").Decrypt(b));
             Assert.NotEqual(text, new EncryptionHandler("8").Decrypt(a));
-            Assert.NotEqual(text, new EncryptionHandle("8").Decrypt(b));
         }
     }
 }
