@@ -15,17 +15,17 @@ namespace USBImagingTool
         private delegate void CogProgressDelegate(bool doShow);
         private delegate void ShowMessageDelegate(String msg, MessageBoxButtons msgBtns, MessageBoxIcon msgIcon);
 
-        private ImagingTaskInProgress_Handler bc;
+        private ImagingTaskInProgress_Handler m_taskStatusChanged;
 
         public event ImagingTaskInProgress_Handler TaskStatusChanged
         {
             add
             {
-                bc += value;
+                m_taskStatusChanged += value;
             }
             remove
             {
-                bc -= value;
+                m_taskStatusChanged -= value;
             }
         }
 
@@ -185,9 +185,9 @@ namespace USBImagingTool
 
         private void OnTaskStatusChanged(object sender, ImagingTaskInProgress_EventArgs data)
         {
-            if (bc != null)
+            if (m_taskStatusChanged != null)
             {
-                bc.Invoke(sender, data);
+                m_taskStatusChanged.Invoke(sender, data);
             }
         }
 
