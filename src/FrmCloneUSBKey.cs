@@ -1095,7 +1095,7 @@ namespace USBImagingTool
                 {
                     LogHandler.LogMessage("Start : " + taskName);
 
-                    Utility.SendMessage(prgrssBarCloneUSBKey.Handle, Utility.WM_USER + 16, new IntPtr(1), IntPtr.Zero);
+                    Utility.SendMessage(prgrssBarCloneUSBKey.Handle, Utility.PBM_SETSTATE, new IntPtr(Utility.PBST_NORMAL), IntPtr.Zero);
                     prgrssBarCloneUSBKey.ForeColor = Color.LimeGreen;
                     prgrssBarCloneUSBKey.Value = 0;
                     lblPrgsBarDisplayText.Text = status;
@@ -1142,10 +1142,10 @@ namespace USBImagingTool
                     LogHandler.LogMessage("End : " + status);
                     if (!IsSuccess)
                     {
-                        // Sends WM_USER + 16 with wParam 2 to the bar on failure.
-                        // SetPgrsBarToStart sends the same message with 1, so each start puts the
+                        // Puts the bar into its error state on failure.
+                        // SetPgrsBarToStart sets the normal state, so each start puts the
                         // bar back into that state.
-                        Utility.SendMessage(prgrssBarCloneUSBKey.Handle, Utility.WM_USER + 16, new IntPtr(2), IntPtr.Zero);
+                        Utility.SendMessage(prgrssBarCloneUSBKey.Handle, Utility.PBM_SETSTATE, new IntPtr(Utility.PBST_ERROR), IntPtr.Zero);
                         prgrssBarCloneUSBKey.ForeColor = Color.Red;
                     }
                     // Steps the bar up by 10 until it reports Maximum. The loop relies on

@@ -566,7 +566,7 @@ namespace USBImagingTool
                 }
                 else
                 {
-                    Utility.SendMessage(prgsBarCreateUSBKey.Handle, 0x410, (IntPtr)1, IntPtr.Zero);
+                    Utility.SendMessage(prgsBarCreateUSBKey.Handle, Utility.PBM_SETSTATE, (IntPtr)Utility.PBST_NORMAL, IntPtr.Zero);
                     // The refresh button and drive list stay disabled while an operation runs;
                     // SetPgrsBarToEnd re-enables them. An error message starts no operation, so
                     // the user can still refresh or pick another drive.
@@ -603,7 +603,7 @@ namespace USBImagingTool
                 {
                     if (!IsSuccess)
                     {
-                        Utility.SendMessage(prgsBarCreateUSBKey.Handle, 0x410, (IntPtr)2, IntPtr.Zero);
+                        Utility.SendMessage(prgsBarCreateUSBKey.Handle, Utility.PBM_SETSTATE, (IntPtr)Utility.PBST_ERROR, IntPtr.Zero);
                         prgsBarCreateUSBKey.SetError();
                         lblPrgsBarDisplayText.ForeColor = Color.Red; 
                     }
