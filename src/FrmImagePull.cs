@@ -721,7 +721,7 @@ namespace USBImagingTool
             DirectoryInfo dirBackup = new DirectoryInfo(Settings.Default.TempBackUpPath);
             if (dirBackup == null || !dirBackup.Exists)
             {
-                throw new DirectoryNotFoundException(Properties.Resources.ResourceManager.GetString("InvalidBackupPathMessage"));
+                throw new DirectoryNotFoundException(Resources.InvalidBackupPathMessage);
             }
             DriveInfo dstnDriveInfo = new DriveInfo(dirBackup.Root.Name);
             try
@@ -740,7 +740,7 @@ namespace USBImagingTool
             }
             catch (DriveNotFoundException)
             {
-                MessageBox.Show(this, Properties.Resources.ResourceManager.GetString("InvalidBackupPathMessage"), Resources.LblAppTitlePull, MessageBoxButtons.OK);
+                MessageBox.Show(this, Resources.InvalidBackupPathMessage, Resources.LblAppTitlePull, MessageBoxButtons.OK);
             }
             return bRv;
         }
@@ -1016,7 +1016,6 @@ namespace USBImagingTool
 
         private void CheckIfVersionUpgradeRequiredOnUSBKey()
         {
-            System.Resources.ResourceManager rm = global::USBImagingTool.Properties.Resources.ResourceManager;
             Boolean IsUpgradable = Utility.IsMerlinVersionUpgradeRequiredOnUSBKey(DestDrive);
             if (IsUpgradable)
             {
@@ -1047,15 +1046,13 @@ namespace USBImagingTool
             if (dirXmlFiles != null && dirXmlFiles.Exists)
             {
                 FileInfo[] xmlFiles = dirXmlFiles.GetFiles("*.xml");
-                System.Resources.ResourceManager rm = global::USBImagingTool.Properties.Resources.ResourceManager;
-                string strReceivedList = rm.GetString("DefaultCompressOsTypes");
+                string strReceivedList = Resources.ResourceManager.GetString("DefaultCompressOsTypes");
                 string[] compressExclusionList = null;
                 // The exclusion list comes from resources as '|'-separated names and is matched
                 // against the lower-cased file name.
                 if (!String.IsNullOrEmpty(strReceivedList) && strReceivedList.Length > 0)
                 {
-                    char[] delimiters = new char[] { '|' };
-                    compressExclusionList = strReceivedList.Split(delimiters);
+                    compressExclusionList = strReceivedList.Split('|');
                 }
                 if (null != xmlFiles)
                 {
