@@ -116,7 +116,7 @@ namespace USBImagingTool
         {            
             // Posted to the UI thread, because DoWork runs on a worker thread.
             ShowCogProgress(true);
-            e.Result = ImagePullMegaWork();            
+            e.Result = DoImagePullWork();            
         }
         /// <summary>
         /// RunWorkerCompleted CallBack is raised when the background operation is completed
@@ -311,14 +311,14 @@ namespace USBImagingTool
 
                 m_curTaskStartPos = 0;
                 m_curTaskEndPos = 100;
-                PrepareUSB objX86 = new PrepareUSB(ImgDataDrvDest, chkOS.Checked, chkBIOS.Checked, chkCompressImage.Checked);
-                objX86.ReportProgress += new ReportProgressHandler(OnSetProgressBar);
+                PrepareUSB prepareUsb = new PrepareUSB(ImgDataDrvDest, chkOS.Checked, chkBIOS.Checked, chkCompressImage.Checked);
+                prepareUsb.ReportProgress += new ReportProgressHandler(OnSetProgressBar);
 
                 // The argument is true unless an older version was found on the drive.
-                if (objX86.CopyFiles(!MainForm.s_IsMerlinLowerVersionFound))
+                if (prepareUsb.CopyFiles(!MainForm.s_IsMerlinLowerVersionFound))
                 {
                     LogHandler.LogMessage(MSGTYPE.MSGINFO, "Copied Grub files");
-                    if (objX86.CopyXMLFiles())
+                    if (prepareUsb.CopyXMLFiles())
                     {
                         LogHandler.LogMessage(MSGTYPE.MSGINFO, "Updated XML files");
                         bRV = true;
@@ -333,7 +333,7 @@ namespace USBImagingTool
                     LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to Copy Grub files");
                 }
                 // Detached and reset so that later progress reports from this object are ignored.
-                objX86.ReportProgress -= new ReportProgressHandler(OnSetProgressBar);
+                prepareUsb.ReportProgress -= new ReportProgressHandler(OnSetProgressBar);
                 m_curTaskStartPos = 0;
                 m_curTaskEndPos = 0;
             }
@@ -714,7 +714,7 @@ namespace USBImagingTool
             return bRv;
         }
 
-        private bool IsImageSizeGt32GB()
+        private bool IsImageSizeUnder32GB()
         {
             bool bRv = false;
             DriveInfo drvInfoDest = new DriveInfo(DestDrive);
@@ -1041,8 +1041,8 @@ namespace USBImagingTool
 
         private void SetCompressionMode()
         {
-            string Path = ImgDataDrvDest.ImagePartitionDrive;
-            DirectoryInfo dirXmlFiles = new DirectoryInfo(Path + "xmlfiles");
+            string partitionPath = ImgDataDrvDest.ImagePartitionDrive;
+            DirectoryInfo dirXmlFiles = new DirectoryInfo(partitionPath + "xmlfiles");
             if (dirXmlFiles != null && dirXmlFiles.Exists)
             {
                 FileInfo[] xmlFiles = dirXmlFiles.GetFiles("*.xml");
@@ -1209,7 +1209,7 @@ namespace USBImagingTool
                         EndTaskNotStarted();
                         return;
                     }
-                    if (!IsImageSizeGt32GB())
+                    if (!IsImageSizeUnder32GB())
                     {
                         if (DialogResult.No == MessageBox.Show(Resources.ImageSizeGt32GB, Resources.LblAppTitlePull, MessageBoxButtons.YesNo, MessageBoxIcon.Information))
                         {
@@ -1225,9 +1225,9 @@ namespace USBImagingTool
                     }
 
                 }
-                catch (Exception exx)
+                catch (Exception ex)
                 {
-                    string errDispMsg = Resources.InvalidBackupPathCaption + "\r\n\r\n" + exx.Message;
+                    string errDispMsg = Resources.InvalidBackupPathCaption + "\r\n\r\n" + ex.Message;
                     MessageBox.Show(errDispMsg, Resources.LblAppTitlePull, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     EndTaskNotStarted();
                     return;
@@ -1237,7 +1237,7 @@ namespace USBImagingTool
 
             MyBackgroundWorker.RunWorkerAsync();
         }
-        private ExeResult ImagePullMegaWork()
+        private ExeResult DoImagePullWork()
         {
             int ver = GetMerlinVersionInUSBKey();
             PrepareUSB objPullUsb = new PrepareUSB(ImgDataDrvDest);
@@ -1383,13 +1383,13 @@ namespace USBImagingTool
         public ExeResult DoFinaliseUsbWorkNEW()
         {
             // Any failure result from FinaliseUSB stops the flow before the restore.
-            ExeResult FinaliseFinalResult = FinaliseUSB();
-            if (FinaliseFinalResult.ErrType == ERRTYPE.FAILURE)
+            ExeResult finaliseResult = FinaliseUSB();
+            if (finaliseResult.ErrType == ERRTYPE.FAILURE)
             {
                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to prepare USB Drive.");
                 m_imagingStatus = ImagingStatus.Failed;
                 EnableControls(true);
-                return FinaliseFinalResult;
+                return finaliseResult;
             }
             // Restore runs only after finalise has succeeded, so the restored files are written on
             // top of the new layout.
@@ -1400,7 +1400,7 @@ namespace USBImagingTool
                     LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to restore USB Drive contents.");
                     m_imagingStatus = ImagingStatus.Failed;
                     EnableControls(true);
-                    // Thrown instead of returned, so ImagePullMegaWork's catch reports it.
+                    // Thrown instead of returned, so DoImagePullWork's catch reports it.
                     throw new Exception("Failed to restore USB Drive contents.");
                 }
             }
@@ -1755,12 +1755,12 @@ namespace USBImagingTool
             {
                 if (ImgDataDrvDest.DiskDriveType == DriveType.Removable)
                 {
-                    DriveInfo drvInfoDel = UtilityDisk.GetDriveInfo(ImgDataDrvDest.TorritixTalnerelDataDrive);
-                    if (null != drvInfoDel)
+                    DriveInfo dataDrvInfo = UtilityDisk.GetDriveInfo(ImgDataDrvDest.TorritixTalnerelDataDrive);
+                    if (null != dataDrvInfo)
                     {
                         // TotalSize / 1024 is in kilobytes; it is compared with
                         // UtilityDisk.ARMDELLDATA in that unit.
-                        if ((drvInfoDel.TotalSize / 1024) > UtilityDisk.ARMDELLDATA)
+                        if ((dataDrvInfo.TotalSize / 1024) > UtilityDisk.ARMDELLDATA)
                         {
                             LogHandler.ShowMessage(Resources.WrnX64ARMChop32GB, MSGBOXTYPE.WARNING);
                             bOptionReset = true;
