@@ -14,7 +14,7 @@ namespace USBImagingTool
     /// </summary>
     class CloneUSBKey : USBImagingBackgroudWorker
     {
-        #region Handle Events for UI Prgress
+        #region Handle Events for UI Progress
 
         #region Variables
 
@@ -48,7 +48,7 @@ namespace USBImagingTool
         /// <summary>
         /// Progress handlers passed on to the drive preparation step.
         /// </summary>
-        public event ReportProgressHandler tmpReportProgress;
+        public event ReportProgressHandler PrepareReportProgress;
 
         /// <summary>
         /// public properties to fetch details about the source and destination drives
@@ -197,17 +197,17 @@ namespace USBImagingTool
             OnImagingTaskStatusChanged(this, new ImagingTaskStatusChangeEventArgs(EImagingTask.CloneUsb, e));
         }
 
-        private void SetProgessBarToStart(string taskName, string msg)
+        private void SetProgressBarToStart(string taskName, string msg)
         {
             OnReportProgress(this, new ProgessBarEventArgs(taskName, msg));
         }
 
-        private void SetProgessBarToEnd(bool status, string msg)
+        private void SetProgressBarToEnd(bool status, string msg)
         {
             OnReportProgress(this, new ProgessBarEventArgs(status, msg));
         }
 
-        private void SetProgessBarValue(int percent, string msg)
+        private void SetProgressBarValue(int percent, string msg)
         {
             OnReportProgress(this, new ProgessBarEventArgs(percent, msg));
         }
@@ -248,7 +248,7 @@ namespace USBImagingTool
             }
             else
             {
-                SetProgessBarToEnd(true, "Successfully formatted the USB Drive.");
+                SetProgressBarToEnd(true, "Successfully formatted the USB Drive.");
                 // The short pauses let the finished state of each progress step stay visible
                 // before the next step resets the bar.
                 System.Threading.Thread.Sleep(500);
@@ -258,7 +258,7 @@ namespace USBImagingTool
                     string msg = "Failed to prepare the USB Drive. Check log file on file-copy steps.";
                     e.Result = msg;
 
-                    SetProgessBarToEnd(false, msg);
+                    SetProgressBarToEnd(false, msg);
                     status = ImagingStatus.Failed;
                 }
                 else
@@ -299,13 +299,13 @@ namespace USBImagingTool
                         }
                     }
                     //Done networkconfigfiles folder copy
-                    SetProgessBarToEnd(true, "Successfully prepared the USB Drive.");
+                    SetProgressBarToEnd(true, "Successfully prepared the USB Drive.");
                     System.Threading.Thread.Sleep(500);
 
                     /// now do the actual copying of the images here
                     if (ImageNodeList.Count > 0)
                     {
-                        SetProgessBarToStart("Copying images", "");
+                        SetProgressBarToStart("Copying images", "");
                         System.Threading.Thread.Sleep(500);
 
                         // Spreads 90 percent of the bar evenly across the images, leaving the rest
@@ -317,7 +317,7 @@ namespace USBImagingTool
                         {
                             // The value is reported before the copy starts, so the last image
                             // shows incr times Count rather than the full 90.
-                            SetProgessBarValue((incr * cntImage), "Copying image : " + talnerelImage.ImageName);
+                            SetProgressBarValue((incr * cntImage), "Copying image : " + talnerelImage.ImageName);
                             try
                             {
                                 string imagedir = talnerelImage.FullPath;
@@ -356,7 +356,7 @@ namespace USBImagingTool
                             string status = "Failed to copy one of the images. Please check log file.";
                             e.Result = status;
 
-                            SetProgessBarToEnd(false, status);
+                            SetProgressBarToEnd(false, status);
                             System.Threading.Thread.Sleep(500);
                         }
                     }
@@ -371,10 +371,10 @@ namespace USBImagingTool
         {
             if (ArchType == EArchTypeSelected.None)
             {
-                SetProgessBarToEnd(false, "Invalid Arch type during format. Failed to clone the USB Drive. USB Drive can be removed.");
+                SetProgressBarToEnd(false, "Invalid Arch type during format. Failed to clone the USB Drive. USB Drive can be removed.");
                 return false;
             }
-            SetProgessBarToStart("Prepare USB", "Formatting destination USB Drive.");
+            SetProgressBarToStart("Prepare USB", "Formatting destination USB Drive.");
 
             try
             {
@@ -406,12 +406,12 @@ namespace USBImagingTool
         private void BackgroundWorkerClone_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             /// let make the progress bar running, while we do the somemore work
-            SetProgessBarToStart("Overall Progress", "Finalising the USB Drive for removal.");
+            SetProgressBarToStart("Overall Progress", "Finalising the USB Drive for removal.");
             int i = 10;
             while (i != 50)
             {
                 System.Threading.Thread.Sleep(100);
-                SetProgessBarValue(i, "Finalising the USB Drive for removal.");
+                SetProgressBarValue(i, "Finalising the USB Drive for removal.");
                 i += 10;
             }
 
@@ -429,11 +429,11 @@ namespace USBImagingTool
                 if (String.IsNullOrEmpty(resultMsg))
                     resultMsg = "Failed to clone the USB Drive. Please check log file. USB Drive can be removed. ";
 
-                SetProgessBarToEnd(false, resultMsg);
+                SetProgressBarToEnd(false, resultMsg);
             }
             else
             {
-                SetProgessBarToEnd(true, "Successsfully cloned the USB Drive. USB Drive can be removed.");
+                SetProgressBarToEnd(true, "Successsfully cloned the USB Drive. USB Drive can be removed.");
                 status = ImagingStatus.Successful;
                 CloneTaskComplete = "true";
                 // After a successful clone, refresh and drive selection stay disabled on the main
@@ -462,12 +462,12 @@ namespace USBImagingTool
             try
             {
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Finalising the USB Drive");
-                SetProgessBarToStart("Prepare USB", "Preparing destination USB Drive.");
+                SetProgressBarToStart("Prepare USB", "Preparing destination USB Drive.");
 
                 m_prepareUSB = new PrepareUSB(ImgDataDrvDest);
                 // The handlers are attached only for the time the files are being prepared. An
                 // exception skips the detach below.
-                m_prepareUSB.ReportProgress += tmpReportProgress;
+                m_prepareUSB.ReportProgress += PrepareReportProgress;
                 bool retVal = false;
                 // ARM keys get the WLoader boot files. Every other arch gets the silent file copy.
                 if (ArchType == EArchTypeSelected.ARM)
@@ -493,7 +493,7 @@ namespace USBImagingTool
                     LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to copy grub files.");
                 }
 
-                m_prepareUSB.ReportProgress -= tmpReportProgress;
+                m_prepareUSB.ReportProgress -= PrepareReportProgress;
             }
             catch (Exception ex)
             {

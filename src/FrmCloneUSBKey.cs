@@ -59,7 +59,7 @@ namespace USBImagingTool
             m_cloneUSBKey.ImagingTaskStatusChanged +=
                 new ImagingTaskStatusChangeHandler(cloneUSBKey_ImagingTaskStatusChanged);
             m_cloneUSBKey.ReportProgress += new ProgessBarEventHandler(cloneUSBKey_ReportProgress);
-            m_cloneUSBKey.tmpReportProgress += new ReportProgressHandler(this.OnSetProgressBar);
+            m_cloneUSBKey.PrepareReportProgress += new ReportProgressHandler(this.OnSetProgressBar);
 
 
         }
