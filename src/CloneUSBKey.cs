@@ -271,9 +271,8 @@ namespace USBImagingTool
                         {
                             System.IO.Directory.CreateDirectory(ImgDataDrvDest.TorritixTalnerelDataDrive[0].ToString() + ":\\\\networkconfigfiles");
                             string[] networkconfigfilescontents = System.IO.Directory.GetFiles(m_srcDrive + "\\networkconfigfiles", "*.*", System.IO.SearchOption.AllDirectories);
-                            foreach (string networkconfigfile in networkconfigfilescontents)
+                            foreach (string file in networkconfigfilescontents)
                             {
-                                string file = networkconfigfile;
                                 // Each destination path is built by swapping the source folder
                                 // prefix inside the full path. Subfolders are kept, and each
                                 // file's folder is created on the destination before the copy.
@@ -290,9 +289,8 @@ namespace USBImagingTool
                         preUpgradeMountDrive = ImgDataDrvDest.ImagePartitionDrive[0].ToString() + ":\\";
                         System.IO.Directory.CreateDirectory(preUpgradeMountDrive + "\\networkconfigfiles");
                         string[] networkconfigfilescontents = System.IO.Directory.GetFiles(m_srcDrive + "\\networkconfigfiles", "*.*", System.IO.SearchOption.AllDirectories);
-                        foreach (string networkconfigfile in networkconfigfilescontents)
+                        foreach (string file in networkconfigfilescontents)
                         {
-                            string file = networkconfigfile;
                             string destFile = file.Replace(m_srcDrive + "\\networkconfigfiles", preUpgradeMountDrive + "\\networkconfigfiles");
                             System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(destFile));
                             System.IO.File.Copy(file, destFile, true);
@@ -349,14 +347,13 @@ namespace USBImagingTool
                         }
 
                         // This status is the class field, set either in the catch above or before
-                        // the loop. The local string declared inside this block only hides it
-                        // within the block.
+                        // the loop.
                         if (ImagingStatus.Failed == status)
                         {
-                            string status = "Failed to copy one of the images. Please check log file.";
-                            e.Result = status;
+                            string msg = "Failed to copy one of the images. Please check log file.";
+                            e.Result = msg;
 
-                            SetProgressBarToEnd(false, status);
+                            SetProgressBarToEnd(false, msg);
                             System.Threading.Thread.Sleep(500);
                         }
                     }
