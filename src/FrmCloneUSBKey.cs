@@ -519,8 +519,8 @@ namespace USBImagingTool
         {
             try
             {
-                string drivename = m_cloneUSBKey.ImgDataDrvSrc.ImagePartitionDrive + Properties.Resources.RelativePathOfInitrd;
-                FileInfo fileInfo = new FileInfo(drivename);
+                string initrdPath = m_cloneUSBKey.ImgDataDrvSrc.ImagePartitionDrive + Properties.Resources.RelativePathOfInitrd;
+                FileInfo fileInfo = new FileInfo(initrdPath);
                 return Utility.GetMerlinVersionAsNumeric(fileInfo);
             }
             catch
@@ -855,7 +855,7 @@ namespace USBImagingTool
             {
                 // The network tab is rebuilt before the empty-letter return, so it refreshes even
                 // when no source drive is selected.
-                ShowNetoworkPath();
+                ShowNetworkPath();
                 m_sourceDriveLetter = MainForm.TheMainForm.cmbBoxUSB.Text;
                 if (string.IsNullOrEmpty(m_sourceDriveLetter))
                 {
@@ -1281,10 +1281,10 @@ namespace USBImagingTool
         private void CloneTabControl_Toggle(object sender, EventArgs e)
         {
             NetworkImagesGridClone.Rows.Clear();
-            ShowNetoworkPath();
+            ShowNetworkPath();
         }
 
-        private void ShowNetoworkPath()
+        private void ShowNetworkPath()
         {
             NetworkImagesGridClone.Rows.Clear();
            
@@ -1305,16 +1305,16 @@ namespace USBImagingTool
                     {
                         pic_NoNetoworkImage.Visible = false;
                         lbl_NoNetworkImage.Visible = false;
-                        string[] ImgPath = File.ReadAllLines(MainForm.TheMainForm.cmbBoxUSB.SelectedItem + "networkconfigfiles\\networkpath.txt");
+                        string[] networkPaths = File.ReadAllLines(MainForm.TheMainForm.cmbBoxUSB.SelectedItem + "networkconfigfiles\\networkpath.txt");
 
-                        if (ImgPath.Length > 0)
+                        if (networkPaths.Length > 0)
                         {
-                            Bitmap Img = Properties.Resources.ico_location_Network;
-                            for (int i = 0; i < ImgPath.Length; i++)
+                            Bitmap networkIcon = Properties.Resources.ico_location_Network;
+                            for (int i = 0; i < networkPaths.Length; i++)
                             {
                                 // Each line of networkpath.txt becomes one row, blank lines
                                 // included.
-                                NetworkImagesGridClone.Rows.Add(Img, ImgPath[i]);
+                                NetworkImagesGridClone.Rows.Add(networkIcon, networkPaths[i]);
                             }
                             foreach (DataGridViewRow row in NetworkImagesGridClone.Rows)
                             {
