@@ -427,7 +427,7 @@ namespace USBImagingTool
         {
             try
             {
-                // set image letd label text
+                // reset the progress label texts
                 lblOverAllProgress.Text = "Overall progress";
                 lblPrgsBarDisplayText.Text = "";
 
