@@ -228,8 +228,8 @@ namespace USBImagingTool
                 }
 
                 // Grub is installed only for 32-bit builds. The mode passed depends on size and
-                // type. Above 32 on a fixed drive gives 2. Below 32 on a removable drive gives 0.
-                // Everything else, including exactly 32, gives 1.
+                // type. Above 32 on a fixed drive gives Uefi. Below 32 on a removable drive gives
+                // ForceBoth. Everything else, including exactly 32, gives Classic.
                 if (Properties.Settings.Default.BitMode == 32)
                 {
                     if (isGrubInstallationRequired)
@@ -248,7 +248,7 @@ namespace USBImagingTool
                         {
                             // A return of -1 marks failure. The method goes on and returns false
                             // at the end.
-                            if (Utility.InstallGrub2OnDrive(destDrive, 2) == -1)
+                            if (Utility.InstallGrub2OnDrive(destDrive, ExecutableExecutionMode.Uefi) == -1)
                             {
                                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to install grub2 on USB Drive.");
                                 retVal = false;
@@ -260,7 +260,7 @@ namespace USBImagingTool
                         }
                         else if (hSize < 32 && destDriveInfo.DriveType == DriveType.Removable)
                         {
-                            if (Utility.InstallGrub2OnDrive(destDrive, 0) == -1)
+                            if (Utility.InstallGrub2OnDrive(destDrive, ExecutableExecutionMode.ForceBoth) == -1)
                             {
                                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to install grub2 on USB Drive.");
                                 retVal = false;
@@ -272,7 +272,7 @@ namespace USBImagingTool
                         }
                         else
                         {
-                            if (Utility.InstallGrub2OnDrive(destDrive, 1) == -1)
+                            if (Utility.InstallGrub2OnDrive(destDrive, ExecutableExecutionMode.Classic) == -1)
                             {
                                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to install grub2 on USB Drive.");
                                 retVal = false;
