@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.Win32.SafeHandles;
 using System.Windows.Forms;
-using System.Collections;
 using System.Xml;
 
 namespace USBImagingTool
@@ -484,16 +483,14 @@ namespace USBImagingTool
 
             // Delete some of XML Files
 
-            string[] fXmlList = Directory.GetFiles(destDrive + "xmlfiles", "*.xml");
-            ArrayList list = new ArrayList();
-            list.AddRange(fXmlList);
+            string[] xmlFiles = Directory.GetFiles(destDrive + "xmlfiles", "*.xml");
             // An empty folder means nothing could be filtered, so the method reports failure.
-            if (list.Count <= 0)
+            if (xmlFiles.Length <= 0)
             {
                 LogHandler.LogMessage(MSGTYPE.MSGERR, "No xml files are copied to folder : " + destDrive + "xmlfiles");
                 return false;
             }
-            foreach (string file in list)
+            foreach (string file in xmlFiles)
             {
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, file);
                 try
