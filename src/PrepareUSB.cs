@@ -87,7 +87,7 @@ namespace USBImagingTool
             {
                 String initrdDir = destDrive + "initrd";
                 String kernelDir = destDrive + "kernel";
-                String wloaderDir = destDrive + "wloader.cfg";
+                String wloaderCfgFile = destDrive + "wloader.cfg";
                 String efiDir = destDrive + "EFI";
                 String templateDir = destDrive + "template";
                 String grubDir = destDrive + "grub2";
@@ -110,10 +110,10 @@ namespace USBImagingTool
                     Directory.Delete(kernelDir, true);
                 }
 
-                if (File.Exists(wloaderDir))
+                if (File.Exists(wloaderCfgFile))
                 {
                     OnReportProgress(this, new ReportProgressEventArgs(40, "Deleting configuration file..."));
-                    File.Delete(wloaderDir);
+                    File.Delete(wloaderCfgFile);
                 }
 
                 if (Directory.Exists(efiDir))
@@ -150,7 +150,7 @@ namespace USBImagingTool
             bool retVal = true;
             DriveInfo destDriveInfo = null;
             string cfgFile = ImgDataDrvDest.ImagePartitionDrive + "wloader.cfg";
-            int hSize = 0;
+            int driveSize = 0;
 
             string destDrive = ImgDataDrvDest.ImagePartitionDrive;
             if (string.IsNullOrEmpty(destDrive))
@@ -242,8 +242,8 @@ namespace USBImagingTool
                             return false;
                         }
 
-                        hSize = Utility.diskSize(destDrive);
-                        if (hSize > 32 && destDriveInfo.DriveType == DriveType.Fixed)
+                        driveSize = Utility.diskSize(destDrive);
+                        if (driveSize > 32 && destDriveInfo.DriveType == DriveType.Fixed)
                         {
                             // A return of -1 marks failure. The method goes on and returns false
                             // at the end.
@@ -257,7 +257,7 @@ namespace USBImagingTool
                                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Installed grub2 on USB Drive.");
                             }
                         }
-                        else if (hSize < 32 && destDriveInfo.DriveType == DriveType.Removable)
+                        else if (driveSize < 32 && destDriveInfo.DriveType == DriveType.Removable)
                         {
                             if (Utility.InstallGrub2OnDrive(destDrive, ExecutableExecutionMode.ForceBoth) == -1)
                             {
@@ -502,13 +502,13 @@ namespace USBImagingTool
 
                     LogHandler.LogMessage("OSType : " + osType.ToString());
 
-                    String textToBeReplaced = File.ReadAllText(file);
+                    String xmlText = File.ReadAllText(file);
 
                     XmlDocument doc = new XmlDocument();
                     // The files may hold several top-level elements, so they are wrapped in a
                     // single root to parse. Writing FirstChild.InnerXml back strips that wrapper
                     // again.
-                    doc.LoadXml("<commandsXml>" + textToBeReplaced + "</commandsXml>");
+                    doc.LoadXml("<commandsXml>" + xmlText + "</commandsXml>");
 
                     // The order is OS, BIOS, MBR, CMOS. Each removal deletes whole envelopes, so a
                     // later step may find its tag already gone and log an error that does no harm.
