@@ -439,21 +439,21 @@ namespace USBImagingTool
                 else
                 {
                     LogHandler.LogMessage(MSGTYPE.MSGERR, "Updating data partition info in xml file");
-                    XmlNodeList node1 = xmlDoc.GetElementsByTagName("preserveDataPartition");
-                    XmlNodeList node2 = xmlDoc.GetElementsByTagName("createPartition");
-                    if (node1 != null && node1.Count > 0 && node2 != null && node2.Count > 0)
+                    XmlNodeList preserveNodes = xmlDoc.GetElementsByTagName("preserveDataPartition");
+                    XmlNodeList createNodes = xmlDoc.GetElementsByTagName("createPartition");
+                    if (preserveNodes != null && preserveNodes.Count > 0 && createNodes != null && createNodes.Count > 0)
                     {
                         // Whatever partitionValue holds, an existing section is set to preserve
                         // the data partition and not create a new one.
-                        node1[0].InnerText = "Yes";
-                        node2[0].InnerText = "No";
+                        preserveNodes[0].InnerText = "Yes";
+                        createNodes[0].InnerText = "No";
                     }
                     else
                     {
                         LogHandler.LogMessage(MSGTYPE.MSGERR, "Invalid data partition node found in commands.xml.");
                     }
-                    node1 = null;
-                    node2 = null;
+                    preserveNodes = null;
+                    createNodes = null;
                 }
                 nodeList = null;
             }
@@ -1830,11 +1830,11 @@ namespace USBImagingTool
             {
                 // Characters 6 and 7 of masterKey are the platform code, so the key needs at least
                 // eight characters.
-                string os = nodeList[0].InnerText.Substring(6, 2);
-                bRes =  Utility.IsValidPlatform(os);
+                string platform = nodeList[0].InnerText.Substring(6, 2);
+                bRes =  Utility.IsValidPlatform(platform);
                 if (!bRes)
                 {
-                    LogHandler.LogMessage("Platform code {0x" + os + "} not supported.");                  
+                    LogHandler.LogMessage("Platform code {0x" + platform + "} not supported.");                  
                 }
             }
             return bRes;
