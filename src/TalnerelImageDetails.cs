@@ -372,32 +372,31 @@ namespace USBImagingTool
                 node.ParentNode.RemoveChild(node);
                 node = null;
 
-                XmlNodeList _nodeList = xmlDoc.SelectNodes("//commandEnvelope");
-                if (null == _nodeList)
+                XmlNodeList envelopes = xmlDoc.SelectNodes("//commandEnvelope");
+                if (null == envelopes)
                     return;
-                XmlNode _matchingNode = null;
+                XmlNode mbrEnvelope = null;
 
-                foreach (XmlNode _node in _nodeList)
+                foreach (XmlNode envelope in envelopes)
                 {
-                    XmlNode valueNode = _node.SelectSingleNode(".//source/location");
+                    XmlNode valueNode = envelope.SelectSingleNode(".//source/location");
                     if (valueNode != null && !string.IsNullOrEmpty(valueNode.InnerText))
                     {
                         // The ordinal, case-sensitive match finds the command envelope that writes
                         // "mbr.img". That envelope is removed as well as the mbr entry.
                         if (0 == string.Compare(valueNode.InnerText, "mbr.img"))
                         {
-                            _matchingNode = _node;
+                            mbrEnvelope = envelope;
                             break;
                         }
                     }
                 }
 
-                if (null == _matchingNode)
+                if (null == mbrEnvelope)
                     return;
 
                 //remove parent node containing mbr.img as write value.
-                XmlNode parentNode = _matchingNode.ParentNode;
-                parentNode.RemoveChild(_matchingNode);
+                mbrEnvelope.ParentNode.RemoveChild(mbrEnvelope);
 
             }
             else
