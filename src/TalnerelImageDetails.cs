@@ -658,10 +658,10 @@ namespace USBImagingTool
                     XmlNode node = nodeList[0].SelectSingleNode("../../source/location");
                     if (node != null)
                     {
-                        string tempSrcDir = GetPathInsideDirectory(srcDir, node.InnerText);
-                        string tempDestDir = GetPathInsideDirectory(destDir, node.InnerText);
+                        string srcFile = GetPathInsideDirectory(srcDir, node.InnerText);
+                        string destFile = GetPathInsideDirectory(destDir, node.InnerText);
 
-                        File.Copy(tempSrcDir, tempDestDir, true);
+                        File.Copy(srcFile, destFile, true);
                         bRes = true;
                     }
                     node = null;
@@ -690,10 +690,10 @@ namespace USBImagingTool
                     XmlNode node = nodeList[0].SelectSingleNode("../../source/location");
                     if (node != null)
                     {
-                        string tempSrcDir = GetPathInsideDirectory(srcDir, node.InnerText);
-                        string tempDestDir = GetPathInsideDirectory(destDir, node.InnerText);
+                        string srcFile = GetPathInsideDirectory(srcDir, node.InnerText);
+                        string destFile = GetPathInsideDirectory(destDir, node.InnerText);
 
-                        File.Copy(tempSrcDir, tempDestDir, true);
+                        File.Copy(srcFile, destFile, true);
                         bRes = true;
                     }
                     node = null;
@@ -781,7 +781,7 @@ namespace USBImagingTool
             if (null != fileNode)
             {
                 LogHandler.LogMessage("OS File : " + fileNode.InnerText);
-                string tempSrcDir = copyParameter.SourceDir + "\\" + fileNode.InnerText;
+                string srcFile = copyParameter.SourceDir + "\\" + fileNode.InnerText;
 
                 DirectoryInfo osDirInfo = new DirectoryInfo(copyParameter.SourceDir);
                 if (osDirInfo.Exists)
@@ -795,7 +795,7 @@ namespace USBImagingTool
                         {
                             // The match compares full paths ignoring case, as the file system
                             // does, so a name written in another case is still found.
-                            if (string.Compare(fileInfo.FullName, tempSrcDir, true) == 0)
+                            if (string.Compare(fileInfo.FullName, srcFile, true) == 0)
                             {
                                 sourceFile = fileInfo;
                                 break;
@@ -858,8 +858,7 @@ namespace USBImagingTool
                     // is case-insensitive.
                     if (xmlContent.ToUpper().Contains("MBR.IMG"))
                     {
-                        string tempSrcDir = srcDir + "\\mbr.img";
-                        File.Copy(tempSrcDir, destDir + "\\mbr.img", true);
+                        File.Copy(srcDir + "\\mbr.img", destDir + "\\mbr.img", true);
                     }
                 }
 
