@@ -64,9 +64,9 @@ namespace USBImagingTool
         #endregion
         #region SetImageArch
 
-        public void SetImageArch(EArchTypeSelected argEImageArch)
+        public void SetImageArch(EArchTypeSelected imageArch)
         {
-            m_objEImageArch = argEImageArch;
+            m_objEImageArch = imageArch;
         }
 
         #endregion
@@ -615,14 +615,14 @@ namespace USBImagingTool
                        {
                            // The folder deleted is <drive root>\<ImageName>, with everything in
                            // it, whatever subfolder FullPath is in.
-                           string Directorypath = directory.Root.Name;
+                           string imageDirPath = directory.Root.Name;
 
-                           if (!Directorypath.EndsWith(@"\"))
+                           if (!imageDirPath.EndsWith(@"\"))
                            {
-                               Directorypath += @"\";
+                               imageDirPath += @"\";
                            }
-                           Directorypath += ImageName;
-                           System.IO.Directory.Delete(Directorypath, true);
+                           imageDirPath += ImageName;
+                           System.IO.Directory.Delete(imageDirPath, true);
                        }
                     }
                 }
