@@ -896,13 +896,11 @@ namespace USBImagingTool
                 pushForm.SetProgressBarValue(10, "Initialising the image information....");
                 string parentSrcDir;
                 string srcDir;
-                string trimmedSourceDirectory;
                 string parentSourceDirectory = new FileInfo(FullPath).DirectoryName;
                 string destDir = imgDataDrv.DellTalnerelDataDrive + this.ImageName;
               
                 srcDir = "";
                 parentSrcDir = "";
-                trimmedSourceDirectory = "";
 
                 
                 if (CommonImage == true)
@@ -911,7 +909,6 @@ namespace USBImagingTool
                     // files from <dir>\common. It is written to <drive>\<Name>\<Name>\<Name>.
                     parentSrcDir = parentSourceDirectory + @"\" + this.ImageName + @"\" + this.ImageName;
                     srcDir = parentSourceDirectory + @"\common";
-                    trimmedSourceDirectory = Path.GetFileName(parentSourceDirectory);
                     destDir = imgDataDrv.DellTalnerelDataDrive + @"\" + this.ImageName + @"\" + this.ImageName + @"\" + this.ImageName;
                     bCommon = true;
                 }
