@@ -30,9 +30,7 @@ namespace USBImagingTool
         /// </summary>
         public void Refresh()
         {
-            ///<summary>
-            /// refresh will always ensure latest iformmation is reloaded...
-            ///</summary>
+            // A refresh always reloads the latest information.
             UtilityDisk.ForceRefresh = true;
 
             // The forced flag makes the analysis reload instead of using cached data. The flag is
@@ -49,7 +47,7 @@ namespace USBImagingTool
                 // SelectedDrv takes the new letter.
                 if (SelectedDrv != talnerelDrive.ValnoRixDataDrive)
                 {
-                    string msg = "Drive has changed from " + SelectedDrv + " to " + talnerelDrive.ValnoRixDataDrive;;
+                    string msg = "Drive has changed from " + SelectedDrv + " to " + talnerelDrive.ValnoRixDataDrive;
                     MainForm.TheMainForm.TheEvents.DriveLetterStatus = msg;
                     SelectedDrv = talnerelDrive.ValnoRixDataDrive;
                 }
