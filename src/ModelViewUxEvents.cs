@@ -7,13 +7,13 @@ namespace USBImagingTool
     public class ModelViewUxEvents
    {
        public event System.ComponentModel.PropertyChangedEventHandler DriveLetterChangeEvent;
-       protected void OnPropertyChangedDriveLetter(string propertyName)
+       protected void OnPropertyChangedDriveLetter(string newValue)
        {
            if (DriveLetterChangeEvent != null)
            {
                // The event argument carries the new value in place of a property name, so handlers
                // read the value from it.
-               DriveLetterChangeEvent(null, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+               DriveLetterChangeEvent(null, new System.ComponentModel.PropertyChangedEventArgs(newValue));
            }
        }
 
@@ -29,11 +29,11 @@ namespace USBImagingTool
 
 
        public event System.ComponentModel.PropertyChangedEventHandler RefreshRequiredEvent;
-       protected void OnPropertyChangedRefreshRequired(string propertyName)
+       protected void OnPropertyChangedRefreshRequired(string newValue)
        {
            if (RefreshRequiredEvent != null)
            {
-               RefreshRequiredEvent(null, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+               RefreshRequiredEvent(null, new System.ComponentModel.PropertyChangedEventArgs(newValue));
            }
        }
 
@@ -47,11 +47,11 @@ namespace USBImagingTool
 
 
        public event System.ComponentModel.PropertyChangedEventHandler DeviceRedrawRequiredEvent;
-       protected void OnPropertyChangedDeviceRedrawRequired(string propertyName)
+       protected void OnPropertyChangedDeviceRedrawRequired(string newValue)
        {
            if (DeviceRedrawRequiredEvent != null)
            {
-               DeviceRedrawRequiredEvent(null, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+               DeviceRedrawRequiredEvent(null, new System.ComponentModel.PropertyChangedEventArgs(newValue));
            }
        }
 
