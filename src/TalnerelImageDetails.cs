@@ -298,7 +298,6 @@ namespace USBImagingTool
                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Node for Partition/Drive not available in XML file.");
             }
 
-            XmlNodeList tempNodeList;
             // GetElementsByTagName returns a live list that changes as nodes are removed. The list
             // is queried again after each removal, and the loop ends through the break once no
             // matching element is left.
@@ -331,9 +330,8 @@ namespace USBImagingTool
                     break;
                 }
 
-                tempNodeList = xmlDoc.GetElementsByTagName(nodeName);
-                nodeList = tempNodeList;
-            } while (tempNodeList != null);
+                nodeList = xmlDoc.GetElementsByTagName(nodeName);
+            } while (nodeList != null);
             nodeList = null;
         }
         #endregion
