@@ -1210,12 +1210,12 @@ namespace USBImagingTool
             return bRes;
         }
 
-        private string GetCommandXmlFullPath(string destDirectoryAvailable)
+        private string GetCommandXmlFullPath(string destDir)
         {
             try
             {
                 string commandsXmlFullPath = string.Empty;
-                System.IO.DirectoryInfo destDirectory = new System.IO.DirectoryInfo(destDirectoryAvailable);
+                System.IO.DirectoryInfo destDirectory = new System.IO.DirectoryInfo(destDir);
                 string commandsXmlFileName = "commandsXml.xml";
                 if (destDirectory.Exists)
                 {
