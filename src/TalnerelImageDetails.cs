@@ -932,11 +932,11 @@ namespace USBImagingTool
                                 // For XML images inside an .rsp file, the folder name comes from
                                 // the .rsp file name without its extension, and it is nested
                                 // twice.
-                                string tempSourceDirectory = Path.GetFileNameWithoutExtension(new FileInfo(FullPath).Name);
+                                string rspName = Path.GetFileNameWithoutExtension(new FileInfo(FullPath).Name);
                             
-                                parentSrcDir = parentSourceDirectory + @"\" + tempSourceDirectory + @"\" + tempSourceDirectory;
-                                srcDir = parentSourceDirectory + @"\" + tempSourceDirectory + @"\" + tempSourceDirectory;
-                                destDir = destDir + @"\" + tempSourceDirectory + @"\" + tempSourceDirectory;
+                                parentSrcDir = parentSourceDirectory + @"\" + rspName + @"\" + rspName;
+                                srcDir = parentSourceDirectory + @"\" + rspName + @"\" + rspName;
+                                destDir = destDir + @"\" + rspName + @"\" + rspName;
                             }
                             break;
                     }
