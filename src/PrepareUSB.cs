@@ -5,7 +5,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.Win32.SafeHandles;
 using System.Windows.Forms;
-using System.Collections;
 using System.Xml;
 
 namespace USBImagingTool
@@ -88,7 +87,7 @@ namespace USBImagingTool
             {
                 String initrdDir = destDrive + "initrd";
                 String kernelDir = destDrive + "kernel";
-                String wloaderDir = destDrive + "wloader.cfg";
+                String wloaderCfgFile = destDrive + "wloader.cfg";
                 String efiDir = destDrive + "EFI";
                 String templateDir = destDrive + "template";
                 String grubDir = destDrive + "grub2";
@@ -111,10 +110,10 @@ namespace USBImagingTool
                     Directory.Delete(kernelDir, true);
                 }
 
-                if (File.Exists(wloaderDir))
+                if (File.Exists(wloaderCfgFile))
                 {
                     OnReportProgress(this, new ReportProgressEventArgs(40, "Deleting configuration file..."));
-                    File.Delete(wloaderDir);
+                    File.Delete(wloaderCfgFile);
                 }
 
                 if (Directory.Exists(efiDir))
@@ -151,7 +150,7 @@ namespace USBImagingTool
             bool retVal = true;
             DriveInfo destDriveInfo = null;
             string cfgFile = ImgDataDrvDest.ImagePartitionDrive + "wloader.cfg";
-            int hSize = 0;
+            int driveSize = 0;
 
             string destDrive = ImgDataDrvDest.ImagePartitionDrive;
             if (string.IsNullOrEmpty(destDrive))
@@ -228,8 +227,8 @@ namespace USBImagingTool
                 }
 
                 // Grub is installed only for 32-bit builds. The mode passed depends on size and
-                // type. Above 32 on a fixed drive gives 2. Below 32 on a removable drive gives 0.
-                // Everything else, including exactly 32, gives 1.
+                // type. Above 32 on a fixed drive gives Uefi. Below 32 on a removable drive gives
+                // ForceBoth. Everything else, including exactly 32, gives Classic.
                 if (Properties.Settings.Default.BitMode == 32)
                 {
                     if (isGrubInstallationRequired)
@@ -243,12 +242,12 @@ namespace USBImagingTool
                             return false;
                         }
 
-                        hSize = Utility.diskSize(destDrive);
-                        if (hSize > 32 && destDriveInfo.DriveType == DriveType.Fixed)
+                        driveSize = Utility.diskSize(destDrive);
+                        if (driveSize > 32 && destDriveInfo.DriveType == DriveType.Fixed)
                         {
                             // A return of -1 marks failure. The method goes on and returns false
                             // at the end.
-                            if (Utility.InstallGrub2OnDrive(destDrive, 2) == -1)
+                            if (Utility.InstallGrub2OnDrive(destDrive, ExecutableExecutionMode.Uefi) == -1)
                             {
                                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to install grub2 on USB Drive.");
                                 retVal = false;
@@ -258,9 +257,9 @@ namespace USBImagingTool
                                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Installed grub2 on USB Drive.");
                             }
                         }
-                        else if (hSize < 32 && destDriveInfo.DriveType == DriveType.Removable)
+                        else if (driveSize < 32 && destDriveInfo.DriveType == DriveType.Removable)
                         {
-                            if (Utility.InstallGrub2OnDrive(destDrive, 0) == -1)
+                            if (Utility.InstallGrub2OnDrive(destDrive, ExecutableExecutionMode.ForceBoth) == -1)
                             {
                                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to install grub2 on USB Drive.");
                                 retVal = false;
@@ -272,7 +271,7 @@ namespace USBImagingTool
                         }
                         else
                         {
-                            if (Utility.InstallGrub2OnDrive(destDrive, 1) == -1)
+                            if (Utility.InstallGrub2OnDrive(destDrive, ExecutableExecutionMode.Classic) == -1)
                             {
                                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Failed to install grub2 on USB Drive.");
                                 retVal = false;
@@ -484,16 +483,14 @@ namespace USBImagingTool
 
             // Delete some of XML Files
 
-            string[] fXmlList = Directory.GetFiles(destDrive + "xmlfiles", "*.xml");
-            ArrayList list = new ArrayList();
-            list.AddRange(fXmlList);
+            string[] xmlFiles = Directory.GetFiles(destDrive + "xmlfiles", "*.xml");
             // An empty folder means nothing could be filtered, so the method reports failure.
-            if (list.Count <= 0)
+            if (xmlFiles.Length <= 0)
             {
                 LogHandler.LogMessage(MSGTYPE.MSGERR, "No xml files are copied to folder : " + destDrive + "xmlfiles");
                 return false;
             }
-            foreach (string file in list)
+            foreach (string file in xmlFiles)
             {
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, file);
                 try
@@ -505,13 +502,13 @@ namespace USBImagingTool
 
                     LogHandler.LogMessage("OSType : " + osType.ToString());
 
-                    String textToBeReplaced = File.ReadAllText(file);
+                    String xmlText = File.ReadAllText(file);
 
                     XmlDocument doc = new XmlDocument();
                     // The files may hold several top-level elements, so they are wrapped in a
                     // single root to parse. Writing FirstChild.InnerXml back strips that wrapper
                     // again.
-                    doc.LoadXml("<commandsXml>" + textToBeReplaced + "</commandsXml>");
+                    doc.LoadXml("<commandsXml>" + xmlText + "</commandsXml>");
 
                     // The order is OS, BIOS, MBR, CMOS. Each removal deletes whole envelopes, so a
                     // later step may find its tag already gone and log an error that does no harm.

@@ -64,9 +64,9 @@ namespace USBImagingTool
         #endregion
         #region SetImageArch
 
-        public void SetImageArch(EArchTypeSelected argEImageArch)
+        public void SetImageArch(EArchTypeSelected imageArch)
         {
-            m_objEImageArch = argEImageArch;
+            m_objEImageArch = imageArch;
         }
 
         #endregion
@@ -298,7 +298,6 @@ namespace USBImagingTool
                 LogHandler.LogMessage(MSGTYPE.MSGERR, "Node for Partition/Drive not available in XML file.");
             }
 
-            XmlNodeList tempNodeList;
             // GetElementsByTagName returns a live list that changes as nodes are removed. The list
             // is queried again after each removal, and the loop ends through the break once no
             // matching element is left.
@@ -331,9 +330,8 @@ namespace USBImagingTool
                     break;
                 }
 
-                tempNodeList = xmlDoc.GetElementsByTagName(nodeName);
-                nodeList = tempNodeList;
-            } while (tempNodeList != null);
+                nodeList = xmlDoc.GetElementsByTagName(nodeName);
+            } while (nodeList != null);
             nodeList = null;
         }
         #endregion
@@ -372,32 +370,31 @@ namespace USBImagingTool
                 node.ParentNode.RemoveChild(node);
                 node = null;
 
-                XmlNodeList _nodeList = xmlDoc.SelectNodes("//commandEnvelope");
-                if (null == _nodeList)
+                XmlNodeList envelopes = xmlDoc.SelectNodes("//commandEnvelope");
+                if (null == envelopes)
                     return;
-                XmlNode _matchingNode = null;
+                XmlNode mbrEnvelope = null;
 
-                foreach (XmlNode _node in _nodeList)
+                foreach (XmlNode envelope in envelopes)
                 {
-                    XmlNode valueNode = _node.SelectSingleNode(".//source/location");
+                    XmlNode valueNode = envelope.SelectSingleNode(".//source/location");
                     if (valueNode != null && !string.IsNullOrEmpty(valueNode.InnerText))
                     {
                         // The ordinal, case-sensitive match finds the command envelope that writes
                         // "mbr.img". That envelope is removed as well as the mbr entry.
                         if (0 == string.Compare(valueNode.InnerText, "mbr.img"))
                         {
-                            _matchingNode = _node;
+                            mbrEnvelope = envelope;
                             break;
                         }
                     }
                 }
 
-                if (null == _matchingNode)
+                if (null == mbrEnvelope)
                     return;
 
                 //remove parent node containing mbr.img as write value.
-                XmlNode parentNode = _matchingNode.ParentNode;
-                parentNode.RemoveChild(_matchingNode);
+                mbrEnvelope.ParentNode.RemoveChild(mbrEnvelope);
 
             }
             else
@@ -439,21 +436,21 @@ namespace USBImagingTool
                 else
                 {
                     LogHandler.LogMessage(MSGTYPE.MSGERR, "Updating data partition info in xml file");
-                    XmlNodeList node1 = xmlDoc.GetElementsByTagName("preserveDataPartition");
-                    XmlNodeList node2 = xmlDoc.GetElementsByTagName("createPartition");
-                    if (node1 != null && node1.Count > 0 && node2 != null && node2.Count > 0)
+                    XmlNodeList preserveNodes = xmlDoc.GetElementsByTagName("preserveDataPartition");
+                    XmlNodeList createNodes = xmlDoc.GetElementsByTagName("createPartition");
+                    if (preserveNodes != null && preserveNodes.Count > 0 && createNodes != null && createNodes.Count > 0)
                     {
                         // Whatever partitionValue holds, an existing section is set to preserve
                         // the data partition and not create a new one.
-                        node1[0].InnerText = "Yes";
-                        node2[0].InnerText = "No";
+                        preserveNodes[0].InnerText = "Yes";
+                        createNodes[0].InnerText = "No";
                     }
                     else
                     {
                         LogHandler.LogMessage(MSGTYPE.MSGERR, "Invalid data partition node found in commands.xml.");
                     }
-                    node1 = null;
-                    node2 = null;
+                    preserveNodes = null;
+                    createNodes = null;
                 }
                 nodeList = null;
             }
@@ -616,14 +613,14 @@ namespace USBImagingTool
                        {
                            // The folder deleted is <drive root>\<ImageName>, with everything in
                            // it, whatever subfolder FullPath is in.
-                           string Directorypath = directory.Root.Name;
+                           string imageDirPath = directory.Root.Name;
 
-                           if (!Directorypath.EndsWith(@"\"))
+                           if (!imageDirPath.EndsWith(@"\"))
                            {
-                               Directorypath += @"\";
+                               imageDirPath += @"\";
                            }
-                           Directorypath += ImageName;
-                           System.IO.Directory.Delete(Directorypath, true);
+                           imageDirPath += ImageName;
+                           System.IO.Directory.Delete(imageDirPath, true);
                        }
                     }
                 }
@@ -659,10 +656,10 @@ namespace USBImagingTool
                     XmlNode node = nodeList[0].SelectSingleNode("../../source/location");
                     if (node != null)
                     {
-                        string tempSrcDir = GetPathInsideDirectory(srcDir, node.InnerText);
-                        string tempDestDir = GetPathInsideDirectory(destDir, node.InnerText);
+                        string srcFile = GetPathInsideDirectory(srcDir, node.InnerText);
+                        string destFile = GetPathInsideDirectory(destDir, node.InnerText);
 
-                        File.Copy(tempSrcDir, tempDestDir, true);
+                        File.Copy(srcFile, destFile, true);
                         bRes = true;
                     }
                     node = null;
@@ -691,10 +688,10 @@ namespace USBImagingTool
                     XmlNode node = nodeList[0].SelectSingleNode("../../source/location");
                     if (node != null)
                     {
-                        string tempSrcDir = GetPathInsideDirectory(srcDir, node.InnerText);
-                        string tempDestDir = GetPathInsideDirectory(destDir, node.InnerText);
+                        string srcFile = GetPathInsideDirectory(srcDir, node.InnerText);
+                        string destFile = GetPathInsideDirectory(destDir, node.InnerText);
 
-                        File.Copy(tempSrcDir, tempDestDir, true);
+                        File.Copy(srcFile, destFile, true);
                         bRes = true;
                     }
                     node = null;
@@ -782,7 +779,7 @@ namespace USBImagingTool
             if (null != fileNode)
             {
                 LogHandler.LogMessage("OS File : " + fileNode.InnerText);
-                string tempSrcDir = copyParameter.SourceDir + "\\" + fileNode.InnerText;
+                string srcFile = copyParameter.SourceDir + "\\" + fileNode.InnerText;
 
                 DirectoryInfo osDirInfo = new DirectoryInfo(copyParameter.SourceDir);
                 if (osDirInfo.Exists)
@@ -796,7 +793,7 @@ namespace USBImagingTool
                         {
                             // The match compares full paths ignoring case, as the file system
                             // does, so a name written in another case is still found.
-                            if (string.Compare(fileInfo.FullName, tempSrcDir, true) == 0)
+                            if (string.Compare(fileInfo.FullName, srcFile, true) == 0)
                             {
                                 sourceFile = fileInfo;
                                 break;
@@ -859,8 +856,7 @@ namespace USBImagingTool
                     // is case-insensitive.
                     if (xmlContent.ToUpper().Contains("MBR.IMG"))
                     {
-                        string tempSrcDir = srcDir + "\\mbr.img";
-                        File.Copy(tempSrcDir, destDir + "\\mbr.img", true);
+                        File.Copy(srcDir + "\\mbr.img", destDir + "\\mbr.img", true);
                     }
                 }
 
@@ -898,13 +894,11 @@ namespace USBImagingTool
                 pushForm.SetProgressBarValue(10, "Initialising the image information....");
                 string parentSrcDir;
                 string srcDir;
-                string trimmedSourceDirectory;
                 string parentSourceDirectory = new FileInfo(FullPath).DirectoryName;
                 string destDir = imgDataDrv.DellTalnerelDataDrive + this.ImageName;
               
                 srcDir = "";
                 parentSrcDir = "";
-                trimmedSourceDirectory = "";
 
                 
                 if (CommonImage == true)
@@ -913,7 +907,6 @@ namespace USBImagingTool
                     // files from <dir>\common. It is written to <drive>\<Name>\<Name>\<Name>.
                     parentSrcDir = parentSourceDirectory + @"\" + this.ImageName + @"\" + this.ImageName;
                     srcDir = parentSourceDirectory + @"\common";
-                    trimmedSourceDirectory = Path.GetFileName(parentSourceDirectory);
                     destDir = imgDataDrv.DellTalnerelDataDrive + @"\" + this.ImageName + @"\" + this.ImageName + @"\" + this.ImageName;
                     bCommon = true;
                 }
@@ -939,11 +932,11 @@ namespace USBImagingTool
                                 // For XML images inside an .rsp file, the folder name comes from
                                 // the .rsp file name without its extension, and it is nested
                                 // twice.
-                                string tempSourceDirectory = Path.GetFileNameWithoutExtension(new FileInfo(FullPath).Name);
+                                string rspName = Path.GetFileNameWithoutExtension(new FileInfo(FullPath).Name);
                             
-                                parentSrcDir = parentSourceDirectory + @"\" + tempSourceDirectory + @"\" + tempSourceDirectory;
-                                srcDir = parentSourceDirectory + @"\" + tempSourceDirectory + @"\" + tempSourceDirectory;
-                                destDir = destDir + @"\" + tempSourceDirectory + @"\" + tempSourceDirectory;
+                                parentSrcDir = parentSourceDirectory + @"\" + rspName + @"\" + rspName;
+                                srcDir = parentSourceDirectory + @"\" + rspName + @"\" + rspName;
+                                destDir = destDir + @"\" + rspName + @"\" + rspName;
                             }
                             break;
                     }
@@ -1217,12 +1210,12 @@ namespace USBImagingTool
             return bRes;
         }
 
-        private string GetCommandXmlFullPath(string destDirectoryAvailable)
+        private string GetCommandXmlFullPath(string destDir)
         {
             try
             {
                 string commandsXmlFullPath = string.Empty;
-                System.IO.DirectoryInfo destDirectory = new System.IO.DirectoryInfo(destDirectoryAvailable);
+                System.IO.DirectoryInfo destDirectory = new System.IO.DirectoryInfo(destDir);
                 string commandsXmlFileName = "commandsXml.xml";
                 if (destDirectory.Exists)
                 {
@@ -1830,11 +1823,11 @@ namespace USBImagingTool
             {
                 // Characters 6 and 7 of masterKey are the platform code, so the key needs at least
                 // eight characters.
-                string os = nodeList[0].InnerText.Substring(6, 2);
-                bRes =  Utility.IsValidPlatform(os);
+                string platform = nodeList[0].InnerText.Substring(6, 2);
+                bRes =  Utility.IsValidPlatform(platform);
                 if (!bRes)
                 {
-                    LogHandler.LogMessage("Platform code {0x" + os + "} not supported.");                  
+                    LogHandler.LogMessage("Platform code {0x" + platform + "} not supported.");                  
                 }
             }
             return bRes;
