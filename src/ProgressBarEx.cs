@@ -14,7 +14,7 @@ namespace USBImagingTool
         /// </summary>
         public void SetNormal()
         {
-            ModifyProgressBarColor.SetState(this, 1);
+            ModifyProgressBarColor.SetState(this, Utility.PBST_NORMAL);
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace USBImagingTool
         /// </summary>
         public void SetError()
         {
-            ModifyProgressBarColor.SetState(this, 2);
+            ModifyProgressBarColor.SetState(this, Utility.PBST_ERROR);
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace USBImagingTool
         /// </summary>
         public void SetWarning()
         {
-            ModifyProgressBarColor.SetState(this, 3);
+            ModifyProgressBarColor.SetState(this, Utility.PBST_PAUSED);
         }
     }
 
@@ -48,7 +48,7 @@ namespace USBImagingTool
         /// </summary>
         public static void SetState(this ProgressBar pBar, int state)
         {
-            SendMessage(pBar.Handle, 1040, (IntPtr)state, IntPtr.Zero);
+            SendMessage(pBar.Handle, Utility.PBM_SETSTATE, (IntPtr)state, IntPtr.Zero);
         }
     }
 }
