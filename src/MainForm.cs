@@ -22,12 +22,12 @@ namespace USBImagingTool
         /// <summary>
         /// Win32 message id sent by SendMessage to start a window drag from a mouse press.
         /// </summary>
-        public const int btndown = 0xA1;    //161
+        public const int WM_NCLBUTTONDOWN = 0xA1;    //161
         /// <summary>
-        /// Hit-test code passed as wParam with btndown, so the press is handled as a caption (title
+        /// Hit-test code passed as wParam with WM_NCLBUTTONDOWN, so the press is handled as a caption (title
         /// bar) press.
         /// </summary>
-        public const int caption = 0x2;
+        public const int HTCAPTION = 0x2;
         internal static bool s_IsMerlinLowerVersionFound = false;
         internal static string s_MerlinVersion = "4.0.6";
         /// <summary>
@@ -748,7 +748,7 @@ namespace USBImagingTool
             // ReleaseCapture makes Windows treat the click as a press on a title bar and start a
             // normal window drag. The form has FormBorderStyle.None, so it has no title bar of its
             // own.
-            SendMessage(this.Handle, btndown, caption, 0);
+            SendMessage(this.Handle, WM_NCLBUTTONDOWN, HTCAPTION, 0);
         }
 
         // Gets the list of USB devices attached to the system
@@ -775,7 +775,7 @@ namespace USBImagingTool
             // Same drag trick as mainform_MouseDown, bound to the title label. Without it, clicks
             // on the label would not move the window, because the label covers part of the logo
             // panel.
-            SendMessage(this.Handle, btndown, caption, 0);
+            SendMessage(this.Handle, WM_NCLBUTTONDOWN, HTCAPTION, 0);
         }
 
         private void Contents_Help_Click(object sender, EventArgs e)
