@@ -391,8 +391,8 @@ namespace USBImagingTool
         {
             if (this.InvokeRequired)
             {
-                GetHandleCallback GIPDelegate = new GetHandleCallback(GetHandle);
-                return (IntPtr)this.Invoke(GIPDelegate);
+                GetHandleCallback GHDelegate = new GetHandleCallback(GetHandle);
+                return (IntPtr)this.Invoke(GHDelegate);
             }
             else
             {
@@ -410,8 +410,8 @@ namespace USBImagingTool
         {
             if (this.InvokeRequired)
             {
-                ActivateCallback GIPDelegate = new ActivateCallback(Activate);
-                this.Invoke(GIPDelegate);
+                ActivateCallback ADelegate = new ActivateCallback(Activate);
+                this.Invoke(ADelegate);
             }
             else
             {
@@ -471,8 +471,8 @@ namespace USBImagingTool
         {
             try
             {
-                DriveHelper driveHelpr = new DriveHelper();
-                List<DriveInfoEx> drives = driveHelpr.GetSystemDrivesEx();
+                DriveHelper driveHelper = new DriveHelper();
+                List<DriveInfoEx> drives = driveHelper.GetSystemDrivesEx();
                 // The old tiles are disposed, which frees their handles, before the list is cleared.
                 foreach (Control tile in my_panelDeviceDrives.Controls.Cast<Control>().ToArray())
                     tile.Dispose();
@@ -635,21 +635,21 @@ namespace USBImagingTool
                 // unchanged.
                 String usbname = cmbBoxUSB.SelectedItem.ToString(); // Makes string 'usbname', used for the selected drive letter
                 DriveInfo[] allDrives = DriveInfo.GetDrives(); // Makes array of drive information
-                foreach (DriveInfo dInfo1 in allDrives) // For each drive
+                foreach (DriveInfo dInfo in allDrives) // For each drive
                 {
                     // Fixed drives are matched as well as removable ones, so a SATA drive selected
                     // in the combo also gets its details shown.
-                    if (dInfo1.DriveType == DriveType.Removable || dInfo1.DriveType == DriveType.Fixed) // If drive is a removable or fixed type.
+                    if (dInfo.DriveType == DriveType.Removable || dInfo.DriveType == DriveType.Fixed) // If drive is a removable or fixed type.
                     {
-                        if (usbname.ToLower() == dInfo1.Name.ToString().ToLower()) // If the selected drive letter is the same as the drive's name in the directory
+                        if (usbname.ToLower() == dInfo.Name.ToString().ToLower()) // If the selected drive letter is the same as the drive's name in the directory
                         {
                             // Sets free space text in GB
-                            double freespace = dInfo1.AvailableFreeSpace / 1073741824.0; // Drive information of free space
+                            double freespace = dInfo.AvailableFreeSpace / 1073741824.0; // Drive information of free space
                             // 1073741824 is 2^30 bytes, so 8589934592 free bytes show as "8.0 GB".
                             lblfreespace.Text = String.Format("{0:0.0}", double.Parse(freespace.ToString())) + " GB";
 
                             // Sets total space text in GB
-                            double totalspace = dInfo1.TotalSize / 1073741824.0; // Drive information of total space
+                            double totalspace = dInfo.TotalSize / 1073741824.0; // Drive information of total space
                             lbltotalspace.Text = String.Format("{0:0.0}", double.Parse(totalspace.ToString())) + " GB";
 
                             // Sets used space text in either MB/GB, depending on how much space
@@ -677,8 +677,8 @@ namespace USBImagingTool
                             }
 
                             // Sets the label to the drive name and letter
-                            string upper = dInfo1.VolumeLabel + " (" + dInfo1.Name + ")";
-                            lblUSBname.Text = upper.Replace("\\", string.Empty);
+                            string nameAndLetter = dInfo.VolumeLabel + " (" + dInfo.Name + ")";
+                            lblUSBname.Text = nameAndLetter.Replace("\\", string.Empty);
 
                             // Sets main progress bar to match the % where the hard drive is currently at (with 0 being empty and 100 being full)
                             disksizecircle.Value = (long)((1-(freespace / totalspace)) * 100);
@@ -701,15 +701,15 @@ namespace USBImagingTool
         {
             try
             {
-                DialogResult result1 = DialogResult.None;
+                DialogResult result = DialogResult.None;
                 string appExitMsg = "Exiting now may result in loss of data. Do you want to exit?";
                 // The exit is confirmed only while a task runs. Environment.Exit, after the exit
                 // is logged and the watcher stopped, ends the process at once, without
                 // FormClosing or FormClosed.
                 if (TaskInProgress)
                 {
-                    result1 = MessageBox.Show(appExitMsg, USBImagingTool.Properties.Resources.LblAppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                    if (result1 != DialogResult.Yes)
+                    result = MessageBox.Show(appExitMsg, USBImagingTool.Properties.Resources.LblAppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    if (result != DialogResult.Yes)
                     {
                         return;
                     }
