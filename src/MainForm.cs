@@ -102,7 +102,7 @@ namespace USBImagingTool
             // container auto-size will definitely scale along with its text content without you having to do anything extra.
             lblUSBname.AutoSize = true;
 
-            LogHandler.LogMessage("*** Version : " + Application.ProductVersion.ToString() + " ***");
+            LogHandler.LogMessage("*** Version : " + Application.ProductVersion + " ***");
             imagePull.BringToFront();
 
             if (!Utility.LoadConfigFile())
@@ -131,8 +131,7 @@ namespace USBImagingTool
         /// </summary>
         private void LaunchUXUpdate()
         {
-            UtilityDisk UD = new UtilityDisk();
-            UD.ConstructDiskInformation();
+            new UtilityDisk().ConstructDiskInformation();
             TheMainForm.TheEvents.RefreshRequired = "From|MainForm";
         }
 
@@ -483,8 +482,7 @@ namespace USBImagingTool
                     AddDiskToView(dvc);
                 }
 
-                string strUsbCount = Utility.GetRemovableDrives().Count().ToString();
-                my_labelUsbCount.Text = strUsbCount;
+                my_labelUsbCount.Text = Utility.GetRemovableDrives().Count().ToString();
                 UsbUpdate(); // Shows or hides the drive details depending on the drive count
                 // One drive or none gives the singular label. Two or more give the plural.
                 my_labelUSB.Text = drives.Count <= 1 ? "Available \n drive" : "Available \n drives";
@@ -641,7 +639,7 @@ namespace USBImagingTool
                     // in the combo also gets its details shown.
                     if (dInfo.DriveType == DriveType.Removable || dInfo.DriveType == DriveType.Fixed) // If drive is a removable or fixed type.
                     {
-                        if (usbname.ToLower() == dInfo.Name.ToString().ToLower()) // If the selected drive letter is the same as the drive's name in the directory
+                        if (usbname.ToLower() == dInfo.Name.ToLower()) // If the selected drive letter is the same as the drive's name in the directory
                         {
                             // Sets free space text in GB
                             double freespace = dInfo.AvailableFreeSpace / 1073741824.0; // Drive information of free space
@@ -658,8 +656,7 @@ namespace USBImagingTool
                             // (2^20). For example, 524288000 used bytes shows as "500.0 MB".
                             if (usesp < 1) 
                             {
-                                var drive = usbname; 
-                                var di = new DriveInfo(drive); 
+                                var di = new DriveInfo(usbname); 
                                 var driveInfoCaption = new DriveInfo(di.Name);
                                 // TotalFreeSpace ignores per-user quotas, unlike the
                                 // AvailableFreeSpace used above, so the MB figure can differ
