@@ -508,7 +508,7 @@ namespace USBImagingTool
         {
             MainForm.TheMainForm.StopListenUSBEvent();
             bool success = false;
-            int paritionCount = 0;
+            int partitionCount = 0;
 
             // The check runs after listening has already been stopped, so notifications are
             // restarted before the throw.
@@ -521,10 +521,10 @@ namespace USBImagingTool
             OperatingSystem operatingSystemInfo = Environment.OSVersion;
             //Get partition count
 
-            paritionCount = GetParitionCount(imgDataDrv.SelectedDrv, archType);
+            partitionCount = GetPartitionCount(imgDataDrv.SelectedDrv, archType);
             // A count of zero means the drive is invalid or the combination of type, size and
             // architecture is not supported.
-            if (paritionCount == 0)
+            if (partitionCount == 0)
             {
                 MainForm.TheMainForm.StartListenUSBEvent();
                 return false;
@@ -575,7 +575,7 @@ namespace USBImagingTool
 
             // A failed CreateNewPartition restarts notifications and returns straight away,
             // before the disk refresh.
-            success = CreateNewPartition(imgDataDrv.SelectedDrv[0], paritionCount);
+            success = CreateNewPartition(imgDataDrv.SelectedDrv[0], partitionCount);
             if (!success)
             {
                 MainForm.TheMainForm.StartListenUSBEvent();
@@ -590,7 +590,7 @@ namespace USBImagingTool
                 if (operatingSystemInfo.Version.Major > 6 || (operatingSystemInfo.Version.Major == 6 && operatingSystemInfo.Version.Minor >= 1))
                 {
                     LogHandler.LogMessage("Executing Utility.DiskPart()...");
-                    success = DiskPart((sbyte)imgDataDrv.SelectedDrv[0], paritionCount);
+                    success = DiskPart((sbyte)imgDataDrv.SelectedDrv[0], partitionCount);
                 }
                 else
                 {
@@ -600,10 +600,10 @@ namespace USBImagingTool
                 }
 
                 //Make Drive changes effective..
-                UtilityDisk theUtlityDisk = new UtilityDisk();
+                UtilityDisk theUtilityDisk = new UtilityDisk();
                 // The disk is forced online and rescanned so that new partitions get drive
                 // letters. Refresh then picks up any letter that changed.
-                theUtlityDisk.ForceDiskOnlineAndForceRefresh(imgDataDrv.DiskId);
+                theUtilityDisk.ForceDiskOnlineAndForceRefresh(imgDataDrv.DiskId);
 
 
                 imgDataDrv.Refresh();
@@ -620,7 +620,7 @@ namespace USBImagingTool
         /// <param name="drive"></param>
         /// <param name="archType"></param>
         /// <returns></returns>
-        public static int GetParitionCount(string drive, EArchTypeSelected archType)
+        public static int GetPartitionCount(string drive, EArchTypeSelected archType)
         {
             // The return value is the number of partitions to create, or 0 if the drive is not
             // valid.
@@ -1052,13 +1052,13 @@ namespace USBImagingTool
                 /// <summary>
                 /// From USB key
                 /// </summary>
-                char[] seperator = { '\\' };
+                char[] separator = { '\\' };
                 if (driveSelected.EndsWith("\\"))
                 {
                     // The trimmed fileName is never used; the drive path below uses the resource
                     // value as it is. A drive like "E:\\" followed by a path that begins with "\\"
                     // therefore gives a double separator.
-                    fileName = fileName.TrimStart(seperator); //app exe is being run..
+                    fileName = fileName.TrimStart(separator); //app exe is being run..
                 }
                 initrdInfo = new FileInfo(driveSelected + Properties.Resources.RelativePathOfInitrd);
                 actualMerlinVersion = GetMerlinVersionAsNumeric(initrdInfo);
