@@ -281,9 +281,7 @@ namespace USBImagingTool
         public static bool CancelCopyAction()
         {
             bool bResult = false;
-            if (null
-                        !=
-                  fileCopy)
+            if (null != fileCopy)
             {
                 fileCopy.Dispose();
                 fileCopy = null;
@@ -562,7 +560,7 @@ namespace USBImagingTool
                         // The output has to be read to the end before calling WaitForExit. If it
                         // is not, diskpart can block on a full output pipe and the wait would
                         // hang.
-                        string output_formatuSB = DiskPartprocess.StandardOutput.ReadToEnd();
+                        DiskPartprocess.StandardOutput.ReadToEnd();
                         DiskPartprocess.WaitForExit();
                     }
 
@@ -973,9 +971,8 @@ namespace USBImagingTool
                         int nFileLength = (int)fileStream.Length;
                         int nSeekTo = nFileLength - 2;
 
-                        long nActualPos = fileStream.Seek(nSeekTo, SeekOrigin.Begin);
-                        int readbytes = 0;
-                        readbytes = fileStream.Read(fileReadBuffer, 0, 2);
+                        fileStream.Seek(nSeekTo, SeekOrigin.Begin);
+                        fileStream.Read(fileReadBuffer, 0, 2);
 
                         char[] c = System.Text.Encoding.UTF8.GetChars(fileReadBuffer);
                         string strReadKeyLen = new string(c);
@@ -990,7 +987,6 @@ namespace USBImagingTool
                                 /// Now read the key, and as per the key read the value at initialstart +7
                                 /// (where initialstart = nFileLength - keyLength - 2 bytes(for storing key length)
                                 /// </summary>
-                                fileReadBuffer = null;
                                 fileReadBuffer = new byte[keyLen];
 
                                 nSeekTo = nFileLength - keyLen - 2;
@@ -1036,9 +1032,7 @@ namespace USBImagingTool
             // executable.
             DirectoryInfo di = new DirectoryInfo(Application.ExecutablePath);
 
-            if (null != di
-                &&
-                null != di.Parent)
+            if (null != di && null != di.Parent)
             {
                 initrdInfo = new FileInfo(di.Parent.FullName + fileName);
             }
