@@ -134,7 +134,7 @@ namespace USBImagingTool
                 // One UtilityDisk instance is reused for every fixed drive in the loop.
                 UtilityDisk theUtilityDisk = new UtilityDisk();
                 //Iterate through drives. If drive is "ready" and "removable", 
-                ///add name to arraylist of removablee drives
+                //add name to arraylist of removable drives
                 DriveInfo[] driveCollection = DriveInfo.GetDrives();
                 foreach (DriveInfo driveInfo in driveCollection)
                 {
@@ -947,10 +947,8 @@ namespace USBImagingTool
         /// </summary>
         public static int GetMerlinVersionAsNumeric(FileInfo initrdInfo)
         {
-            /// <summary>
-            /// Locate the embedded encryption key of the initial=7 and the version string
-            /// In case the file does not exist, advice the caller accordingly
-            /// </summary>
+            // Locate the embedded encryption key of the initial=7 and the version string
+            // In case the file does not exist, advice the caller accordingly
             int result = -1;
             byte[] fileReadBuffer = new byte[2]; //First determine the length of the encryption key which is available in the last two bytes of initrdx.pxe
             string strVersion = string.Empty;
@@ -958,9 +956,7 @@ namespace USBImagingTool
 
             if (null != initrdInfo && initrdInfo.Exists)
             {
-                /// <summary>
-                ///  Open the file and read the last two chars
-                /// </summary>
+                // Open the file and read the last two chars
                 result = 0;
                 using (FileStream fileStream = new FileStream(initrdInfo.FullName, FileMode.Open, FileAccess.Read))
                 {
@@ -983,10 +979,8 @@ namespace USBImagingTool
                         {
                             if (keyLen > 0)
                             {
-                                /// <summary>
-                                /// Now read the key, and as per the key read the value at initialstart +7
-                                /// (where initialstart = nFileLength - keyLength - 2 bytes(for storing key length)
-                                /// </summary>
+                                // Now read the key, and as per the key read the value at initialstart +7
+                                // (where initialstart = nFileLength - keyLength - 2 bytes(for storing key length)
                                 fileReadBuffer = new byte[keyLen];
 
                                 nSeekTo = nFileLength - keyLen - 2;
@@ -1018,9 +1012,7 @@ namespace USBImagingTool
         /// </summary>
         public static bool IsMerlinVersionUpgradeRequiredOnUSBKey(string driveSelected)
         {
-            /// <summary>
-            /// Validate if the Merlin version on the passed in drive is older than the one embedded within the app
-            /// </summary>
+            // Validate if the Merlin version on the passed in drive is older than the one embedded within the app
             bool result = false;
             int latestMerlinVersion = 0; //Returned as Major.Minor Ver x.xx
             int actualMerlinVersion = -1; //Returned as Major.Minor Ver x.xx
@@ -1043,9 +1035,7 @@ namespace USBImagingTool
 
             if (!string.IsNullOrEmpty(driveSelected) && driveSelected.Length > 0)
             {
-                /// <summary>
-                /// From USB key
-                /// </summary>
+                // From USB key
                 char[] separator = { '\\' };
                 if (driveSelected.EndsWith("\\"))
                 {
