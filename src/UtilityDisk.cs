@@ -85,7 +85,7 @@ namespace USBImagingTool
             foreach (ManagementObject disk in disks)
             {
                 //Get the disk drive letter
-                List<string> driveLetters = GetDriveLetttersFromDisk(disk);
+                List<string> driveLetters = GetDriveLettersFromDisk(disk);
 
                 //Get DiskID from the DeviceID like "..... \\PHYSICALDRIVE0" or "..... \\PHYSICALDRIVE2" etc...
                 string diskID = GetDiskID(disk);
@@ -122,7 +122,7 @@ namespace USBImagingTool
         /// Walks the disk's partitions and their logical disks. If WMI fails partway, the letters
         /// collected so far are returned.
         /// </summary>
-        private List<string> GetDriveLetttersFromDisk(ManagementObject disk)
+        private List<string> GetDriveLettersFromDisk(ManagementObject disk)
         {
             List<string> driveLetters = new List<string>();
 
@@ -149,7 +149,7 @@ namespace USBImagingTool
         /// Only all-digit ids are accepted before they are put into the WQL query. An empty or
         /// non-numeric id returns an empty list.
         /// </summary>
-        private List<string> GetDriveLetttersFromDisk(string diskId)
+        private List<string> GetDriveLettersFromDisk(string diskId)
         {
             List<string> driveLetters = new List<string>();
 
@@ -167,12 +167,10 @@ namespace USBImagingTool
                     disks = searcher.Get();
                 }
 
-                string tmpStr;
                 foreach (ManagementObject disk in disks)
                 {
-                    tmpStr = GetDiskID(disk);
                     if (GetDiskID(disk) == diskId)
-                        driveLetters = GetDriveLetttersFromDisk(disk);
+                        driveLetters = GetDriveLettersFromDisk(disk);
                 }
             }
             catch (Exception ex)
@@ -229,7 +227,7 @@ namespace USBImagingTool
                 //e.g. DeviceID of Disk 1 is  "\\\\.\\PHYSICALDRIVE1"
                 string DeviceID = device.GetPropertyValue("DeviceID") as string;
 
-                if (null != (object)DeviceID)
+                if (null != DeviceID)
                 {
                     int strLen = DeviceID.Length;
                     int i = 0;
@@ -467,7 +465,7 @@ namespace USBImagingTool
                 if (m_DiskIdToDrives == null || m_DriveToDiskId == null || ForceRefresh)
                     ConstructDiskInformation();
 
-                List<string> driveLetters = GetDriveLetttersFromDisk(diskId);
+                List<string> driveLetters = GetDriveLettersFromDisk(diskId);
                 List<DriveInfo> listDriveInfo = new List<DriveInfo>();
 
                 foreach (var dl in driveLetters)
