@@ -34,15 +34,15 @@ namespace USBImagingTool
         public static string GetToken(string str, string itemSeek)
         {
             char[] charSeparators = new char[] { '|' };
-            string[] words0 = str.Split(charSeparators, StringSplitOptions.RemoveEmptyEntries);
-            foreach (string word0 in words0)
+            string[] fields = str.Split(charSeparators, StringSplitOptions.RemoveEmptyEntries);
+            foreach (string field in fields)
             {
-                if (word0.ToLower().Contains(itemSeek.ToLower()))
+                if (field.ToLower().Contains(itemSeek.ToLower()))
                 {
-                    string[] ordVersion = word0.Split(new char[] { '=' });
+                    string[] parts = field.Split(new char[] { '=' });
                     // All the text after the first '=' is returned, '=' signs included.
-                    if (1 < ordVersion.Count())
-                        return word0.Substring(word0.IndexOf('=') + 1);
+                    if (1 < parts.Count())
+                        return field.Substring(field.IndexOf('=') + 1);
                 }
             }
             return "";
