@@ -61,8 +61,7 @@ namespace USBImagingTool
             double seed = (((System.DateTime.Now.Hour) * 3600) + ((System.DateTime.Now.Minute) * 60) + (System.DateTime.Now.Second)) * 1000 + (System.DateTime.Now.Millisecond);
             Random rnd = new Random((int)seed);
             // Result is in 0 to 99998 because Next() is never negative.
-            int temp = rnd.Next() % 99999;
-            return temp;
+            return rnd.Next() % 99999;
         }
                 
         
@@ -85,28 +84,28 @@ namespace USBImagingTool
         /// <summary>
         /// Just a test function to test conditional compilation with DEBUG keyword.
         /// </summary>
-        /// <param name="strLogMesage"></param>
+        /// <param name="strLogMessage"></param>
         [Conditional("DEBUG")]
-        public static void LogMessage_D(String strLogMesage)
+        public static void LogMessage_D(String strLogMessage)
         {
-            LogMessage(MSGTYPE.MSGDBG, strLogMesage);
+            LogMessage(MSGTYPE.MSGDBG, strLogMessage);
         }
 
         /// <summary>
         /// Logs msg of type Info
         /// </summary>
-        /// <param name="strLogMesage">Message to be logged</param>
-        public static void LogMessage(String strLogMesage)
+        /// <param name="strLogMessage">Message to be logged</param>
+        public static void LogMessage(String strLogMessage)
         {
-            LogMessage(MSGTYPE.MSGINFO, strLogMesage);
+            LogMessage(MSGTYPE.MSGINFO, strLogMessage);
         }
 
         /// <summary>
         /// Logs msg of the given type. 
         /// </summary>
         /// <param name="nSeverity">Severity of the Message</param>
-        /// <param name="strLogMesage">Message to be logged</param>
-        public static void LogMessage(MSGTYPE nSeverity, String strLogMesage)
+        /// <param name="strLogMessage">Message to be logged</param>
+        public static void LogMessage(MSGTYPE nSeverity, String strLogMessage)
         {
             // Held for the whole append so concurrent lines are not interleaved, and released in
             // the finally even when an exception escapes.
@@ -116,17 +115,17 @@ namespace USBImagingTool
                 if (debugFileName != String.Empty)
                 {               
                     // Line format: timestamp, tab, numeric severity, then the message.
-                    strLogMesage = LogHandler.AddTimeStamp2Msg() + "\t" + ((int)nSeverity).ToString() + " \t " + strLogMesage;
+                    strLogMessage = LogHandler.AddTimeStamp2Msg() + "\t" + ((int)nSeverity).ToString() + " \t " + strLogMessage;
                                                     
-                    StreamWriter sr = null; 
+                    StreamWriter sw = null; 
                
                     try
                     {     
                         // Date parts are read separately, so a call at midnight can combine parts of
                         // two days in the file name.
                         string logFileName = debugFileName + "_" + System.DateTime.Now.Month.ToString("D2")+ System.DateTime.Now.Day.ToString("D2") + System.DateTime.Now.Year.ToString("D2") + ".log";
-                        sr = File.AppendText(logFileName);
-                        sr.WriteLine(strLogMesage);
+                        sw = File.AppendText(logFileName);
+                        sw.WriteLine(strLogMessage);
                     }
                     catch (UnauthorizedAccessException ex)
                     {
@@ -146,10 +145,10 @@ namespace USBImagingTool
                     {
                         // Closing after the catches lets a partly written line still be flushed
                         // when WriteLine fails, and closes the writer when the event log throws.
-                        if (sr != null)
+                        if (sw != null)
                         {
-                            sr.Flush();
-                            sr.Close();
+                            sw.Flush();
+                            sw.Close();
                         }
                     }
                 }
