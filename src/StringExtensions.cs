@@ -8,7 +8,7 @@ namespace USBImagingTool
     public static class StringExtensions
     {
         /// <summary>
-        /// Helper to chech if string contains a switch
+        /// Helper to check if string contains a switch
         /// </summary>
         /// <param name="source">Source string</param>
         /// <param name="toCheck">String to check whether it contains</param>

@@ -364,8 +364,8 @@ namespace USBImagingTool
                 {
 
                     //Does everything exist
-                    FileInfo fileInSrcImgsDhcpMap = new FileInfo(Path.Combine(sSearchSrcDir, sRspFileName));
-                    if (fileInSrcImgsDhcpMap.Exists)
+                    FileInfo rspFileInSrc = new FileInfo(Path.Combine(sSearchSrcDir, sRspFileName));
+                    if (rspFileInSrc.Exists)
                     {
                         //Validate destination..
                         if (Directory.Exists(sSearchDestDir))
@@ -375,10 +375,10 @@ namespace USBImagingTool
                             try
                             {
                                 String sDstPathFile = Path.Combine(sSearchDestDir, sRspFileName);
-                                fileInSrcImgsDhcpMap.CopyTo(sDstPathFile, true);
+                                rspFileInSrc.CopyTo(sDstPathFile, true);
                                 bRes = true;
                                 LogHandler.LogMessage(MSGTYPE.MSGINFO,
-                                "[$]Successfully copied .rsp file. From " + fileInSrcImgsDhcpMap.FullName + " to " +
+                                "[$]Successfully copied .rsp file. From " + rspFileInSrc.FullName + " to " +
                                                                              sDstPathFile);
                             }
                             catch (Exception ex)
