@@ -253,10 +253,10 @@ namespace USBImagingTool
         /// </summary>
         public bool IsOfStorageType(string driveLabel)
         {
-            return IsOfStorageTypeImpl_1(driveLabel);
+            return IsUsbStorageDisk(driveLabel);
         }
 
-        private bool IsOfStorageTypeImpl_1(string label)
+        private bool IsUsbStorageDisk(string label)
         {
             ManagementObject oDisk = GetManagementObjectByLabel(label);
             if (null == oDisk)
@@ -277,7 +277,7 @@ namespace USBImagingTool
             return false;
         }
 
-        private bool IsOfStorageTypeImpl_2(string label)
+        private bool IsNotPhysicalDrive0(string label)
         {
             ManagementObject oDisk = GetManagementObjectByLabel(label);
             if (null == oDisk)
