@@ -664,8 +664,7 @@ namespace USBImagingTool
                                 usesp = driveInfoCaption.TotalSize - driveInfoCaption.TotalFreeSpace;
 
                                 var MBsize = usesp / 1048576.0;
-                                string USPMB = String.Format("{0:0.0}", double.Parse(MBsize.ToString()));
-                                lblusedspace.Text = USPMB + " MB";
+                                lblusedspace.Text = String.Format("{0:0.0}", double.Parse(MBsize.ToString())) + " MB";
                             }
                             else
                             {
