@@ -22,12 +22,12 @@ namespace USBImagingTool
         /// <summary>
         /// Win32 message id sent by SendMessage to start a window drag from a mouse press.
         /// </summary>
-        public const int btndown = 0xA1;    //161
+        public const int WM_NCLBUTTONDOWN = 0xA1;    //161
         /// <summary>
-        /// Hit-test code passed as wParam with btndown, so the press is handled as a caption (title
+        /// Hit-test code passed as wParam with WM_NCLBUTTONDOWN, so the press is handled as a caption (title
         /// bar) press.
         /// </summary>
-        public const int caption = 0x2;
+        public const int HTCAPTION = 0x2;
         internal static bool s_IsMerlinLowerVersionFound = false;
         internal static string s_MerlinVersion = "4.0.6";
         /// <summary>
@@ -102,7 +102,7 @@ namespace USBImagingTool
             // container auto-size will definitely scale along with its text content without you having to do anything extra.
             lblUSBname.AutoSize = true;
 
-            LogHandler.LogMessage("*** Version : " + Application.ProductVersion.ToString() + " ***");
+            LogHandler.LogMessage("*** Version : " + Application.ProductVersion + " ***");
             imagePull.BringToFront();
 
             if (!Utility.LoadConfigFile())
@@ -131,8 +131,7 @@ namespace USBImagingTool
         /// </summary>
         private void LaunchUXUpdate()
         {
-            UtilityDisk UD = new UtilityDisk();
-            UD.ConstructDiskInformation();
+            new UtilityDisk().ConstructDiskInformation();
             TheMainForm.TheEvents.RefreshRequired = "From|MainForm";
         }
 
@@ -391,8 +390,8 @@ namespace USBImagingTool
         {
             if (this.InvokeRequired)
             {
-                GetHandleCallback GIPDelegate = new GetHandleCallback(GetHandle);
-                return (IntPtr)this.Invoke(GIPDelegate);
+                GetHandleCallback GHDelegate = new GetHandleCallback(GetHandle);
+                return (IntPtr)this.Invoke(GHDelegate);
             }
             else
             {
@@ -410,8 +409,8 @@ namespace USBImagingTool
         {
             if (this.InvokeRequired)
             {
-                ActivateCallback GIPDelegate = new ActivateCallback(Activate);
-                this.Invoke(GIPDelegate);
+                ActivateCallback ADelegate = new ActivateCallback(Activate);
+                this.Invoke(ADelegate);
             }
             else
             {
@@ -471,8 +470,8 @@ namespace USBImagingTool
         {
             try
             {
-                DriveHelper driveHelpr = new DriveHelper();
-                List<DriveInfoEx> drives = driveHelpr.GetSystemDrivesEx();
+                DriveHelper driveHelper = new DriveHelper();
+                List<DriveInfoEx> drives = driveHelper.GetSystemDrivesEx();
                 // The old tiles are disposed, which frees their handles, before the list is cleared.
                 foreach (Control tile in my_panelDeviceDrives.Controls.Cast<Control>().ToArray())
                     tile.Dispose();
@@ -483,8 +482,7 @@ namespace USBImagingTool
                     AddDiskToView(dvc);
                 }
 
-                string strUsbCount = Utility.GetRemovableDrives().Count().ToString();
-                my_labelUsbCount.Text = strUsbCount;
+                my_labelUsbCount.Text = Utility.GetRemovableDrives().Count().ToString();
                 UsbUpdate(); // Shows or hides the drive details depending on the drive count
                 // One drive or none gives the singular label. Two or more give the plural.
                 my_labelUSB.Text = drives.Count <= 1 ? "Available \n drive" : "Available \n drives";
@@ -635,21 +633,21 @@ namespace USBImagingTool
                 // unchanged.
                 String usbname = cmbBoxUSB.SelectedItem.ToString(); // Makes string 'usbname', used for the selected drive letter
                 DriveInfo[] allDrives = DriveInfo.GetDrives(); // Makes array of drive information
-                foreach (DriveInfo dInfo1 in allDrives) // For each drive
+                foreach (DriveInfo dInfo in allDrives) // For each drive
                 {
                     // Fixed drives are matched as well as removable ones, so a SATA drive selected
                     // in the combo also gets its details shown.
-                    if (dInfo1.DriveType == DriveType.Removable || dInfo1.DriveType == DriveType.Fixed) // If drive is a removable or fixed type.
+                    if (dInfo.DriveType == DriveType.Removable || dInfo.DriveType == DriveType.Fixed) // If drive is a removable or fixed type.
                     {
-                        if (usbname.ToLower() == dInfo1.Name.ToString().ToLower()) // If the selected drive letter is the same as the drive's name in the directory
+                        if (usbname.ToLower() == dInfo.Name.ToLower()) // If the selected drive letter is the same as the drive's name in the directory
                         {
                             // Sets free space text in GB
-                            double freespace = dInfo1.AvailableFreeSpace / 1073741824.0; // Drive information of free space
+                            double freespace = dInfo.AvailableFreeSpace / 1073741824.0; // Drive information of free space
                             // 1073741824 is 2^30 bytes, so 8589934592 free bytes show as "8.0 GB".
                             lblfreespace.Text = String.Format("{0:0.0}", double.Parse(freespace.ToString())) + " GB";
 
                             // Sets total space text in GB
-                            double totalspace = dInfo1.TotalSize / 1073741824.0; // Drive information of total space
+                            double totalspace = dInfo.TotalSize / 1073741824.0; // Drive information of total space
                             lbltotalspace.Text = String.Format("{0:0.0}", double.Parse(totalspace.ToString())) + " GB";
 
                             // Sets used space text in either MB/GB, depending on how much space
@@ -658,8 +656,7 @@ namespace USBImagingTool
                             // (2^20). For example, 524288000 used bytes shows as "500.0 MB".
                             if (usesp < 1) 
                             {
-                                var drive = usbname; 
-                                var di = new DriveInfo(drive); 
+                                var di = new DriveInfo(usbname); 
                                 var driveInfoCaption = new DriveInfo(di.Name);
                                 // TotalFreeSpace ignores per-user quotas, unlike the
                                 // AvailableFreeSpace used above, so the MB figure can differ
@@ -667,8 +664,7 @@ namespace USBImagingTool
                                 usesp = driveInfoCaption.TotalSize - driveInfoCaption.TotalFreeSpace;
 
                                 var MBsize = usesp / 1048576.0;
-                                string USPMB = String.Format("{0:0.0}", double.Parse(MBsize.ToString()));
-                                lblusedspace.Text = USPMB + " MB";
+                                lblusedspace.Text = String.Format("{0:0.0}", double.Parse(MBsize.ToString())) + " MB";
                             }
                             else
                             {
@@ -677,8 +673,8 @@ namespace USBImagingTool
                             }
 
                             // Sets the label to the drive name and letter
-                            string upper = dInfo1.VolumeLabel + " (" + dInfo1.Name + ")";
-                            lblUSBname.Text = upper.Replace("\\", string.Empty);
+                            string nameAndLetter = dInfo.VolumeLabel + " (" + dInfo.Name + ")";
+                            lblUSBname.Text = nameAndLetter.Replace("\\", string.Empty);
 
                             // Sets main progress bar to match the % where the hard drive is currently at (with 0 being empty and 100 being full)
                             disksizecircle.Value = (long)((1-(freespace / totalspace)) * 100);
@@ -701,15 +697,15 @@ namespace USBImagingTool
         {
             try
             {
-                DialogResult result1 = DialogResult.None;
+                DialogResult result = DialogResult.None;
                 string appExitMsg = "Exiting now may result in loss of data. Do you want to exit?";
                 // The exit is confirmed only while a task runs. Environment.Exit, after the exit
                 // is logged and the watcher stopped, ends the process at once, without
                 // FormClosing or FormClosed.
                 if (TaskInProgress)
                 {
-                    result1 = MessageBox.Show(appExitMsg, USBImagingTool.Properties.Resources.LblAppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                    if (result1 != DialogResult.Yes)
+                    result = MessageBox.Show(appExitMsg, USBImagingTool.Properties.Resources.LblAppTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    if (result != DialogResult.Yes)
                     {
                         return;
                     }
@@ -748,7 +744,7 @@ namespace USBImagingTool
             // ReleaseCapture makes Windows treat the click as a press on a title bar and start a
             // normal window drag. The form has FormBorderStyle.None, so it has no title bar of its
             // own.
-            SendMessage(this.Handle, btndown, caption, 0);
+            SendMessage(this.Handle, WM_NCLBUTTONDOWN, HTCAPTION, 0);
         }
 
         // Gets the list of USB devices attached to the system
@@ -775,7 +771,7 @@ namespace USBImagingTool
             // Same drag trick as mainform_MouseDown, bound to the title label. Without it, clicks
             // on the label would not move the window, because the label covers part of the logo
             // panel.
-            SendMessage(this.Handle, btndown, caption, 0);
+            SendMessage(this.Handle, WM_NCLBUTTONDOWN, HTCAPTION, 0);
         }
 
         private void Contents_Help_Click(object sender, EventArgs e)

@@ -134,7 +134,7 @@ namespace USBImagingTool
                 // One UtilityDisk instance is reused for every fixed drive in the loop.
                 UtilityDisk theUtilityDisk = new UtilityDisk();
                 //Iterate through drives. If drive is "ready" and "removable", 
-                ///add name to arraylist of removablee drives
+                //add name to arraylist of removable drives
                 DriveInfo[] driveCollection = DriveInfo.GetDrives();
                 foreach (DriveInfo driveInfo in driveCollection)
                 {
@@ -281,9 +281,7 @@ namespace USBImagingTool
         public static bool CancelCopyAction()
         {
             bool bResult = false;
-            if (null
-                        !=
-                  fileCopy)
+            if (null != fileCopy)
             {
                 fileCopy.Dispose();
                 fileCopy = null;
@@ -366,8 +364,8 @@ namespace USBImagingTool
                 {
 
                     //Does everything exist
-                    FileInfo fileInSrcImgsDhcpMap = new FileInfo(Path.Combine(sSearchSrcDir, sRspFileName));
-                    if (fileInSrcImgsDhcpMap.Exists)
+                    FileInfo rspFileInSrc = new FileInfo(Path.Combine(sSearchSrcDir, sRspFileName));
+                    if (rspFileInSrc.Exists)
                     {
                         //Validate destination..
                         if (Directory.Exists(sSearchDestDir))
@@ -377,10 +375,10 @@ namespace USBImagingTool
                             try
                             {
                                 String sDstPathFile = Path.Combine(sSearchDestDir, sRspFileName);
-                                fileInSrcImgsDhcpMap.CopyTo(sDstPathFile, true);
+                                rspFileInSrc.CopyTo(sDstPathFile, true);
                                 bRes = true;
                                 LogHandler.LogMessage(MSGTYPE.MSGINFO,
-                                "[$]Successfully copied .rsp file. From " + fileInSrcImgsDhcpMap.FullName + " to " +
+                                "[$]Successfully copied .rsp file. From " + rspFileInSrc.FullName + " to " +
                                                                              sDstPathFile);
                             }
                             catch (Exception ex)
@@ -508,7 +506,7 @@ namespace USBImagingTool
         {
             MainForm.TheMainForm.StopListenUSBEvent();
             bool success = false;
-            int paritionCount = 0;
+            int partitionCount = 0;
 
             // The check runs after listening has already been stopped, so notifications are
             // restarted before the throw.
@@ -521,10 +519,10 @@ namespace USBImagingTool
             OperatingSystem operatingSystemInfo = Environment.OSVersion;
             //Get partition count
 
-            paritionCount = GetParitionCount(imgDataDrv.SelectedDrv, archType);
+            partitionCount = GetPartitionCount(imgDataDrv.SelectedDrv, archType);
             // A count of zero means the drive is invalid or the combination of type, size and
             // architecture is not supported.
-            if (paritionCount == 0)
+            if (partitionCount == 0)
             {
                 MainForm.TheMainForm.StartListenUSBEvent();
                 return false;
@@ -562,7 +560,7 @@ namespace USBImagingTool
                         // The output has to be read to the end before calling WaitForExit. If it
                         // is not, diskpart can block on a full output pipe and the wait would
                         // hang.
-                        string output_formatuSB = DiskPartprocess.StandardOutput.ReadToEnd();
+                        DiskPartprocess.StandardOutput.ReadToEnd();
                         DiskPartprocess.WaitForExit();
                     }
 
@@ -575,7 +573,7 @@ namespace USBImagingTool
 
             // A failed CreateNewPartition restarts notifications and returns straight away,
             // before the disk refresh.
-            success = CreateNewPartition(imgDataDrv.SelectedDrv[0], paritionCount);
+            success = CreateNewPartition(imgDataDrv.SelectedDrv[0], partitionCount);
             if (!success)
             {
                 MainForm.TheMainForm.StartListenUSBEvent();
@@ -590,7 +588,7 @@ namespace USBImagingTool
                 if (operatingSystemInfo.Version.Major > 6 || (operatingSystemInfo.Version.Major == 6 && operatingSystemInfo.Version.Minor >= 1))
                 {
                     LogHandler.LogMessage("Executing Utility.DiskPart()...");
-                    success = DiskPart((sbyte)imgDataDrv.SelectedDrv[0], paritionCount);
+                    success = DiskPart((sbyte)imgDataDrv.SelectedDrv[0], partitionCount);
                 }
                 else
                 {
@@ -600,10 +598,10 @@ namespace USBImagingTool
                 }
 
                 //Make Drive changes effective..
-                UtilityDisk theUtlityDisk = new UtilityDisk();
+                UtilityDisk theUtilityDisk = new UtilityDisk();
                 // The disk is forced online and rescanned so that new partitions get drive
                 // letters. Refresh then picks up any letter that changed.
-                theUtlityDisk.ForceDiskOnlineAndForceRefresh(imgDataDrv.DiskId);
+                theUtilityDisk.ForceDiskOnlineAndForceRefresh(imgDataDrv.DiskId);
 
 
                 imgDataDrv.Refresh();
@@ -620,7 +618,7 @@ namespace USBImagingTool
         /// <param name="drive"></param>
         /// <param name="archType"></param>
         /// <returns></returns>
-        public static int GetParitionCount(string drive, EArchTypeSelected archType)
+        public static int GetPartitionCount(string drive, EArchTypeSelected archType)
         {
             // The return value is the number of partitions to create, or 0 if the drive is not
             // valid.
@@ -949,10 +947,8 @@ namespace USBImagingTool
         /// </summary>
         public static int GetMerlinVersionAsNumeric(FileInfo initrdInfo)
         {
-            /// <summary>
-            /// Locate the embedded encryption key of the initial=7 and the version string
-            /// In case the file does not exist, advice the caller accordingly
-            /// </summary>
+            // Locate the embedded encryption key of the initial=7 and the version string
+            // In case the file does not exist, advice the caller accordingly
             int result = -1;
             byte[] fileReadBuffer = new byte[2]; //First determine the length of the encryption key which is available in the last two bytes of initrdx.pxe
             string strVersion = string.Empty;
@@ -960,9 +956,7 @@ namespace USBImagingTool
 
             if (null != initrdInfo && initrdInfo.Exists)
             {
-                /// <summary>
-                ///  Open the file and read the last two chars
-                /// </summary>
+                // Open the file and read the last two chars
                 result = 0;
                 using (FileStream fileStream = new FileStream(initrdInfo.FullName, FileMode.Open, FileAccess.Read))
                 {
@@ -973,9 +967,8 @@ namespace USBImagingTool
                         int nFileLength = (int)fileStream.Length;
                         int nSeekTo = nFileLength - 2;
 
-                        long nActualPos = fileStream.Seek(nSeekTo, SeekOrigin.Begin);
-                        int readbytes = 0;
-                        readbytes = fileStream.Read(fileReadBuffer, 0, 2);
+                        fileStream.Seek(nSeekTo, SeekOrigin.Begin);
+                        fileStream.Read(fileReadBuffer, 0, 2);
 
                         char[] c = System.Text.Encoding.UTF8.GetChars(fileReadBuffer);
                         string strReadKeyLen = new string(c);
@@ -986,11 +979,8 @@ namespace USBImagingTool
                         {
                             if (keyLen > 0)
                             {
-                                /// <summary>
-                                /// Now read the key, and as per the key read the value at initialstart +7
-                                /// (where initialstart = nFileLength - keyLength - 2 bytes(for storing key length)
-                                /// </summary>
-                                fileReadBuffer = null;
+                                // Now read the key, and as per the key read the value at initialstart +7
+                                // (where initialstart = nFileLength - keyLength - 2 bytes(for storing key length)
                                 fileReadBuffer = new byte[keyLen];
 
                                 nSeekTo = nFileLength - keyLen - 2;
@@ -1022,9 +1012,7 @@ namespace USBImagingTool
         /// </summary>
         public static bool IsMerlinVersionUpgradeRequiredOnUSBKey(string driveSelected)
         {
-            /// <summary>
-            /// Validate if the Merlin version on the passed in drive is older than the one embedded within the app
-            /// </summary>
+            // Validate if the Merlin version on the passed in drive is older than the one embedded within the app
             bool result = false;
             int latestMerlinVersion = 0; //Returned as Major.Minor Ver x.xx
             int actualMerlinVersion = -1; //Returned as Major.Minor Ver x.xx
@@ -1036,9 +1024,7 @@ namespace USBImagingTool
             // executable.
             DirectoryInfo di = new DirectoryInfo(Application.ExecutablePath);
 
-            if (null != di
-                &&
-                null != di.Parent)
+            if (null != di && null != di.Parent)
             {
                 initrdInfo = new FileInfo(di.Parent.FullName + fileName);
             }
@@ -1049,16 +1035,14 @@ namespace USBImagingTool
 
             if (!string.IsNullOrEmpty(driveSelected) && driveSelected.Length > 0)
             {
-                /// <summary>
-                /// From USB key
-                /// </summary>
-                char[] seperator = { '\\' };
+                // From USB key
+                char[] separator = { '\\' };
                 if (driveSelected.EndsWith("\\"))
                 {
                     // The trimmed fileName is never used; the drive path below uses the resource
                     // value as it is. A drive like "E:\\" followed by a path that begins with "\\"
                     // therefore gives a double separator.
-                    fileName = fileName.TrimStart(seperator); //app exe is being run..
+                    fileName = fileName.TrimStart(separator); //app exe is being run..
                 }
                 initrdInfo = new FileInfo(driveSelected + Properties.Resources.RelativePathOfInitrd);
                 actualMerlinVersion = GetMerlinVersionAsNumeric(initrdInfo);
