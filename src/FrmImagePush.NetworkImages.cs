@@ -12,37 +12,36 @@ namespace USBImagingTool
 	{
 		private void DeleteNetworkImage()
 		{
-			string[] array = File.ReadAllLines(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
+			string[] networkPaths = File.ReadAllLines(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
 			if (File.Exists(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig"))
 			{
 				FileInfo fileInfo = new FileInfo(".\\initrd\\initrdx.pxe");
 				// The key text is the byte length of initrdx.pxe as a decimal string, so replacing
 				// that file changes the key (a length of 12345 gives "12345").
-				string text = Convert.ToString(fileInfo.Length);
-				EncryptionHandler encryptionHandler = new EncryptionHandler(text);
-				string text2 = File.ReadAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
+				string fileSize = Convert.ToString(fileInfo.Length);
+				EncryptionHandler encryptionHandler = new EncryptionHandler(fileSize);
+				string encryptedConfig = File.ReadAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
 
 				// Under 200 characters, the file is deleted without being decrypted.
-				if (text2.Length < 200)
+				if (encryptedConfig.Length < 200)
 				{
 					File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
 					this.EnableControls();
 					return;
 				}
 
-				string text3 = encryptionHandler.Decrypt(text2);
+				string decryptedConfig = encryptionHandler.Decrypt(encryptedConfig);
 				// Drops one trailing newline so the split yields no extra empty entry: "a\nb\n\n"
 				// becomes "a\nb\n".
-				if (text3.EndsWith("\n\n"))
+				if (decryptedConfig.EndsWith("\n\n"))
 				{
-					text3 = text3.Substring(0, text3.LastIndexOf("\n"));
+					decryptedConfig = decryptedConfig.Substring(0, decryptedConfig.LastIndexOf("\n"));
 				}
-				string[] source = text3.Split(new string[]
+				List<string> configLines = decryptedConfig.Split(new string[]
 				{
 					"\n"
-				}, StringSplitOptions.None);
-				List<string> list = source.ToList<string>();
-				if (list.Count < 7 || this.NetworkImagesDataGrid.Rows.Count < 1)
+				}, StringSplitOptions.None).ToList<string>();
+				if (configLines.Count < 7 || this.NetworkImagesDataGrid.Rows.Count < 1)
 				{
 					Directory.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles", true);
 					this.EnableControls();
@@ -50,8 +49,8 @@ namespace USBImagingTool
 				else
 				{
 					// Only list lines exactly equal to an entry in NetworkDeleteList match, each
-					// at most once. The matches are taken first, as list shrinks in the loop.
-					foreach (string networkDeleteEntry in list.Intersect(this.NetworkDeleteList).ToList())
+					// at most once. The matches are taken first, as configLines shrinks in the loop.
+					foreach (string networkDeleteEntry in configLines.Intersect(this.NetworkDeleteList).ToList())
 					{
 						try
 						{
@@ -64,13 +63,13 @@ namespace USBImagingTool
 
 							LogHandler.LogMessage("Deleting Image {" + networkImgName + "} from the USB");
 
-							int index = list.IndexOf(networkDeleteEntry);
+							int index = configLines.IndexOf(networkDeleteEntry);
 							// Each image takes five consecutive lines, starting at its matching
 							// line.
-							list.RemoveRange(index, 5);
-							for (int i = 0; i < array.Length; i++)
+							configLines.RemoveRange(index, 5);
+							for (int i = 0; i < networkPaths.Length; i++)
 							{
-								if (networkImgName == array[i])
+								if (networkImgName == networkPaths[i])
 								{
 									string tempFileName = Path.GetTempFileName();
 									IEnumerable<string> networkPathLines = File.ReadLines(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt");
@@ -88,20 +87,19 @@ namespace USBImagingTool
 						}
 					}
 
-					foreach (string text4 in list)
+					foreach (string configLine in configLines)
 					{
 						// AppendAllText adds to any existing networkconfigdec.txt, so that file
 						// must not already exist here.
-						File.AppendAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt", text4 + "\n");
+						File.AppendAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt", configLine + "\n");
 					}
-					list.Clear();
-					string text5 = File.ReadAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
-					if (text5.EndsWith("\n\n"))
+					configLines.Clear();
+					string rewrittenConfig = File.ReadAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
+					if (rewrittenConfig.EndsWith("\n\n"))
 					{
-						text5 = text5.Substring(0, text5.LastIndexOf("\n"));
+						rewrittenConfig = rewrittenConfig.Substring(0, rewrittenConfig.LastIndexOf("\n"));
 					}
-					string text6 = encryptionHandler.Encrypt(text5);
-					File.WriteAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", text6);
+					File.WriteAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", encryptionHandler.Encrypt(rewrittenConfig));
 					File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
 					this.SetPgrsBarToEnd(true, "Deleted Images from USB");
 					this.EnableControls();
