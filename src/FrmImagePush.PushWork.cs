@@ -45,7 +45,7 @@ namespace USBImagingTool
 
         private void NewConfig()
         {
-            string[] str1;
+            string[] userData;
 
             foreach (string url in ConfigUrl)
             {
@@ -53,33 +53,33 @@ namespace USBImagingTool
                 // entry needs at least four fields. A shorter entry throws
                 // IndexOutOfRangeException partway through and leaves a half-written
                 // networkconfig.txt behind.
-                str1 = url.Split(new[] { ">>>" }, StringSplitOptions.None);
+                userData = url.Split(new[] { ">>>" }, StringSplitOptions.None);
 
                 // Every call appends to networkconfig.txt and nothing clears it first. Text left
                 // by an earlier run that stopped before the delete further down would therefore
                 // end up in the encrypted output.
-                File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", "SERVER=" + str1[0] + "\n");
-                LogHandler.LogMessage(MSGTYPE.MSGINFO, "Successfully configured network image from " + str1[0] + " to USB");
-                File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", "USERNAME=" + str1[1] + "\n");
-                File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", "PASSWORD=" + str1[2] + "\n");
+                File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", "SERVER=" + userData[0] + "\n");
+                LogHandler.LogMessage(MSGTYPE.MSGINFO, "Successfully configured network image from " + userData[0] + " to USB");
+                File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", "USERNAME=" + userData[1] + "\n");
+                File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", "PASSWORD=" + userData[2] + "\n");
                 File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", "PULL=0\n");
                 // The fourth field is written as a whole line of its own, with no key in front of
                 // it. Each server block is SERVER, USERNAME, PASSWORD, PULL=0 and then this line,
                 // in that order.
-                File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", str1[3] + "\n");
+                File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt", userData[3] + "\n");
 
                 // For a server value that contains ".rsp", everything from the last "." onward is
                 // dropped. For example, "share/img.rsp" becomes "share/img". The check looks
                 // anywhere in the string, not just at the end.
-                if (str1[0].Contains(".rsp"))
+                if (userData[0].Contains(".rsp"))
                 {
                     // networkpath.txt ends its lines with "\r\n", while networkconfig.txt ends
                     // them with "\n".
-                    File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt", str1[0].Substring(0, str1[0].LastIndexOf(".")) + "\r\n");
+                    File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt", userData[0].Substring(0, userData[0].LastIndexOf(".")) + "\r\n");
                 }
                 else
                 {
-                    File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt", str1[0] + "\r\n");
+                    File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt", userData[0] + "\r\n");
                 }
             }
 
@@ -94,11 +94,11 @@ namespace USBImagingTool
             utility.init();
 
             EncryptionHandler handle = new EncryptionHandler(ToolUtility.Salt);
-            string enryptedConfig = handle.Encrypt(content);
+            string encryptedConfig = handle.Encrypt(content);
 
             // The encrypted text goes to "networkconfig" with no extension. The plaintext ".txt"
             // file is deleted only after this write has succeeded.
-            File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", enryptedConfig);
+            File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", encryptedConfig);
 
             File.Delete(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig.txt");
             // Any BitMode other than 32 writes "x86_64", including a value that was never set.
