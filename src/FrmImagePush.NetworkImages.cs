@@ -112,10 +112,10 @@ namespace USBImagingTool
 		{
 			try
 			{
-				string str = this.NetworkImagesGrid.Rows[e.RowIndex].Cells[1].Value.ToString();
+				string cellText = this.NetworkImagesGrid.Rows[e.RowIndex].Cells[1].Value.ToString();
 				// Cell 1 text must contain "\r\n"; otherwise Substring throws and the catch below
 				// shows the message.
-				string networkImgNameFromGrid = str.Substring(0, str.IndexOf("\r\n"));
+				string networkImgNameFromGrid = cellText.Substring(0, cellText.IndexOf("\r\n"));
 				this.lblPath.Text = "";
 				// A click in column 3 deletes the row; any other column only shows the path.
 				if (this.NetworkImagesGrid.CurrentCell.ColumnIndex.Equals(3))
@@ -132,7 +132,7 @@ namespace USBImagingTool
 							}
 						}
 						this.ConfigUrl.Remove(url);
-                        LogHandler.LogMessage("Deleting Image {" + str + "} from the grid");
+                        LogHandler.LogMessage("Deleting Image {" + cellText + "} from the grid");
                         this.lblHeader.Text = "Deleted:  ";
 						this.lblPath.Text = networkImgNameFromGrid;
 						this.NetworkImagesGrid.Rows.RemoveAt(this.NetworkImagesGrid.CurrentRow.Index);
@@ -144,16 +144,16 @@ namespace USBImagingTool
 				}
 				else
 				{
-					foreach (string[] str4 in from item in this.ConfigUrl
+					foreach (string[] userData in from item in this.ConfigUrl
 						select item.Split(new string[]
 						{
 							">>>"
 						}, StringSplitOptions.None))
 					{
-						if (str4.Length != 0 && str4[0].Contains(networkImgNameFromGrid, StringComparison.OrdinalIgnoreCase))
+						if (userData.Length != 0 && userData[0].Contains(networkImgNameFromGrid, StringComparison.OrdinalIgnoreCase))
 						{
 							this.lblHeader.Text = "My network   >    ";
-							this.lblPath.Text = str4[0];
+							this.lblPath.Text = userData[0];
 							break;
 						}
 					}
