@@ -700,7 +700,7 @@ namespace USBImagingTool
                 }
                 lblPrgsBarDisplayText.Text = "Configuring USB drive for Network Push";
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Configuring USB with 32 bit network image");
-                Confure32Bit();
+                Configure32Bit();
             }
             else
             {
@@ -710,7 +710,7 @@ namespace USBImagingTool
             }
         }
 
-        private void Confure32Bit()
+        private void Configure32Bit()
         {
             if ((Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "EFI")))
             {

@@ -304,7 +304,7 @@ namespace USBImagingTool.Tests
                 Directory.Delete(key.Path + "networkconfigfiles", true);
                 key.Write("EFI/a", "x");
                 Ui.Answer = DialogResult.Yes;
-                try { Ui.Run(() => Priv.Call(push, "Confure32Bit")); } catch (System.Reflection.TargetInvocationException) { }
+                try { Ui.Run(() => Priv.Call(push, "Configure32Bit")); } catch (System.Reflection.TargetInvocationException) { }
                 finally { Ui.Answer = DialogResult.None; }
                 Assert.False(Directory.Exists(key.Path + "EFI"));
 
