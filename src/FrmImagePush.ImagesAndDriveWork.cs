@@ -38,23 +38,23 @@ namespace USBImagingTool
                     OpenImageFile.RestoreDirectory = true;
                     if(OpenImageFile.ShowDialog() == DialogResult.OK)
                     {
-                        bool isrezegosiuec = false;
+                        bool hasBootFiles = false;
                         string fname = OpenImageFile.FileName;
-                        string charpath = Path.GetDirectoryName(fname);
+                        string imageFolder = Path.GetDirectoryName(fname);
                         // Any one of these files beside the selected file picks the initrd-based
                         // check below. Otherwise the architecture is judged from the security key
                         // in commandsXml.xml.
-                        if(CheckIfFileExists("initrd64.pxe", charpath) || CheckIfFileExists("initrd.pxe", charpath) || CheckIfFileExists("bootloader.img", charpath))
+                        if(CheckIfFileExists("initrd64.pxe", imageFolder) || CheckIfFileExists("initrd.pxe", imageFolder) || CheckIfFileExists("bootloader.img", imageFolder))
                         {
-                            isrezegosiuec = true;
+                            hasBootFiles = true;
                         }
 
-                        if(isrezegosiuec)
+                        if(hasBootFiles)
                         {
                             if(rdbtnx64.Checked)
                             {
                                 // A 64-bit push needs initrd64.pxe in the image folder.
-                                if(!CheckIfFileExists("initrd64.pxe", charpath))
+                                if(!CheckIfFileExists("initrd64.pxe", imageFolder))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 64 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 64 bit architecture", ERRTYPE.ERROR);
@@ -65,7 +65,7 @@ namespace USBImagingTool
                             else if(rdbtnX86.Checked)
                             {
                                 // A 32-bit push needs initrd.pxe in the image folder.
-                                if(!CheckIfFileExists("initrd.pxe", charpath))
+                                if(!CheckIfFileExists("initrd.pxe", imageFolder))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 32 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 32 bit architecture", ERRTYPE.ERROR);
@@ -82,7 +82,7 @@ namespace USBImagingTool
                                 // Takes the first commandsXml.xml found anywhere under the image
                                 // folder. When none is found, Parent stays empty and the path
                                 // below becomes "\commandsXml.xml".
-                                string commandsXmlFile = Directory.GetFiles(charpath, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
+                                string commandsXmlFile = Directory.GetFiles(imageFolder, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
                                 if(commandsXmlFile == null) { }
                                 else
                                 {
@@ -105,7 +105,7 @@ namespace USBImagingTool
                             if(rdbtnx64.Checked)
                             {
                                 string Parent = string.Empty;
-                                string commandsXmlFile = Directory.GetFiles(charpath, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
+                                string commandsXmlFile = Directory.GetFiles(imageFolder, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
                                 if(commandsXmlFile == null) { }
                                 else
                                 {
