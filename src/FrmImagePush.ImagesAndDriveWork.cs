@@ -91,9 +91,8 @@ namespace USBImagingTool
 
                                 string securityKey = GetSecurityKey(Parent + "\\commandsXml.xml");
                                 // For 32-bit, the image is refused if the key contains any of
-                                // these codes.
-                                if(securityKey.Contains("01090737") || securityKey.Contains("01090837") || securityKey.Contains("01091237") || securityKey.Contains("010A0839") || securityKey.Contains("010A0739") || securityKey.Contains("010A1239") ||
-                                    securityKey.Contains("01011536") || securityKey.Contains("010A073B") || securityKey.Contains("010A153B") || securityKey.Contains("010A123B") || securityKey.Contains("010A073C") || securityKey.Contains("010A153C") || securityKey.Contains("010A123C") || securityKey.Contains("010A083C"))
+                                // the 64-bit codes.
+                                if(TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key)))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 32 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 32 bit architecture", ERRTYPE.ERROR);
@@ -113,11 +112,9 @@ namespace USBImagingTool
                                 }
 
                                 string securityKey = GetSecurityKey(Parent + "\\commandsXml.xml");
-                                // For 64-bit, the key must contain one of these codes, otherwise
-                                // the image is refused. This list has one code more than the
-                                // 32-bit list.
-                                if(securityKey.Contains("01090737") || securityKey.Contains("01010E36") || securityKey.Contains("01090837") || securityKey.Contains("01091237") || securityKey.Contains("010A0839") || securityKey.Contains("010A0739") || securityKey.Contains("010A1239") ||
-                                   securityKey.Contains("01011536") || securityKey.Contains("010A073B") || securityKey.Contains("010A153B") || securityKey.Contains("010A123B") || securityKey.Contains("010A073C") || securityKey.Contains("010A153C") || securityKey.Contains("010A123C") || securityKey.Contains("010A083C"))
+                                // For 64-bit, the key must contain one of the 64-bit codes or
+                                // 01010E36, otherwise the image is refused.
+                                if(securityKey.Contains("01010E36") || TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key)))
                                 {
                                 }
                                 else
