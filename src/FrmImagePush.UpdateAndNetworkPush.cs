@@ -209,13 +209,13 @@ namespace USBImagingTool
                     }
                 }
             }
-            foreach (TalnerelImageDetails image2 in deletedImages)
+            foreach (TalnerelImageDetails deletedImage in deletedImages)
             {
                 if (m_imageNodeList != null && null != m_imageNodeList.ImageList)
                 {
-                    if (m_imageNodeList.ImageList.Contains(image2))
+                    if (m_imageNodeList.ImageList.Contains(deletedImage))
                     {
-                        m_imageNodeList.ImageList.Remove(image2);
+                        m_imageNodeList.ImageList.Remove(deletedImage);
                     }
                 }
             }
@@ -456,10 +456,10 @@ namespace USBImagingTool
                 }
 
 
-                List<string> query3 = NetImages.GroupBy(x => x).Where(x => x.Count() > 1).Select(x => x.Key).ToList();
+                List<string> duplicatePrefixes = NetImages.GroupBy(x => x).Where(x => x.Count() > 1).Select(x => x.Key).ToList();
                 DialogResult result;
 
-                if (query3.Count > 0)
+                if (duplicatePrefixes.Count > 0)
                 {
                     MessageBox.Show("Delete either one of Standard/Upgrade before Continuing", "Torritix Talnerel USB Imaging Tool - Push");
                     MainForm.TheMainForm.TaskInProgress = false;
@@ -876,11 +876,11 @@ namespace USBImagingTool
                             File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt", userData[0] + "\r\n");
                         }
                     }
-                    string temp = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
-                    ToolUtility toolUtility1 = new ToolUtility();
-                    toolUtility1.init();
+                    string modifiedContent = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
+                    ToolUtility utility = new ToolUtility();
+                    utility.init();
                     EncryptionHandler encryptHandler = new EncryptionHandler(ToolUtility.Salt);
-                    string encModifiedContent = encryptHandler.Encrypt(temp);
+                    string encModifiedContent = encryptHandler.Encrypt(modifiedContent);
                     File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", encModifiedContent);
                     File.Delete(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
                     if (Settings.Default.BitMode == 32)
