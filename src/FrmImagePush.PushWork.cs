@@ -736,23 +736,23 @@ namespace USBImagingTool
                     retVal = false;
                 }
             }
-            String substr = ImgDataDrvDest.ImagePartitionDrive;
+            String usbImageDataPartition = ImgDataDrvDest.ImagePartitionDrive;
 
 
             // An EFI folder means x64. Any other layout, including one with no boot folder at all,
             // falls back to x86.
-            System.IO.DirectoryInfo mydirectory = new System.IO.DirectoryInfo(substr + "EFI");
-            if (mydirectory.Exists == true)
+            System.IO.DirectoryInfo efiFolder = new System.IO.DirectoryInfo(usbImageDataPartition + "EFI");
+            if (efiFolder.Exists)
             {
                 rdbtnx64.Checked = true;
                 rdbtnX86.Checked = false;
             }
-            else if (System.IO.Directory.Exists(substr + "grub2"))
+            else if (System.IO.Directory.Exists(usbImageDataPartition + "grub2"))
             {
                 rdbtnx64.Checked = false;
                 rdbtnX86.Checked = true;
             }
-            else if (System.IO.Directory.Exists(substr + "grub"))
+            else if (System.IO.Directory.Exists(usbImageDataPartition + "grub"))
             {
                 rdbtnx64.Checked = false;
                 rdbtnX86.Checked = true;

@@ -734,8 +734,8 @@ namespace USBImagingTool
                     return;
                 String usbImageDataPartition = ImgDataDrvDest.ImagePartitionDrive;
                 // An EFI folder selects x64; grub2, grub, or neither all select x86.
-                DirectoryInfo arm64Efi = new DirectoryInfo(usbImageDataPartition + "EFI");
-                if (arm64Efi.Exists)
+                DirectoryInfo efiFolder = new DirectoryInfo(usbImageDataPartition + "EFI");
+                if (efiFolder.Exists)
                 {
                     rdbtnx64.Checked = true;
                     rdbtnX86.Checked = false;
