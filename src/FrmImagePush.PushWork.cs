@@ -225,7 +225,6 @@ namespace USBImagingTool
             // A value below 1 here means the version is unknown or the read failed. That case
             // forces the backup path further down.
             int merlinversion = GetMerlinVersionInUSBKey();
-            System.Resources.ResourceManager rm = Properties.Resources.ResourceManager;
             // This flag is reset so that FinaliseUsbWorkCompletedNEW restores only after a backup
             // made in this run.
             this.backupSuccessful = false;
@@ -773,7 +772,6 @@ namespace USBImagingTool
         public bool CheckIfFileExists(string fileName, string directory)
         {
             bool isFileExists = false;
-            string subdirectory;
             string fileNameToCheck = System.IO.Path.Combine(directory, fileName);
 
             //Check if directory exists
@@ -783,9 +781,8 @@ namespace USBImagingTool
                 isFileExists = System.IO.Directory.GetFiles(directory).Any(fileNameFound => { return fileNameFound == fileNameToCheck; });
                 if (!isFileExists)
                 {
-                    foreach (string str in System.IO.Directory.GetDirectories(directory))
+                    foreach (string subdirectory in System.IO.Directory.GetDirectories(directory))
                     {
-                        subdirectory = str;
                         isFileExists = CheckIfFileExists(fileName, subdirectory);
                         if (isFileExists)
                         {
@@ -806,8 +803,7 @@ namespace USBImagingTool
         public static string GetSecurityKey(string filename)
         {
             string key = string.Empty;
-            string SecurityKeyFilePath = filename;
-            string SecurityKeyFileContent = File.ReadAllText(SecurityKeyFilePath);
+            string SecurityKeyFileContent = File.ReadAllText(filename);
             int nStart = SecurityKeyFileContent.IndexOf("<masterKey>") + 11;
             int nEnd = SecurityKeyFileContent.IndexOf("</masterKey>");
             key = SecurityKeyFileContent.Substring(nStart, nEnd - nStart);

@@ -373,7 +373,6 @@ namespace USBImagingTool
                 return;
 
             string usbImageDataPartition = ImgDataDrvDest.ImagePartitionDrive;
-            System.Resources.ResourceManager rm = USBImagingTool.Properties.Resources.ResourceManager;
             bool uprequired = Utility.IsMerlinVersionUpgradeRequiredOnUSBKey(usbImageDataPartition);
             // The three layout checks are tried in order and only the first match warns. Each of
             // them marks the drive as needing a format, while the version check below sets a
