@@ -83,8 +83,7 @@ namespace USBImagingTool
                                 // folder. When none is found, Parent stays empty and the path
                                 // below becomes "\commandsXml.xml".
                                 string commandsXmlFile = Directory.GetFiles(imageFolder, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
-                                if(commandsXmlFile == null) { }
-                                else
+                                if(commandsXmlFile != null)
                                 {
                                     Parent = Path.GetDirectoryName(commandsXmlFile);
                                 }
@@ -105,8 +104,7 @@ namespace USBImagingTool
                             {
                                 string Parent = string.Empty;
                                 string commandsXmlFile = Directory.GetFiles(imageFolder, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
-                                if(commandsXmlFile == null) { }
-                                else
+                                if(commandsXmlFile != null)
                                 {
                                     Parent = Path.GetDirectoryName(commandsXmlFile);
                                 }
@@ -114,10 +112,7 @@ namespace USBImagingTool
                                 string securityKey = GetSecurityKey(Parent + "\\commandsXml.xml");
                                 // For 64-bit, the key must contain one of the 64-bit codes or
                                 // 01010E36, otherwise the image is refused.
-                                if(securityKey.Contains("01010E36") || TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key)))
-                                {
-                                }
-                                else
+                                if(!securityKey.Contains("01010E36") && !TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key)))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 64 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 64 bit architecture", ERRTYPE.ERROR);
@@ -137,11 +132,11 @@ namespace USBImagingTool
                         TalnerelImageDetails newTalnerelImage = null;
                         addedimagepath = OpenImageFile.FileName;
                         FileInfo fi = new FileInfo(addedimagepath);
-                        DirectoryInfo di1 = new DirectoryInfo(fi.DirectoryName);
+                        DirectoryInfo imageDirInfo = new DirectoryInfo(fi.DirectoryName);
                         // Images may not be taken from the target drive itself. The root is
                         // compared as text, so DestDrive must be in the same form as
                         // DirectoryInfo.Root, for example "E:\".
-                        if(di1.Root.FullName == DestDrive)
+                        if(imageDirInfo.Root.FullName == DestDrive)
                         {
                             LogHandler.LogMessage(MSGTYPE.MSGERR, "Root directory of the selected image file is same as the Selected Drive. Please select images from other drives");
                             LogHandler.ShowMessage("Root directory of the selected image file is same as the Selected Drive. Please select images from other drives", MSGBOXTYPE.ERROR);
@@ -198,7 +193,7 @@ namespace USBImagingTool
                             {
                                 existingImage = m_imageNodeList[nExistingImageIndex];
                                 Form frmRef = Program.GetMainForm();
-                                string msgStr = string.Empty; ;
+                                string msgStr = string.Empty;
                                 // The image is on the drive but marked for deletion, so adding it
                                 // again undoes that mark or overwrites the image.
                                 if(existingImage.ExistInDrive && existingImage.ToBeDeleted)
@@ -788,7 +783,7 @@ namespace USBImagingTool
 
         private void CancelCellEditAndShowMesssage()
         {
-            bool isCancelEditSucceeded = dataGridViewImagesPush.CancelEdit();
+            dataGridViewImagesPush.CancelEdit();
             // After the edit is cancelled, the box is forced back to ticked, keeping at least one
             // of OS or BIOS selected.
             dataGridViewImagesPush.CurrentCell.Value = true;
