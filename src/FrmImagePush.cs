@@ -373,7 +373,7 @@ namespace USBImagingTool
                 return;
 
             string usbImageDataPartition = ImgDataDrvDest.ImagePartitionDrive;
-            bool uprequired = Utility.IsMerlinVersionUpgradeRequiredOnUSBKey(usbImageDataPartition);
+            bool upgradeRequired = Utility.IsMerlinVersionUpgradeRequiredOnUSBKey(usbImageDataPartition);
             // The three layout checks are tried in order and only the first match warns. Each of
             // them marks the drive as needing a format, while the version check below sets a
             // global flag instead.
@@ -392,7 +392,7 @@ namespace USBImagingTool
                 MessageBox.Show(USBImagingTool.Properties.Resources.OldVersion, USBImagingTool.Properties.Resources.LblAppTitlePush, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 formatDriveRequired = true;                
             }
-            else if (uprequired)
+            else if (upgradeRequired)
             {
                 MainForm.s_IsMerlinLowerVersionFound = true;
 
@@ -439,8 +439,8 @@ namespace USBImagingTool
                         // string that sits just before them. For a file of 1000 bytes ending in
                         // "05", the five bytes at offsets 993 to 997 are read.
                         int offset = totalLength - 2;
-                        long seekedPosn = fs.Seek(offset, SeekOrigin.Begin);
-                        int numbytesRead = fs.Read(readBytes, 0, 2);
+                        fs.Seek(offset, SeekOrigin.Begin);
+                        fs.Read(readBytes, 0, 2);
                         char[] versionChars = System.Text.Encoding.UTF8.GetChars(readBytes);
                         string strReadBytes = new string(versionChars);
                         int readNumBytes = 0;
