@@ -673,8 +673,7 @@ namespace USBImagingTool
             // marshalled.
             if(ctrlObj.InvokeRequired)
             {
-                EnableControlCallback d = new EnableControlCallback(EnableControl);
-                ctrlObj.Invoke(d, new object[] { ctrlObj, enable });
+                ctrlObj.Invoke(new EnableControlCallback(EnableControl), new object[] { ctrlObj, enable });
             }
             else
                 ctrlObj.Enabled = enable;
@@ -695,8 +694,7 @@ namespace USBImagingTool
                 // Called from background work as well, so the call is marshalled to the UI thread.
                 if(prgsBarCreateUSBKey.InvokeRequired)
                 {
-                    SetPgrsBarToStartCallback d = new SetPgrsBarToStartCallback(SetPgrsBarToStart);
-                    this.Invoke(d, new object[] { status, err });
+                    this.Invoke(new SetPgrsBarToStartCallback(SetPgrsBarToStart), new object[] { status, err });
                 }
                 else
                 {
@@ -726,8 +724,7 @@ namespace USBImagingTool
             {
                 if(prgsBarCreateUSBKey.InvokeRequired)
                 {
-                    SetPgrsBarToEndCallback d = new SetPgrsBarToEndCallback(SetPgrsBarToEnd);
-                    this.Invoke(d, new object[] { IsSuccess, status });
+                    this.Invoke(new SetPgrsBarToEndCallback(SetPgrsBarToEnd), new object[] { IsSuccess, status });
                 }
                 else
                 {
@@ -765,8 +762,7 @@ namespace USBImagingTool
         {
             if(lbl_OverAllProgress.InvokeRequired)
             {
-                UpdatePgrsDisplayTextCallback d = new UpdatePgrsDisplayTextCallback(UpdateOverAllProgressText);
-                this.Invoke(d, new object[] { dispText });
+                this.Invoke(new UpdatePgrsDisplayTextCallback(UpdateOverAllProgressText), new object[] { dispText });
             }
             else
             {

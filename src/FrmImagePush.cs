@@ -348,8 +348,7 @@ namespace USBImagingTool
         {
             if (lblObj.InvokeRequired)
             {
-                DisplayTextCallback dTextCallback = new DisplayTextCallback(DisplayTextMsg);
-                lblObj.Invoke(dTextCallback, new object[] { lblObj, msg });
+                lblObj.Invoke(new DisplayTextCallback(DisplayTextMsg), new object[] { lblObj, msg });
             }
             else
             {
@@ -657,8 +656,7 @@ namespace USBImagingTool
         {
             if (this.InvokeRequired)
             {
-                ExecuteRefreshCallBack senderDelegate = new ExecuteRefreshCallBack(ExecuteRefresh);
-                this.BeginInvoke(senderDelegate, new object[] { });
+                this.BeginInvoke(new ExecuteRefreshCallBack(ExecuteRefresh), new object[] { });
             }
             else
             {
@@ -777,8 +775,7 @@ namespace USBImagingTool
                 // computed once, on the UI thread, against the bar value at that moment.
                 if (this.prgsBarCreateUSBKey.InvokeRequired)
                 {
-                    SetProgressbarCallback progressbarDelegate = new SetProgressbarCallback(SetProgressBarValue);
-                    this.Invoke(progressbarDelegate, new object[] { Value, dispMsg});
+                    this.Invoke(new SetProgressbarCallback(SetProgressBarValue), new object[] { Value, dispMsg});
                 }
                 else
                 {
