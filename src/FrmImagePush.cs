@@ -490,15 +490,15 @@ namespace USBImagingTool
         /// Add Image information to Data Grid
         /// </summary>
         /// <param name="dr"></param>
-        /// <param name="Images"></param>
-        private void AddImageInfoToGrid(DataGridViewRow dr, TalnerelImageDetails Images)
+        /// <param name="image"></param>
+        private void AddImageInfoToGrid(DataGridViewRow dr, TalnerelImageDetails image)
         {
             // Both reads happen before the null check on dr, so a missing file throws even when no
             // row is given.
-            string key = GetSecurityKey(Images.FullPath);
-            string Content = File.ReadAllText(Images.FullPath);
+            string key = GetSecurityKey(image.FullPath);
+            string Content = File.ReadAllText(image.FullPath);
             string filetype = "";
-            if (Images.FullPath.Contains(".rsp"))
+            if (image.FullPath.Contains(".rsp"))
             {
                 filetype = "RSP";
             }
@@ -510,15 +510,15 @@ namespace USBImagingTool
             // Windows-family types are matched by substring of the enum name; the Linux branch
             // picks its icon from markers found in the security key and, for RSP files, from the
             // file content.
-            if (Images.OsType.ToString().Contains("WIN") || Images.OsType.ToString().Contains("WES") || Images.OsType.ToString().Contains("WE8"))
+            if (image.OsType.ToString().Contains("WIN") || image.OsType.ToString().Contains("WES") || image.OsType.ToString().Contains("WE8"))
             {
                 dr.Cells[0].Value = USBImagingTool.Properties.Resources.ico_image_win;
             }
-            else if (Images.OsType == OSType.WTOS || Images.OsType == OSType.WTOSPCOIP || Images.OsType == OSType.XENITH)
+            else if (image.OsType == OSType.WTOS || image.OsType == OSType.WTOSPCOIP || image.OsType == OSType.XENITH)
             {
                 dr.Cells[0].Value = USBImagingTool.Properties.Resources.torritix_32;
             }
-            else if (Images.OsType == OSType.LINUX)
+            else if (image.OsType == OSType.LINUX)
             {
                 if (key.Contains("010A0839"))
                 {
@@ -540,40 +540,40 @@ namespace USBImagingTool
                     dr.Cells[0].Value = USBImagingTool.Properties.Resources.ico_ubuntu;
                 }
             }
-            string isBios = Images.BIOS ? "BIOS" : "";
-            dr.Cells[1].Value = Images.ImageName + Environment.NewLine + Images.OsType + "   " + Images.GetImageArch() + ",   " + isBios;
+            string isBios = image.BIOS ? "BIOS" : "";
+            dr.Cells[1].Value = image.ImageName + Environment.NewLine + image.OsType + "   " + image.GetImageArch() + ",   " + isBios;
             // Size is in bytes; sizes up to 1000 MB are shown in MB and larger ones in GB. For
             // example, 1,572,864,000 bytes is 1500 MB, so it shows as "1.46 GB".
-            if (Images.Size / (1024 * 1024) <= 1000)// KB > 1000 MB -> MB : value is in bytes
+            if (image.Size / (1024 * 1024) <= 1000)// KB > 1000 MB -> MB : value is in bytes
             {
-                dr.Cells[4].Value = String.Format("{0:0.00}", (float)Images.Size / (1024 * 1024)) + " MB";
+                dr.Cells[4].Value = String.Format("{0:0.00}", (float)image.Size / (1024 * 1024)) + " MB";
             }
             else
             {
-                dr.Cells[4].Value = String.Format("{0:0.00}", (float)Images.Size / (1024 * 1024 * 1024)) + " GB";
+                dr.Cells[4].Value = String.Format("{0:0.00}", (float)image.Size / (1024 * 1024 * 1024)) + " GB";
             }
             // Images already on the drive, and WTOS images, get read-only OS and BIOS checkboxes.
-            if (Images.ExistInDrive || Images.OsType == OSType.WTOS)
+            if (image.ExistInDrive || image.OsType == OSType.WTOS)
             {
                 EnableCell(dr.Cells[2], false);
                 EnableCell(dr.Cells[3], false);
             }
             else
             {
-                EnableCell(dr.Cells[2], Images.OS);
-                EnableCell(dr.Cells[3], Images.BIOS);
+                EnableCell(dr.Cells[2], image.OS);
+                EnableCell(dr.Cells[3], image.BIOS);
                 dr.Visible = true;
             }
 
-            dr.Cells[2].Value = Images.OS;
-            dr.Cells[3].Value = Images.BIOS;
+            dr.Cells[2].Value = image.OS;
+            dr.Cells[3].Value = image.BIOS;
             dr.Cells[5].Value = USBImagingTool.Properties.Resources.ico_remove;
             btnUpdateUSBKeyPush.Enabled = false;  //fix for 2123644 - Output dialog show wrong message when Wire Push pressed twice
 
-            if (!Images.ExistInDrive)
+            if (!image.ExistInDrive)
             {
                 dr.Cells[6].Value = USBImagingTool.Properties.Resources.ico_location_usb;
-                dr.Cells[6].ToolTipText = Images.FullPath;
+                dr.Cells[6].ToolTipText = image.FullPath;
             }
             else
             {
@@ -585,19 +585,19 @@ namespace USBImagingTool
         /// <summary>
         ///  Add Image information to Data Grid
         /// </summary>
-        /// <param name="Images"></param>
-        private void AddImageInfoToGrid(TalnerelImageDetails Images)
+        /// <param name="image"></param>
+        private void AddImageInfoToGrid(TalnerelImageDetails image)
         {
             try
             {
-                if (Images != null)
+                if (image != null)
                 {
                     btnUpdateUSBKeyPush.Enabled = true;
                     // The new row's index is captured before adding. It matches retIdx only when
                     // the grid has no new-row placeholder.
                     int idx = dataGridViewImagesPush.Rows.Count;
                     int retIdx = dataGridViewImagesPush.Rows.Add();
-                    AddImageInfoToGrid(dataGridViewImagesPush.Rows[idx], Images);
+                    AddImageInfoToGrid(dataGridViewImagesPush.Rows[idx], image);
                     for (int i = 0; i < dataGridViewImagesPush.Rows.Count; i++)
                     {
                         dataGridViewImagesPush.Rows[i].Cells[2].Style.BackColor = Color.White;
@@ -611,15 +611,15 @@ namespace USBImagingTool
                 LogHandler.LogException(ex, "Failed to add Image details to Data Grid.");
             }
         }
-        private void UpdateImageInfoToGrid(TalnerelImageDetails Images, int index)
+        private void UpdateImageInfoToGrid(TalnerelImageDetails image, int index)
         {
             try
             {
                 if (index < 0 || index >= dataGridViewImagesPush.Rows.Count)
                     return;
-                if (Images == null)
+                if (image == null)
                     return;
-                AddImageInfoToGrid(dataGridViewImagesPush.Rows[index], Images);
+                AddImageInfoToGrid(dataGridViewImagesPush.Rows[index], image);
                 for (int i = 0; i < dataGridViewImagesPush.Rows.Count; i++)
                 {
                     dataGridViewImagesPush.Rows[i].Cells[2].Style.BackColor = Color.White;
