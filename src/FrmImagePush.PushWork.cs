@@ -232,8 +232,6 @@ namespace USBImagingTool
 
             try
             {
-                 MainForm mainForm = Program.GetMainForm();
-
                 DriveInfo selectedDrive = null;
                 if (!Utility.IsSelectedDriveValid(this.DestDrive, out selectedDrive))
                 {
