@@ -536,14 +536,14 @@ namespace USBImagingTool
         private void FolderMatch(MatchCollection matches)
         {
             HttpCommonList.Clear();
-            foreach (Match Match in matches)
+            foreach (Match match in matches)
             {
-                if (Match.ToString().Contains("commandsXml.xml") || Match.ToString().Contains(".rsp"))
+                if (match.ToString().Contains("commandsXml.xml") || match.ToString().Contains(".rsp"))
                 {
-                    ConfigFile = Regex.Replace(Match.ToString(), "<A\\b[^>]+>([^<]*(?:(?!</a)<[^<]*)*)</A>", "$1");
+                    ConfigFile = Regex.Replace(match.ToString(), "<A\\b[^>]+>([^<]*(?:(?!</a)<[^<]*)*)</A>", "$1");
 
                 }
-                if (Match.ToString().Contains(".rsp"))
+                if (match.ToString().Contains(".rsp"))
                 {
                     HttpCommonList.Add(ConfigFile);
                 }
@@ -714,8 +714,8 @@ namespace USBImagingTool
         {
             if ((Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "EFI")))
             {
-                DialogResult msg = MessageBox.Show(" USB is configured for 64 bit architecture. Adding a 32 bit image  might corrupt the image. Do you want to continue?", "Torritix Talnerel USB Imaging Tool - Push", MessageBoxButtons.YesNo);
-                if (msg == DialogResult.Yes)
+                DialogResult result = MessageBox.Show(" USB is configured for 64 bit architecture. Adding a 32 bit image  might corrupt the image. Do you want to continue?", "Torritix Talnerel USB Imaging Tool - Push", MessageBoxButtons.YesNo);
+                if (result == DialogResult.Yes)
                 {
 
                     if (Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles"))
@@ -731,7 +731,7 @@ namespace USBImagingTool
                     InstallGrub();
                     CreatePath();
                 }
-                else if (msg == DialogResult.No)
+                else if (result == DialogResult.No)
                 {
                     CancelProcess();
                 }
@@ -753,9 +753,9 @@ namespace USBImagingTool
         {
             if ((Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "grub2")))
             {
-                DialogResult msg = MessageBox.Show("USB is configured for 32 bit architecture. Adding a 64 bit image  might corrupt the image. Do you want to continue?", "Torritix Talnerel USB Imaging Tool - Push", MessageBoxButtons.YesNo);
+                DialogResult result = MessageBox.Show("USB is configured for 32 bit architecture. Adding a 64 bit image  might corrupt the image. Do you want to continue?", "Torritix Talnerel USB Imaging Tool - Push", MessageBoxButtons.YesNo);
 
-                if (msg == DialogResult.Yes)
+                if (result == DialogResult.Yes)
                 {
                     if (Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles"))
                     {
@@ -769,7 +769,7 @@ namespace USBImagingTool
                     CopyConfigFiles();
                     CreatePath();
                 }
-                else if (msg == DialogResult.No)
+                else if (result == DialogResult.No)
                 {
                     CancelProcess();
                 }
@@ -835,24 +835,24 @@ namespace USBImagingTool
                 FileInfo fInfo = new FileInfo(@".\initrd\initrdx.pxe");
                 string fileSize = Convert.ToString(fInfo.Length);
                 EncryptionHandler decryptHandler = new EncryptionHandler(fileSize);
-                String ReadString = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
-                if (ReadString.Length < 40)
+                String encryptedConfig = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
+                if (encryptedConfig.Length < 40)
                 {
                     File.Delete(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
                     NewConfig();
                 }
                 else
                 {
-                    string confirmFile = decryptHandler.Decrypt(ReadString);
-                    if (confirmFile.Contains("\r"))
+                    string decryptedConfig = decryptHandler.Decrypt(encryptedConfig);
+                    if (decryptedConfig.Contains("\r"))
                     {
-                        confirmFile = confirmFile.Replace("\r", "");
+                        decryptedConfig = decryptedConfig.Replace("\r", "");
                     }
-                    if (confirmFile.EndsWith("\n\n"))
+                    if (decryptedConfig.EndsWith("\n\n"))
                     {
-                        confirmFile = confirmFile.Substring(0, confirmFile.LastIndexOf("\n"));
+                        decryptedConfig = decryptedConfig.Substring(0, decryptedConfig.LastIndexOf("\n"));
                     }
-                    File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt", confirmFile);
+                    File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt", decryptedConfig);
                     string[] userData;
 
 
