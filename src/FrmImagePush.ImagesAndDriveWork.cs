@@ -516,7 +516,7 @@ namespace USBImagingTool
                 {
                     if(dataGridViewImagesPush.IsCurrentCellDirty)
                     {
-                        CancelCellEditAndShowMesssage();
+                        CancelCellEditAndShowMessage();
                     }
                     return;
                 }
@@ -529,7 +529,7 @@ namespace USBImagingTool
                 {
                     if(dataGridViewImagesPush.IsCurrentCellDirty)
                     {
-                        CancelCellEditAndShowMesssage();
+                        CancelCellEditAndShowMessage();
                     }
                     return;
                 }
@@ -777,7 +777,7 @@ namespace USBImagingTool
             lblPrgsBarDisplayText.Update();
         }
 
-        private void CancelCellEditAndShowMesssage()
+        private void CancelCellEditAndShowMessage()
         {
             dataGridViewImagesPush.CancelEdit();
             // After the edit is cancelled, the box is forced back to ticked, keeping at least one
@@ -786,7 +786,7 @@ namespace USBImagingTool
             MessageBox.Show(this, "Either OS or BIOS must be selected", Properties.Resources.LblAppTitlePush, MessageBoxButtons.OK);
         }
 
-        ///////////////////Follwong are the functions for the copying the drive's contents into the system/////////////////////
+        ///////////////////Following are the functions for the copying the drive's contents into the system/////////////////////
         private void bgWorkerCopyDrive_DoWorkNEW(string drive)
         {
             try
@@ -860,7 +860,7 @@ namespace USBImagingTool
         {
         }
 
-        ///////////////////Follwong are the functions for the copying the drive's contents from the system/////////////////////
+        ///////////////////Following are the functions for the copying the drive's contents from the system/////////////////////
         private void bgWorkerRestoreDrive_DoWorkNEW(string drive)
         {
             try

@@ -370,7 +370,7 @@ namespace USBImagingTool
 
         private long GetTotalSizeOfImageToBeBackedUp()
         {
-            long totalImagSize = 0;
+            long totalImageSize = 0;
             if (m_imageNodeList != null && null != m_imageNodeList.ImageList)
             {
                 foreach (TalnerelImageDetails image in m_imageNodeList.ImageList)
@@ -379,12 +379,12 @@ namespace USBImagingTool
                     {
                         if (image.ExistInDrive && !image.ToBeDeleted)
                         {
-                            totalImagSize += image.Size;
+                            totalImageSize += image.Size;
                         }
                     }
                 }
             }
-            return totalImagSize;
+            return totalImageSize;
         }
 
         private bool IsRequiredBackupSpaceAvailable()
