@@ -26,7 +26,7 @@ namespace USBImagingTool
 				if (encryptedConfig.Length < 200)
 				{
 					File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
-					this.EnableControls();
+					this.CompleteTask();
 					return;
 				}
 
@@ -44,7 +44,7 @@ namespace USBImagingTool
 				if (configLines.Count < 7 || this.NetworkImagesDataGrid.Rows.Count < 1)
 				{
 					Directory.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles", true);
-					this.EnableControls();
+					this.CompleteTask();
 				}
 				else
 				{
@@ -102,7 +102,7 @@ namespace USBImagingTool
 					File.WriteAllText(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", encryptionHandler.Encrypt(rewrittenConfig));
 					File.Delete(this.ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
 					this.SetPgrsBarToEnd(true, "Deleted Images from USB");
-					this.EnableControls();
+					this.CompleteTask();
 					this.TaskComplete = "true";
 				}
 			}

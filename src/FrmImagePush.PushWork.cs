@@ -12,7 +12,7 @@ namespace USBImagingTool
     public partial class FrmImagePush : System.Windows.Forms.UserControl
     {
         #region Task Specific
-        private void EnableControls()
+        private void CompleteTask()
         {
             MainForm.TheMainForm.TaskInProgress = false;
             SetPgrsBarToEnd(true, string.Format("Successfully configured the USB Drive. USB Drive can be removed"));

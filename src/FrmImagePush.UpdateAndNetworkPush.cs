@@ -907,7 +907,7 @@ namespace USBImagingTool
             {
                 NewConfig();
             }
-            EnableControls();
+            CompleteTask();
             ConfigUrl.Clear();
             rdbtnx64.Enabled = false;
             rdbtnX86.Enabled = false;
