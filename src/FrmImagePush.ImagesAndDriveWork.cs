@@ -38,23 +38,23 @@ namespace USBImagingTool
                     OpenImageFile.RestoreDirectory = true;
                     if(OpenImageFile.ShowDialog() == DialogResult.OK)
                     {
-                        bool isrezegosiuec = false;
+                        bool hasBootFiles = false;
                         string fname = OpenImageFile.FileName;
-                        string charpath = Path.GetDirectoryName(fname);
+                        string imageFolder = Path.GetDirectoryName(fname);
                         // Any one of these files beside the selected file picks the initrd-based
                         // check below. Otherwise the architecture is judged from the security key
                         // in commandsXml.xml.
-                        if(CheckIfFileExists("initrd64.pxe", charpath) || CheckIfFileExists("initrd.pxe", charpath) || CheckIfFileExists("bootloader.img", charpath))
+                        if(CheckIfFileExists("initrd64.pxe", imageFolder) || CheckIfFileExists("initrd.pxe", imageFolder) || CheckIfFileExists("bootloader.img", imageFolder))
                         {
-                            isrezegosiuec = true;
+                            hasBootFiles = true;
                         }
 
-                        if(isrezegosiuec)
+                        if(hasBootFiles)
                         {
                             if(rdbtnx64.Checked)
                             {
                                 // A 64-bit push needs initrd64.pxe in the image folder.
-                                if(!CheckIfFileExists("initrd64.pxe", charpath))
+                                if(!CheckIfFileExists("initrd64.pxe", imageFolder))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 64 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 64 bit architecture", ERRTYPE.ERROR);
@@ -65,7 +65,7 @@ namespace USBImagingTool
                             else if(rdbtnX86.Checked)
                             {
                                 // A 32-bit push needs initrd.pxe in the image folder.
-                                if(!CheckIfFileExists("initrd.pxe", charpath))
+                                if(!CheckIfFileExists("initrd.pxe", imageFolder))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 32 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 32 bit architecture", ERRTYPE.ERROR);
@@ -82,18 +82,16 @@ namespace USBImagingTool
                                 // Takes the first commandsXml.xml found anywhere under the image
                                 // folder. When none is found, Parent stays empty and the path
                                 // below becomes "\commandsXml.xml".
-                                string commandsXmlFile = Directory.GetFiles(charpath, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
-                                if(commandsXmlFile == null) { }
-                                else
+                                string commandsXmlFile = Directory.GetFiles(imageFolder, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
+                                if(commandsXmlFile != null)
                                 {
                                     Parent = Path.GetDirectoryName(commandsXmlFile);
                                 }
 
                                 string securityKey = GetSecurityKey(Parent + "\\commandsXml.xml");
                                 // For 32-bit, the image is refused if the key contains any of
-                                // these codes.
-                                if(securityKey.Contains("01090737") || securityKey.Contains("01090837") || securityKey.Contains("01091237") || securityKey.Contains("010A0839") || securityKey.Contains("010A0739") || securityKey.Contains("010A1239") ||
-                                    securityKey.Contains("01011536") || securityKey.Contains("010A073B") || securityKey.Contains("010A153B") || securityKey.Contains("010A123B") || securityKey.Contains("010A073C") || securityKey.Contains("010A153C") || securityKey.Contains("010A123C") || securityKey.Contains("010A083C"))
+                                // the 64-bit codes.
+                                if(TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key)))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 32 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 32 bit architecture", ERRTYPE.ERROR);
@@ -105,22 +103,16 @@ namespace USBImagingTool
                             if(rdbtnx64.Checked)
                             {
                                 string Parent = string.Empty;
-                                string commandsXmlFile = Directory.GetFiles(charpath, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
-                                if(commandsXmlFile == null) { }
-                                else
+                                string commandsXmlFile = Directory.GetFiles(imageFolder, "commandsXml.xml", SearchOption.AllDirectories).FirstOrDefault();
+                                if(commandsXmlFile != null)
                                 {
                                     Parent = Path.GetDirectoryName(commandsXmlFile);
                                 }
 
                                 string securityKey = GetSecurityKey(Parent + "\\commandsXml.xml");
-                                // For 64-bit, the key must contain one of these codes, otherwise
-                                // the image is refused. This list has one code more than the
-                                // 32-bit list.
-                                if(securityKey.Contains("01090737") || securityKey.Contains("01010E36") || securityKey.Contains("01090837") || securityKey.Contains("01091237") || securityKey.Contains("010A0839") || securityKey.Contains("010A0739") || securityKey.Contains("010A1239") ||
-                                   securityKey.Contains("01011536") || securityKey.Contains("010A073B") || securityKey.Contains("010A153B") || securityKey.Contains("010A123B") || securityKey.Contains("010A073C") || securityKey.Contains("010A153C") || securityKey.Contains("010A123C") || securityKey.Contains("010A083C"))
-                                {
-                                }
-                                else
+                                // For 64-bit, the key must contain one of the 64-bit codes or
+                                // 01010E36, otherwise the image is refused.
+                                if(!securityKey.Contains("01010E36") && !TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key)))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 64 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 64 bit architecture", ERRTYPE.ERROR);
@@ -140,11 +132,11 @@ namespace USBImagingTool
                         TalnerelImageDetails newTalnerelImage = null;
                         addedimagepath = OpenImageFile.FileName;
                         FileInfo fi = new FileInfo(addedimagepath);
-                        DirectoryInfo di1 = new DirectoryInfo(fi.DirectoryName);
+                        DirectoryInfo imageDirInfo = new DirectoryInfo(fi.DirectoryName);
                         // Images may not be taken from the target drive itself. The root is
                         // compared as text, so DestDrive must be in the same form as
                         // DirectoryInfo.Root, for example "E:\".
-                        if(di1.Root.FullName == DestDrive)
+                        if(imageDirInfo.Root.FullName == DestDrive)
                         {
                             LogHandler.LogMessage(MSGTYPE.MSGERR, "Root directory of the selected image file is same as the Selected Drive. Please select images from other drives");
                             LogHandler.ShowMessage("Root directory of the selected image file is same as the Selected Drive. Please select images from other drives", MSGBOXTYPE.ERROR);
@@ -201,7 +193,7 @@ namespace USBImagingTool
                             {
                                 existingImage = m_imageNodeList[nExistingImageIndex];
                                 Form frmRef = Program.GetMainForm();
-                                string msgStr = string.Empty; ;
+                                string msgStr = string.Empty;
                                 // The image is on the drive but marked for deletion, so adding it
                                 // again undoes that mark or overwrites the image.
                                 if(existingImage.ExistInDrive && existingImage.ToBeDeleted)
@@ -524,7 +516,7 @@ namespace USBImagingTool
                 {
                     if(dataGridViewImagesPush.IsCurrentCellDirty)
                     {
-                        CancelCellEditAndShowMesssage();
+                        CancelCellEditAndShowMessage();
                     }
                     return;
                 }
@@ -537,7 +529,7 @@ namespace USBImagingTool
                 {
                     if(dataGridViewImagesPush.IsCurrentCellDirty)
                     {
-                        CancelCellEditAndShowMesssage();
+                        CancelCellEditAndShowMessage();
                     }
                     return;
                 }
@@ -681,8 +673,7 @@ namespace USBImagingTool
             // marshalled.
             if(ctrlObj.InvokeRequired)
             {
-                EnableControlCallback d = new EnableControlCallback(EnableControl);
-                ctrlObj.Invoke(d, new object[] { ctrlObj, enable });
+                ctrlObj.Invoke(new EnableControlCallback(EnableControl), new object[] { ctrlObj, enable });
             }
             else
                 ctrlObj.Enabled = enable;
@@ -703,8 +694,7 @@ namespace USBImagingTool
                 // Called from background work as well, so the call is marshalled to the UI thread.
                 if(prgsBarCreateUSBKey.InvokeRequired)
                 {
-                    SetPgrsBarToStartCallback d = new SetPgrsBarToStartCallback(SetPgrsBarToStart);
-                    this.Invoke(d, new object[] { status, err });
+                    this.Invoke(new SetPgrsBarToStartCallback(SetPgrsBarToStart), new object[] { status, err });
                 }
                 else
                 {
@@ -734,8 +724,7 @@ namespace USBImagingTool
             {
                 if(prgsBarCreateUSBKey.InvokeRequired)
                 {
-                    SetPgrsBarToEndCallback d = new SetPgrsBarToEndCallback(SetPgrsBarToEnd);
-                    this.Invoke(d, new object[] { IsSuccess, status });
+                    this.Invoke(new SetPgrsBarToEndCallback(SetPgrsBarToEnd), new object[] { IsSuccess, status });
                 }
                 else
                 {
@@ -773,8 +762,7 @@ namespace USBImagingTool
         {
             if(lbl_OverAllProgress.InvokeRequired)
             {
-                UpdatePgrsDisplayTextCallback d = new UpdatePgrsDisplayTextCallback(UpdateOverAllProgressText);
-                this.Invoke(d, new object[] { dispText });
+                this.Invoke(new UpdatePgrsDisplayTextCallback(UpdateOverAllProgressText), new object[] { dispText });
             }
             else
             {
@@ -789,16 +777,16 @@ namespace USBImagingTool
             lblPrgsBarDisplayText.Update();
         }
 
-        private void CancelCellEditAndShowMesssage()
+        private void CancelCellEditAndShowMessage()
         {
-            bool isCancelEditSucceeded = dataGridViewImagesPush.CancelEdit();
+            dataGridViewImagesPush.CancelEdit();
             // After the edit is cancelled, the box is forced back to ticked, keeping at least one
             // of OS or BIOS selected.
             dataGridViewImagesPush.CurrentCell.Value = true;
             MessageBox.Show(this, "Either OS or BIOS must be selected", Properties.Resources.LblAppTitlePush, MessageBoxButtons.OK);
         }
 
-        ///////////////////Follwong are the functions for the copying the drive's contents into the system/////////////////////
+        ///////////////////Following are the functions for the copying the drive's contents into the system/////////////////////
         private void bgWorkerCopyDrive_DoWorkNEW(string drive)
         {
             try
@@ -872,7 +860,7 @@ namespace USBImagingTool
         {
         }
 
-        ///////////////////Follwong are the functions for the copying the drive's contents from the system/////////////////////
+        ///////////////////Following are the functions for the copying the drive's contents from the system/////////////////////
         private void bgWorkerRestoreDrive_DoWorkNEW(string drive)
         {
             try

@@ -209,13 +209,13 @@ namespace USBImagingTool
                     }
                 }
             }
-            foreach (TalnerelImageDetails image2 in deletedImages)
+            foreach (TalnerelImageDetails deletedImage in deletedImages)
             {
                 if (m_imageNodeList != null && null != m_imageNodeList.ImageList)
                 {
-                    if (m_imageNodeList.ImageList.Contains(image2))
+                    if (m_imageNodeList.ImageList.Contains(deletedImage))
                     {
-                        m_imageNodeList.ImageList.Remove(image2);
+                        m_imageNodeList.ImageList.Remove(deletedImage);
                     }
                 }
             }
@@ -370,7 +370,7 @@ namespace USBImagingTool
 
         private long GetTotalSizeOfImageToBeBackedUp()
         {
-            long totalImagSize = 0;
+            long totalImageSize = 0;
             if (m_imageNodeList != null && null != m_imageNodeList.ImageList)
             {
                 foreach (TalnerelImageDetails image in m_imageNodeList.ImageList)
@@ -379,12 +379,12 @@ namespace USBImagingTool
                     {
                         if (image.ExistInDrive && !image.ToBeDeleted)
                         {
-                            totalImagSize += image.Size;
+                            totalImageSize += image.Size;
                         }
                     }
                 }
             }
-            return totalImagSize;
+            return totalImageSize;
         }
 
         private bool IsRequiredBackupSpaceAvailable()
@@ -456,10 +456,10 @@ namespace USBImagingTool
                 }
 
 
-                List<string> query3 = NetImages.GroupBy(x => x).Where(x => x.Count() > 1).Select(x => x.Key).ToList();
+                List<string> duplicatePrefixes = NetImages.GroupBy(x => x).Where(x => x.Count() > 1).Select(x => x.Key).ToList();
                 DialogResult result;
 
-                if (query3.Count > 0)
+                if (duplicatePrefixes.Count > 0)
                 {
                     MessageBox.Show("Delete either one of Standard/Upgrade before Continuing", "Torritix Talnerel USB Imaging Tool - Push");
                     MainForm.TheMainForm.TaskInProgress = false;
@@ -536,14 +536,14 @@ namespace USBImagingTool
         private void FolderMatch(MatchCollection matches)
         {
             HttpCommonList.Clear();
-            foreach (Match Match in matches)
+            foreach (Match match in matches)
             {
-                if (Match.ToString().Contains("commandsXml.xml") || Match.ToString().Contains(".rsp"))
+                if (match.ToString().Contains("commandsXml.xml") || match.ToString().Contains(".rsp"))
                 {
-                    ConfigFile = Regex.Replace(Match.ToString(), "<A\\b[^>]+>([^<]*(?:(?!</a)<[^<]*)*)</A>", "$1");
+                    ConfigFile = Regex.Replace(match.ToString(), "<A\\b[^>]+>([^<]*(?:(?!</a)<[^<]*)*)</A>", "$1");
 
                 }
-                if (Match.ToString().Contains(".rsp"))
+                if (match.ToString().Contains(".rsp"))
                 {
                     HttpCommonList.Add(ConfigFile);
                 }
@@ -700,7 +700,7 @@ namespace USBImagingTool
                 }
                 lblPrgsBarDisplayText.Text = "Configuring USB drive for Network Push";
                 LogHandler.LogMessage(MSGTYPE.MSGINFO, "Configuring USB with 32 bit network image");
-                Confure32Bit();
+                Configure32Bit();
             }
             else
             {
@@ -710,12 +710,12 @@ namespace USBImagingTool
             }
         }
 
-        private void Confure32Bit()
+        private void Configure32Bit()
         {
             if ((Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "EFI")))
             {
-                DialogResult msg = MessageBox.Show(" USB is configured for 64 bit architecture. Adding a 32 bit image  might corrupt the image. Do you want to continue?", "Torritix Talnerel USB Imaging Tool - Push", MessageBoxButtons.YesNo);
-                if (msg == DialogResult.Yes)
+                DialogResult result = MessageBox.Show(" USB is configured for 64 bit architecture. Adding a 32 bit image  might corrupt the image. Do you want to continue?", "Torritix Talnerel USB Imaging Tool - Push", MessageBoxButtons.YesNo);
+                if (result == DialogResult.Yes)
                 {
 
                     if (Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles"))
@@ -731,7 +731,7 @@ namespace USBImagingTool
                     InstallGrub();
                     CreatePath();
                 }
-                else if (msg == DialogResult.No)
+                else if (result == DialogResult.No)
                 {
                     CancelProcess();
                 }
@@ -753,9 +753,9 @@ namespace USBImagingTool
         {
             if ((Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "grub2")))
             {
-                DialogResult msg = MessageBox.Show("USB is configured for 32 bit architecture. Adding a 64 bit image  might corrupt the image. Do you want to continue?", "Torritix Talnerel USB Imaging Tool - Push", MessageBoxButtons.YesNo);
+                DialogResult result = MessageBox.Show("USB is configured for 32 bit architecture. Adding a 64 bit image  might corrupt the image. Do you want to continue?", "Torritix Talnerel USB Imaging Tool - Push", MessageBoxButtons.YesNo);
 
-                if (msg == DialogResult.Yes)
+                if (result == DialogResult.Yes)
                 {
                     if (Directory.Exists(ImgDataDrvDest.ImagePartitionDrive + "networkconfigfiles"))
                     {
@@ -769,7 +769,7 @@ namespace USBImagingTool
                     CopyConfigFiles();
                     CreatePath();
                 }
-                else if (msg == DialogResult.No)
+                else if (result == DialogResult.No)
                 {
                     CancelProcess();
                 }
@@ -835,24 +835,24 @@ namespace USBImagingTool
                 FileInfo fInfo = new FileInfo(@".\initrd\initrdx.pxe");
                 string fileSize = Convert.ToString(fInfo.Length);
                 EncryptionHandler decryptHandler = new EncryptionHandler(fileSize);
-                String ReadString = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
-                if (ReadString.Length < 40)
+                String encryptedConfig = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
+                if (encryptedConfig.Length < 40)
                 {
                     File.Delete(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig");
                     NewConfig();
                 }
                 else
                 {
-                    string confirmFile = decryptHandler.Decrypt(ReadString);
-                    if (confirmFile.Contains("\r"))
+                    string decryptedConfig = decryptHandler.Decrypt(encryptedConfig);
+                    if (decryptedConfig.Contains("\r"))
                     {
-                        confirmFile = confirmFile.Replace("\r", "");
+                        decryptedConfig = decryptedConfig.Replace("\r", "");
                     }
-                    if (confirmFile.EndsWith("\n\n"))
+                    if (decryptedConfig.EndsWith("\n\n"))
                     {
-                        confirmFile = confirmFile.Substring(0, confirmFile.LastIndexOf("\n"));
+                        decryptedConfig = decryptedConfig.Substring(0, decryptedConfig.LastIndexOf("\n"));
                     }
-                    File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt", confirmFile);
+                    File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt", decryptedConfig);
                     string[] userData;
 
 
@@ -876,11 +876,11 @@ namespace USBImagingTool
                             File.AppendAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkpath.txt", userData[0] + "\r\n");
                         }
                     }
-                    string temp = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
-                    ToolUtility toolUtility1 = new ToolUtility();
-                    toolUtility1.init();
+                    string modifiedContent = File.ReadAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
+                    ToolUtility utility = new ToolUtility();
+                    utility.init();
                     EncryptionHandler encryptHandler = new EncryptionHandler(ToolUtility.Salt);
-                    string encModifiedContent = encryptHandler.Encrypt(temp);
+                    string encModifiedContent = encryptHandler.Encrypt(modifiedContent);
                     File.WriteAllText(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfig", encModifiedContent);
                     File.Delete(ImgDataDrvDest.ImagePartitionDrive + "\\networkconfigfiles\\networkconfigdec.txt");
                     if (Settings.Default.BitMode == 32)
@@ -907,7 +907,7 @@ namespace USBImagingTool
             {
                 NewConfig();
             }
-            EnableControls();
+            CompleteTask();
             ConfigUrl.Clear();
             rdbtnx64.Enabled = false;
             rdbtnX86.Enabled = false;
