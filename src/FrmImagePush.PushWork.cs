@@ -215,7 +215,7 @@ namespace USBImagingTool
         /// update-in-place, then finalises and copies the images. Every failure that is thrown is
         /// caught here and returned as an ERROR result.
         /// </summary>
-        private ExeResult ImagePushMegaWork()
+        private ExeResult DoImagePushWork()
         {
           
             // m_prepareUsb is set before GetMerlinVersionInUSBKey runs, because that method reads
@@ -481,7 +481,7 @@ namespace USBImagingTool
        
         /// <summary>
         /// Restores the backed-up contents only when a backup was made in this run. A failed
-        /// restore throws, and ImagePushMegaWork turns that into an ERROR result.
+        /// restore throws, and DoImagePushWork turns that into an ERROR result.
         /// </summary>
         public void FinaliseUsbWorkCompletedNEW(bool isFinalised)
         {

@@ -214,7 +214,7 @@ namespace USBImagingTool
         {
             ShowCogProgress(true);
             // Runs on the worker thread; ShowCogProgress marshals itself to the UI thread.
-            e.Result = ImagePushMegaWork();
+            e.Result = DoImagePushWork();
         }
 
         private void MyBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
