@@ -91,7 +91,7 @@ namespace USBImagingTool
                                 string securityKey = GetSecurityKey(Parent + "\\commandsXml.xml");
                                 // For 32-bit, the image is refused if the key contains any of
                                 // the 64-bit codes.
-                                if(TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key)))
+                                if(TalnerelImageDetails.IsSecurityKeyArchMismatch(securityKey, false))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 32 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 32 bit architecture", ERRTYPE.ERROR);
@@ -112,7 +112,7 @@ namespace USBImagingTool
                                 string securityKey = GetSecurityKey(Parent + "\\commandsXml.xml");
                                 // For 64-bit, the key must contain one of the 64-bit codes or
                                 // 01010E36, otherwise the image is refused.
-                                if(!securityKey.Contains("01010E36") && !TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key)))
+                                if(TalnerelImageDetails.IsSecurityKeyArchMismatch(securityKey, true))
                                 {
                                     LogHandler.LogMessage(MSGTYPE.MSGERR, "The selected image is not compatible to 64 bit architecture");
                                     SetPgrsBarToStart("The selected image is not compatible to 64 bit architecture", ERRTYPE.ERROR);

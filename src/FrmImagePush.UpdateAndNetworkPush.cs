@@ -596,8 +596,7 @@ namespace USBImagingTool
                     }
                     else
                     {
-                        bool listed = TalnerelImageDetails.SecurityKeys64Bit.Any(key => securityKey.Contains(key));
-                        ArchMismatch = (rdbtnx64.Checked ? !listed && !securityKey.Contains("01010E36") : listed) ? 1 : 0;
+                        ArchMismatch = TalnerelImageDetails.IsSecurityKeyArchMismatch(securityKey, rdbtnx64.Checked) ? 1 : 0;
                     }
                 }
                 catch (Exception ex)

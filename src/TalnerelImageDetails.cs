@@ -51,6 +51,16 @@ namespace USBImagingTool
         /// </summary>
         internal static readonly string[] SecurityKeys64Bit = { "01090737", "01090837", "01091237", "010A0839", "010A0739", "010A1239", "01011536", "010A073B", "010A153B", "010A123B", "010A073C", "010A153C", "010A123C", "010A083C" };
 
+        /// <summary>
+        /// True when an image whose security key holds this text does not suit the chosen bit
+        /// mode: a 64-bit key at 32 bit, or at 64 bit a key with neither a 64-bit key nor 01010E36.
+        /// </summary>
+        internal static bool IsSecurityKeyArchMismatch(string securityKey, bool is64Bit)
+        {
+            bool listed = SecurityKeys64Bit.Any(key => securityKey.Contains(key));
+            return is64Bit ? !listed && !securityKey.Contains("01010E36") : listed;
+        }
+
         #region TalnerelImageDetails constructor
         /// <summary>
         /// Constructor
